@@ -1,0 +1,19 @@
+namespace InDesign {
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+	
+	
+	/// <summary>
+	/// idDefault has the same value as idOpenOptions.idDefault, and the values must be kept exactly
+	/// as they are.
+	/// </summary>
+	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idBlendingSpace")]
+	public enum idBlendingSpace {
+		
+		idDefault = 1147563124,
+		
+		idRGB = 1666336578,
+		
+		idCMYK = 1129142603,
+	}
+}

@@ -1,0 +1,19 @@
+namespace InDesign {
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+	
+	
+	/// <summary>
+	/// Decides what happens when an imported style has the same name as an existing one: overwrite
+	/// it, rename it, or skip it.
+	/// </summary>
+	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idGlobalClashResolutionStrategy")]
+	public enum idGlobalClashResolutionStrategy {
+		
+		idLoadAllWithOverwrite = 1279350607,
+		
+		idLoadAllWithRename = 1279350610,
+		
+		idDoNotLoadTheStyle = 1147495276,
+	}
+}

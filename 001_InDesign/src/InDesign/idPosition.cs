@@ -1,0 +1,26 @@
+namespace InDesign {
+	using System.Runtime.CompilerServices;
+	using System.Runtime.InteropServices;
+	
+	
+	/// <summary>
+	/// The OT members are separate values from idSuperscript and idSubscript.
+	/// </summary>
+	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idPosition")]
+	public enum idPosition {
+		
+		idNormal = 1852797549,
+		
+		idSuperscript = 1936749411,
+		
+		idSubscript = 1935831907,
+		
+		idOTSuperscript = 1884247155,
+		
+		idOTSubscript = 1884247138,
+		
+		idOTNumerator = 1884247150,
+		
+		idOTDenominator = 1884247140,
+	}
+}

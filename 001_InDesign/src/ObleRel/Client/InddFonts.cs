@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ObleRel.Client
+{
+    /// <summary>
+    /// Process-wide cache of the application's fonts, filled on first use and shared by all
+    /// callers.
+    /// </summary>
+    public static class InddFonts
+    {
+        #region private members
+
+        private static readonly NLog.Logger Log = NLog.LogManager.GetCurrentClassLogger();
+        private static object _syncRoot = new Object();
+
+        private static List<InddFont> _inddFonts = new List<InddFont>();
+
+        #endregion
+
+        #region public members
+
+        public static List<InddFont> GetFonts(InDesign.Application application)
+        {
+            lock (_syncRoot)
+            {
+                // A failed or empty load leaves the list empty, so the next call tries the
+                // application again.
+                if (_inddFonts == null || _inddFonts.Count == 0)
+                {
+                    Log.Info("Get fonts from Application");
+
+                    _inddFonts = new List<InddFont>();
+
+                    InddFont obj = null;
+
+                    try
+                    {
+                        var iLinks = application.Fonts;
+                        InDesign.Font font = null;
+                        int count = iLinks.Count;
+                        _inddFonts.Capacity = count;
+                        // InDesign collections are 1-based, so the loop runs from 1 to Count
+                        // inclusive.
+                        for (int index = 1; index <= count; index++)
+                        {
+                            font = iLinks[index];
+
+                            obj = new InddFont();
+                            obj.FontFamily = font.FontFamily;
+
+                            // A missing style name only logs a warning; the font is still added
+                            // with a null style.
+                            try { obj.FontStyle = font.FontStyleName; }
+                            catch (Exception e) { Log.WarnException(String.Format("Unable to get the font style from the Family '{0}'", obj.FontFamily), e); }
+                            obj.FontName = font.Name;
+
+                            _inddFonts.Add(obj);
+
+                            obj = null;
+                        }
+
+                        // Only the last font reference is released here; the earlier ones were
+                        // overwritten in the loop.
+                        if (font != null)
+                        {
+                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(font);
+                            font = null;
+                        }
+                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(iLinks);
+                        iLinks = null;
+                    }
+                    catch (Exception e) { Log.ErrorException("Could not load all the styles", e); }
+
+                    Log.Info("Fonts loaded from Application");
+                }
+            }
+            // The shared list itself is returned, so a caller that changes it changes the cache
+            // for everyone.
+            return _inddFonts;
+        }
+
+        #endregion
+    }
+
+    public class InddFont
+    {
+        public string FontFamily { get; set; }
+        public string FontStyle { get; set; }
+        public string FontName { get; set; }
+    }
+}

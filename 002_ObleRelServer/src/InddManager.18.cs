@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using System.IO;
+using System;
+using InDesignServer;
+using System.Runtime.InteropServices;
+using NLog;
+
+namespace ObleRel.Server
+{
+    public static partial class InddManager
+    {
+        /// <summary>
+        /// Merges the referent's styles into the document. With updateReferent, styles from
+        /// fileName are pushed into the referent when any style count differs. With removeUnused,
+        /// paragraph and table styles the document did not have before the merge are deleted
+        /// afterwards. Any failure is logged and rethrown.
+        /// </summary>
+        public static void MergeStyle(Document document, string referentFileName, Application application, bool updateReferent = false, string fileName = null, bool removeUnused = false)
+        {
+            try
+            {
+                if (!File.Exists(referentFileName))
+                {
+                    var message = $"The referent '{referentFileName}' does not exist";
+                    _log.Error(message);
+                    throw new Exception(message);
+                }
+
+                ParagraphStyleGroups paras = document.ParagraphStyleGroups;
+                int parasCount = paras.Count;
+                // Deletes from the highest index down, because deleting at a low index would shift
+                // the later items and skip some of them. COM collections here are 1-based.
+                for (int i = parasCount; i > 0; i--)
+                {
+                    paras[i].Delete();
+                }
+
+                // Releases the collection wrapper right away so the server-side reference is
+                // dropped before the next collection is taken.
+                Marshal.FinalReleaseComObject(paras);
+
+
+                CharacterStyleGroups chars = document.CharacterStyleGroups;
+                int charsCount = chars.Count;
+                for (int i = charsCount; i > 0; i--)
+                {
+                    chars[i].Delete();
+                }
+
+                Marshal.FinalReleaseComObject(chars);
+
+
+                TableStyleGroups tables = document.TableStyleGroups;
+                int tablesCount = tables.Count;
+                for (int i = tablesCount; i > 0; i--)
+                {
+                    tables[i].Delete();
+                }
+
+                Marshal.FinalReleaseComObject(tables);
+
+
+                CellStyleGroups cells = document.CellStyleGroups;
+                int cellsCount = cells.Count;
+                for (int i = cellsCount; i > 0; i--)
+                {
+                    cells[i].Delete();
+                }
+
+                Marshal.FinalReleaseComObject(cells);
+
+
+                var paragraphsStyles = new List<string>();
+                var charactersStyles = new List<string>();
+                var tablesStyles = new List<string>();
+                var cellsStyles = new List<string>();
+                // Style names are recorded before the merge, so that the styles the merge adds can
+                // be told apart from the originals afterwards.
+                if (removeUnused)
+                {
+                    ParagraphStyles paragraphStyles = document.ParagraphStyles;
+                    int paragraphStylesCount = paragraphStyles.Count;
+                    for (int i = 1; i <= paragraphStylesCount; i++)
+                    {
+                        paragraphsStyles.Add(paragraphStyles[i].Name);
+                    }
+
+                    Marshal.FinalReleaseComObject(paragraphStyles);
+
+                    CharacterStyles charStyles = document.CharacterStyles;
+                    int charStylesCount = charStyles.Count;
+                    for (int i = 1; i <= charStylesCount; i++)
+                    {
+                        charactersStyles.Add(charStyles[i].Name);
+                    }
+
+                    Marshal.FinalReleaseComObject(charStyles);
+
+                    TableStyles tabStyles = document.TableStyles;
+                    int tabStylesCount = tabStyles.Count;
+                    for (int i = 1; i <= tabStylesCount; i++)
+                    {
+                        tablesStyles.Add(tabStyles[i].Name);
+                    }
+
+                    Marshal.FinalReleaseComObject(tabStyles);
+
+                    CellStyles cellStyles = document.CellStyles;
+                    int cellStylesCount = cellStyles.Count;
+                    for (int i = 1; i <= cellStylesCount; i++)
+                    {
+                        cellsStyles.Add(cellStyles[i].Name);
+                    }
+
+                    Marshal.FinalReleaseComObject(cellStyles);
+                }
+
+                // After this call the document's counts include the referent's styles, and the
+                // comparison below relies on that.
+                UpdateStyles(application, document, referentFileName, true);
+
+                // The referent is only updated when fileName points to an existing file, because
+                // that file is the source of the imported styles.
+                if (updateReferent && File.Exists(fileName))
+                {
+                    // Opens a copy, so the referent file on disk is changed only through the
+                    // explicit save in Close below.
+                    Document doc = application.Open(referentFileName, idOpenOptions.idOpenCopy);
+                    
+                    // A count mismatch is taken to mean the document holds styles the referent
+                    // lacks. Equal counts with different names are not detected.
+                    if (document.ParagraphStyles.Count != doc.ParagraphStyles.Count
+                                        || document.CharacterStyles.Count != doc.CharacterStyles.Count
+                                        || document.TableStyles.Count != doc.TableStyles.Count
+                                        || document.CellStyles.Count != doc.CellStyles.Count)
+                    {
+                        if (document.ParagraphStyles.Count != doc.ParagraphStyles.Count)
+                        {
+                            // Styles that already exist in the referent keep the referent's
+                            // definition. Only missing names are loaded from fileName.
+                            doc.ImportStyles(idImportFormat.idParagraphStylesFormat, fileName,
+                                idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+                        }
+
+                        if (document.CharacterStyles.Count != doc.CharacterStyles.Count)
+                        {
+                            doc.ImportStyles(idImportFormat.idCharacterStylesFormat, fileName,
+                                idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+                        }
+
+                        if (document.TableStyles.Count != doc.TableStyles.Count)
+                        {
+                            doc.ImportStyles(idImportFormat.idTableStylesFormat, fileName,
+                                idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+                        }
+
+                        if (document.CellStyles.Count != doc.CellStyles.Count)
+                        {
+                            doc.ImportStyles(idImportFormat.idCellStylesFormat, fileName,
+                                idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+                        }
+
+                        // The exported description is regenerated before saving, so the .xml file
+                        // matches the updated referent.
+                        ExtractStyle(doc, Path.ChangeExtension(referentFileName, ".xml"));
+                        doc.Close(idSaveOptions.idYes, referentFileName, Type.Missing, true);
+                    }
+                    else
+                    {
+                        // With no change, the description is written only if it is missing, and
+                        // the copy is closed without saving.
+                        if (!File.Exists(Path.ChangeExtension(referentFileName, ".xml")))
+                        {
+                            ExtractStyle(doc, Path.ChangeExtension(referentFileName, ".xml"));
+                        }
+
+                        doc.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
+                    }
+                    Marshal.FinalReleaseComObject(doc);
+
+                }
+
+                // Only paragraph and table styles are pruned. Character and cell names are
+                // collected but not used here.
+                if (removeUnused)
+                {
+                    ParagraphStyles paragraphStyles = document.ParagraphStyles;
+                    int paragraphStylesCount = paragraphStyles.Count;
+                    for (int i = paragraphStylesCount; i > 0; i--)
+                    {
+                        // Compares names only, so a referent style whose name matches an original
+                        // document style is kept.
+                        if (!paragraphsStyles.Contains(paragraphStyles[i].Name))
+                        {
+                            paragraphStyles[i].Delete();
+                        }
+                    }
+
+                    Marshal.FinalReleaseComObject(paragraphStyles);
+
+
+                    TableStyles tableStyles = document.TableStyles;
+                    int tableStylesCount = tableStyles.Count;
+                    for (int i = tableStylesCount; i > 0; i--)
+                    {
+                        if (!tablesStyles.Contains(tableStyles[i].Name))
+                        {
+                            tableStyles[i].Delete();
+                        }
+                    }
+
+                    Marshal.FinalReleaseComObject(tableStyles);
+
+
+                }
+
+                paragraphsStyles.Clear();
+                paragraphsStyles = null;
+                charactersStyles.Clear();
+                charactersStyles = null;
+                tablesStyles.Clear();
+                tablesStyles = null;
+                cellsStyles.Clear();
+                cellsStyles = null;
+            }
+            catch (Exception ex)
+            {
+                _log.ErrorException("Error while mergin the style", ex);
+                throw;
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using InDesignServer;
+using System.Xml.XPath;
+using System.Xml.Schema;
+using ObleRel.Server.Resources.XtendDynamicObjects;
+using ObleRel.Common.Utility;
+using System.IO.Compression;
+using Jenga.Common; 
+
+namespace ObleRel.Server
+{
+    public static partial class InddManager
+    {
+        /// <summary>
+        /// Compares string forms, so an enum member or a plain integer carrying the engine's
+        /// "nothing set" code both match; ToString throws on null.
+        /// </summary>
+        private static bool IsDefaultProperty(dynamic property)
+        {
+            return property.ToString() == 1851876449.ToString();
+        }
+
+        /// <summary>
+        /// Both loggers are named after this class.
+        /// </summary>
+        private static readonly NLog.Logger Log = NLog.LogManager.GetCurrentClassLogger();
+        private static NLog.Logger _log = NLog.LogManager.GetCurrentClassLogger();
+
+    }
+
+
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using System.Text;
+using NLog;
+using System.Diagnostics;
+using System.Reflection;
+
+namespace ObleRel.Server
+{
+    public static class LibraryTools
+    {
+        /// <summary>
+        /// Dynamic assemblies are skipped because they have no file location to read a file version
+        /// from.
+        /// </summary>
+        public static void GetAssembliesVersion(Logger log)
+        {
+            StringBuilder sb = new StringBuilder();
+            Assembly[] asss = AppDomain.CurrentDomain.GetAssemblies();
+            int count = 0;
+
+            sb.AppendLine("Nb assemblies: {0}");
+            foreach (Assembly ass in asss.OrderBy(l => l.ManifestModule.Name))
+            {
+                if (!ass.IsDynamic)
+                {
+                    sb.AppendLine($"{ass.ManifestModule.Name} ==> {FileVersionInfo.GetVersionInfo(ass.Location).FileVersion} ==> {ass.GetName().Version}");
+                    count++;
+                }
+            }
+
+            // NLog fills the {0} placeholder in the first line with count.
+            log.Info(sb.ToString(), count);
+        }
+    }
+}
