@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using InDesignServer;
+using InDesign;
 using NLog;
 using System.Threading;
 using System.Globalization;
@@ -28,7 +28,7 @@ namespace ObleRel.Server
         private Logger       _log;
         private object       _comObject; 
         private string       _inddConfiguration;
-        private InDesignServer.Application        _application;
+        private InDesign.Application        _application;
         private idMeasurementUnits       _docHorizontalUnits;
         private idMeasurementUnits       _docVerticalUnits;
         private idRulerOrigin            _docRulerOrigine;
@@ -65,7 +65,7 @@ namespace ObleRel.Server
         /// <summary>
         /// Connects lazily on first read, so a failed connection throws from this getter.
         /// </summary>
-        public InDesignServer.Application CurrentApplication
+        public InDesign.Application CurrentApplication
         {
             get
             {
@@ -113,7 +113,7 @@ namespace ObleRel.Server
                 	Type t = Type.GetTypeFromProgID(nameProg);
 					if (t != null)
 					{
-						CurrentApplication = (InDesignServer.Application)Activator.CreateInstance(t);
+						CurrentApplication = (InDesign.Application)Activator.CreateInstance(t);
 					}
                 }
                 else
@@ -121,7 +121,7 @@ namespace ObleRel.Server
                     // Only the moniker path keeps _comObject, so only this object is released by
                     // UnloadApplication.
                     _comObject = Marshal.BindToMoniker(_inddConfiguration);
-                    CurrentApplication = (InDesignServer.Application)_comObject;
+                    CurrentApplication = (InDesign.Application)_comObject;
                 }
             }
             catch (COMException comExc)
@@ -200,10 +200,10 @@ namespace ObleRel.Server
             Document currentDocument;
             if (openCopy)
                 currentDocument = (Document) (((_Application) CurrentApplication).
-                    Open(fileName, idOpenOptions.idOpenCopy));
+                    Open(fileName, true, idOpenOptions.idOpenCopy));
             else
                 currentDocument = (Document)(((_Application)CurrentApplication).
-                    Open(fileName, idOpenOptions.idOpenOriginal));
+                    Open(fileName, true, idOpenOptions.idOpenOriginal));
             return currentDocument;
         }
 

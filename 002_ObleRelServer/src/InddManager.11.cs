@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using InDesignServer;
+using InDesign;
 
 namespace ObleRel.Server
 {

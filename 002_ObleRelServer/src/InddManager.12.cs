@@ -1,5 +1,5 @@
 using ObleRel.Server;
-using InDesignServer;
+using InDesign;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;

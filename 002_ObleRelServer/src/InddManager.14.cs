@@ -1,4 +1,4 @@
-using InDesignServer;
+using InDesign;
 using System;
 using System.Runtime.InteropServices;
 

@@ -4,8 +4,7 @@ namespace ObleRel.Server
     using System.IO.Compression;
     using System.Linq;
     using System.Runtime.InteropServices;
-    using InDesignServer;
-    using ObleRel.Common.Objects.Jobs;
+    using InDesign;
     
     public static partial class InddManager
     {
@@ -26,7 +25,7 @@ namespace ObleRel.Server
             {
                 hex = swatch.Name;
             }
-            else if ((swatch is InDesignServer.Color || swatch is InDesignServer.Tint))
+            else if ((swatch is InDesign.Color || swatch is InDesign.Tint))
             {
                 hex = GetHexaColorFromCMYKorRGB(swatch.ColorValue);
             }

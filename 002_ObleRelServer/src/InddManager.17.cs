@@ -1,5 +1,5 @@
 using System.Text;
-using InDesignServer;
+using InDesign;
 using NLog;
 using System.IO;
 using System.Diagnostics;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System;
-using InDesignServer;
+using InDesign;
 using System.Runtime.InteropServices;
 using NLog;
 
@@ -125,7 +125,7 @@ namespace ObleRel.Server
                 {
                     // Opens a copy, so the referent file on disk is changed only through the
                     // explicit save in Close below.
-                    Document doc = application.Open(referentFileName, idOpenOptions.idOpenCopy);
+                    Document doc = application.Open(referentFileName, true, idOpenOptions.idOpenCopy);
                     
                     // A count mismatch is taken to mean the document holds styles the referent
                     // lacks. Equal counts with different names are not detected.

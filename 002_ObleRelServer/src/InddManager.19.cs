@@ -5,13 +5,14 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Xml;
+using XML = ObleRel.Client.XML;
 
 namespace ObleRel.Server
 {
   public static partial class InddManager
   {
     #region Change Storys Style
-    public static void UpdateStyles(InDesignServer.Application application, InDesignServer.Document document, string referentFileName, bool forceOverride = false)
+    public static void UpdateStyles(InDesign.Application application, InDesign.Document document, string referentFileName, bool forceOverride = false)
     {
       try
       {
@@ -28,17 +29,17 @@ namespace ObleRel.Server
         {
           // Paragraph, character, table and cell styles are imported one after another; the
           // reference file must exist, which is checked above.
-          document.ImportStyles(InDesignServer.idImportFormat.idParagraphStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
-          document.ImportStyles(InDesignServer.idImportFormat.idCharacterStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
-          document.ImportStyles(InDesignServer.idImportFormat.idTableStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
-          document.ImportStyles(InDesignServer.idImportFormat.idCellStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
+          document.ImportStyles(InDesign.idImportFormat.idParagraphStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
+          document.ImportStyles(InDesign.idImportFormat.idCharacterStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
+          document.ImportStyles(InDesign.idImportFormat.idTableStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
+          document.ImportStyles(InDesign.idImportFormat.idCellStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idLoadAllWithOverwrite);
         }
         else
         {
-          document.ImportStyles(InDesignServer.idImportFormat.idParagraphStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
-          document.ImportStyles(InDesignServer.idImportFormat.idCharacterStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
-          document.ImportStyles(InDesignServer.idImportFormat.idTableStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
-          document.ImportStyles(InDesignServer.idImportFormat.idCellStylesFormat, referentFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+          document.ImportStyles(InDesign.idImportFormat.idParagraphStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+          document.ImportStyles(InDesign.idImportFormat.idCharacterStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+          document.ImportStyles(InDesign.idImportFormat.idTableStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+          document.ImportStyles(InDesign.idImportFormat.idCellStylesFormat, referentFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
         }
       }
       catch(Exception ex)
@@ -48,7 +49,7 @@ namespace ObleRel.Server
       }
     }
 
-    public static void ReplaceParagraphStyle(InDesignServer.Document document, string oldName, string newName, XmlNode xmlNode)
+    public static void ReplaceParagraphStyle(InDesign.Document document, string oldName, string newName, XmlNode xmlNode)
     {
       try
       {
@@ -171,9 +172,9 @@ namespace ObleRel.Server
       }
     }
 
-    public static List<InDesignServer.ParagraphStyle> GetParagraphStyles(InDesignServer.Document document, string styleName, bool matchExact = true)
+    public static List<InDesign.ParagraphStyle> GetParagraphStyles(InDesign.Document document, string styleName, bool matchExact = true)
     {
-      var paragraphStyleResult = new List<InDesignServer.ParagraphStyle>();
+      var paragraphStyleResult = new List<InDesign.ParagraphStyle>();
 
       if (string.IsNullOrWhiteSpace(styleName))
       {
@@ -184,7 +185,7 @@ namespace ObleRel.Server
       // COM collections here are indexed from 1, so the loop runs from 1 to Count inclusive.
       for (var i = 1; i <= countP; i++)
       {
-        InDesignServer.ParagraphStyle paragraphStyle = document.ParagraphStyles[i];
+        InDesign.ParagraphStyle paragraphStyle = document.ParagraphStyles[i];
         bool isMatch = false;
         if(matchExact)
         {
@@ -210,10 +211,10 @@ namespace ObleRel.Server
       return paragraphStyleResult;
     }
 
-    public static InDesignServer.ParagraphStyle GetParagraphStyle(InDesignServer.Document document, string styleName)
+    public static InDesign.ParagraphStyle GetParagraphStyle(InDesign.Document document, string styleName)
     {
       var paragraphStyleExacts = InddManager.GetParagraphStyles(document, styleName, true);
-      InDesignServer.ParagraphStyle paragraphStyleResult = null;
+      InDesign.ParagraphStyle paragraphStyleResult = null;
 
       if(paragraphStyleExacts.Count > 0)
       {
@@ -269,7 +270,7 @@ namespace ObleRel.Server
 
     #region Graphic
 
-    public static object GetStrokeStyle(InDesignServer.Document document, string strokeStyleName)
+    public static object GetStrokeStyle(InDesign.Document document, string strokeStyleName)
     {
       if (string.IsNullOrEmpty(strokeStyleName))
       {
@@ -285,9 +286,9 @@ namespace ObleRel.Server
         var currentStrokeStyleName = default(string);
         // Entries that are not StrokeStyle get an empty name, so they can never equal the
         // non-empty name being searched for.
-        if (strokeStyle is InDesignServer.StrokeStyle)
+        if (strokeStyle is InDesign.StrokeStyle)
         {
-          currentStrokeStyleName = (strokeStyle as InDesignServer.StrokeStyle).Name;
+          currentStrokeStyleName = (strokeStyle as InDesign.StrokeStyle).Name;
         }
         else
         {
@@ -314,24 +315,24 @@ namespace ObleRel.Server
 
     #region Table
 
-    public static string GetJustification(InDesignServer.idJustification justification)
+    public static string GetJustification(InDesign.idJustification justification)
     {
       string inDesignResult;
       switch (justification)
       {
-        case InDesignServer.idJustification.idCenterAlign:
-        case InDesignServer.idJustification.idCenterJustified:
+        case InDesign.idJustification.idCenterAlign:
+        case InDesign.idJustification.idCenterJustified:
           inDesignResult = "Center";
           break;
-        case InDesignServer.idJustification.idLeftAlign:
-        case InDesignServer.idJustification.idLeftJustified:
+        case InDesign.idJustification.idLeftAlign:
+        case InDesign.idJustification.idLeftJustified:
           inDesignResult = "Left";
           break;
-        case InDesignServer.idJustification.idRightAlign:
-        case InDesignServer.idJustification.idRightJustified:
+        case InDesign.idJustification.idRightAlign:
+        case InDesign.idJustification.idRightJustified:
           inDesignResult = "Right";
           break;
-        case InDesignServer.idJustification.idFullyJustified:
+        case InDesign.idJustification.idFullyJustified:
           inDesignResult = "Justified";
           break;
         default:
@@ -348,7 +349,7 @@ namespace ObleRel.Server
 
     #region Masters
 
-    public static void InstantiateColor(InDesignServer.Application application, InDesignServer.Document document, string currentFileName, string refrentFileName, List<Tuple<string, string>> colors)
+    public static void InstantiateColor(InDesign.Application application, InDesign.Document document, string currentFileName, string refrentFileName, List<Tuple<string, string>> colors)
     {
       if (colors == null)
       {
@@ -358,7 +359,7 @@ namespace ObleRel.Server
 
       if (colors.Count > 0)
       {
-        InDesignServer.Document tempDocument = null;
+        InDesign.Document tempDocument = null;
 
         try
         {
@@ -367,7 +368,7 @@ namespace ObleRel.Server
           // is never edited directly.
           var tempFileName = string.Format("{0}_temp.indd", currentFileName);
           File.Copy(currentFileName, tempFileName, true);
-          tempDocument = application.Open(tempFileName, InDesignServer.idOpenOptions.idOpenOriginal);
+          tempDocument = application.Open(tempFileName, true, InDesign.idOpenOptions.idOpenOriginal);
 
           foreach (Tuple<string, string> color in colors)
           {
@@ -377,12 +378,12 @@ namespace ObleRel.Server
             {
               //On va importer les styles et remplacer les noms de PS et Swatchs grâce au document temporaire.
               //On met le fichier original en cour de route pour pouvoir les rapatrier
-              tempDocument.ImportStyles(InDesignServer.idImportFormat.idParagraphStylesFormat, currentFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+              tempDocument.ImportStyles(InDesign.idImportFormat.idParagraphStylesFormat, currentFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
               InddManager.ReplaceSwatch(tempDocument, color.Item1, color.Item2);
               InddManager.ReplaceParagraphStyle(tempDocument, color.Item1, color.Item2, null);
 
               //Et on importe les nouveaux styles dans le document principal.
-              document.ImportStyles(InDesignServer.idImportFormat.idParagraphStylesFormat, tempFileName, InDesignServer.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
+              document.ImportStyles(InDesign.idImportFormat.idParagraphStylesFormat, tempFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
             }
           }
         }
@@ -396,7 +397,7 @@ namespace ObleRel.Server
           {
             // Closed with idNo so the rename work stays out of the temp file on disk; the finally
             // block runs even after the empty catch has swallowed an error.
-            tempDocument.Close(InDesignServer.idSaveOptions.idNo, Missing.Value, Missing.Value, false);
+            tempDocument.Close(InDesign.idSaveOptions.idNo, Missing.Value, Missing.Value, false);
             System.Runtime.InteropServices.Marshal.FinalReleaseComObject(tempDocument);
           }
         }

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Messaging;
-using InDesignServer;
+using InDesign;
 using NLog;
+using XML = ObleRel.Client.XML;
 
 namespace ObleRel.Server
 {

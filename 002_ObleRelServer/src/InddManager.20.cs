@@ -1,8 +1,5 @@
 using System;
-using InDesignServer;
-using ObleRel.Server.IO;
-using IXVEZO.Core.App;
-using IXVEZO.Core;
+using InDesign;
 
 namespace ObleRel.Server
 {
@@ -14,9 +11,9 @@ namespace ObleRel.Server
         /// Builds a CFont from a dynamic paragraph or character style. AppliedFont may be a plain
         /// font name or a Font object, and the two are read differently.
         /// </summary>
-        public static Structure.CFont GetFontAttributes(dynamic style)
+        public static Client.Structure.CFont GetFontAttributes(dynamic style)
         {
-			Structure.CFont font = new Structure.CFont();
+			Client.Structure.CFont font = new Client.Structure.CFont();
             // When only a name string comes back there is no Font object, so the style must come
             // from the style's own FontStyle.
             if (style.AppliedFont.GetType().Name.Equals("String"))
@@ -26,7 +23,7 @@ namespace ObleRel.Server
             }
             else
             {
-                InDesignServer.Font fontInfo = style.AppliedFont;
+                InDesign.Font fontInfo = style.AppliedFont;
                 if (fontInfo != null)
                 {
                     font.Name = fontInfo.FontFamily;

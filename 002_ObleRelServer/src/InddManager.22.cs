@@ -4,8 +4,8 @@ using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
 using NLog;
-using InDesignServer;
-using Rectangle = InDesignServer.Rectangle;
+using InDesign;
+using Rectangle = InDesign.Rectangle;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -110,7 +110,7 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToPng(document, item, fileName, exportParameter: exportParameter);
                     }
-                    if ((export & idExport.idIdms) == idExport.idIdms)
+                    if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
                         InddManager.ExportItemToIdms(document, item, fileName);
                     }
@@ -182,7 +182,7 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToPng(document, document, fileName, preset2, exportParameter: exportParameter);
                     }
-                    if ((export & idExport.idIdms) == idExport.idIdms)
+                    if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
                         InddManager.ExportItemToIdms(document, document, fileName);
                     }
@@ -248,7 +248,7 @@ namespace ObleRel.Server
                     preset2.PageWidth = width + margin * 2;
 
                     //Create new Document with preset
-                    var document2 = application.Documents.Add(preset);
+                    var document2 = application.Documents.Add(true, preset);
 
                     //Define margin
                     MarginPreference marginPreference = document2.MarginPreferences;
@@ -314,7 +314,7 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToPng(document2, document2, fileName, exportParameter: exportParameter);
                     }
-                    if ((export & idExport.idIdms) == idExport.idIdms)
+                    if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
                         InddManager.ExportItemToIdms(document2, document2, fileName);
                     }
@@ -380,7 +380,7 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToPng(document, itemToCopy, fileName, exportParameter: exportParameter);
                     }
-                    if ((export & idExport.idIdms) == idExport.idIdms)
+                    if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
                         InddManager.ExportItemToIdms(document, itemToCopy, fileName);
                     }

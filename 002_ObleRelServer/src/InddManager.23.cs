@@ -16,7 +16,7 @@ namespace ObleRel.Server
         /// as PDF and/or JPG according to the export flags, and then page size, margins and content
         /// positions are restored.
         /// </summary>
-        public static void ExportArticleMultiPage(InDesignServer.Document document, string fileName, idExport export = idExport.idPDF | idExport.idJPG, string preset = null, bool isPlain = false, Export exportParameter =null)
+        public static void ExportArticleMultiPage(InDesign.Document document, string fileName, idExport export = idExport.idPDF | idExport.idJPG, string preset = null, bool isPlain = false, Export exportParameter =null)
         {
             var pages = document.Pages;
             if (isPlain == true)
@@ -65,8 +65,8 @@ namespace ObleRel.Server
                 for (int i = 1; i <= pagesCount; i++)
                 {
                     double[] oldPageMargin = GetMargin(document, i, false);
-                    InDesignServer.Page page = pages[(object)i];
-                    var pageItems = page.PageItems;
+                    InDesign.Page page = pages[(object)i];
+                    dynamic pageItems = page.PageItems;
                     if (pageItems.Count > 0)
                     {
                         var oldPage = new ExportMultiPage();
@@ -142,8 +142,8 @@ namespace ObleRel.Server
                     for (int i = 1; i <= pagesCount; i++)
                     {
                         //Export Article Separate Page 
-                        InDesignServer.Page page = pages[(object)i];
-                        var pageItems = page.PageItems;
+                        InDesign.Page page = pages[(object)i];
+                        dynamic pageItems = page.PageItems;
                         string outputFileName = string.Empty;
                         string pageFileName = fileName;
                         // With several pages, each page is written as name_N plus the extension,
@@ -178,7 +178,7 @@ namespace ObleRel.Server
                             {
                                 // The temporary group is only for export and is ungrouped again
                                 // afterwards.
-                                InDesignServer.Group tmpGroup = document.Groups.Add(pageItems);
+                                InDesign.Group tmpGroup = document.Groups.Add(pageItems);
                                 ExportItem(document, tmpGroup, pageFileName, idExport.idJPG, preset, exportParameter: exportParameter); tmpGroup.Ungroup(); Marshal.FinalReleaseComObject(tmpGroup);
                             }
                         }
@@ -211,7 +211,7 @@ namespace ObleRel.Server
                 document.DocumentPreferences.PageHeight = oldPageHeight;
                 foreach (ExportMultiPage temp in oldPageSetting)
                 {
-                    InDesignServer.Page pp = pages[(object)temp.PageNumber];
+                    InDesign.Page pp = pages[(object)temp.PageNumber];
                     pp.MarginPreferences.Top = temp.MarginTop;
                     pp.MarginPreferences.Left = temp.MarginLeft;
                     pp.MarginPreferences.Bottom = temp.MarginBottom;

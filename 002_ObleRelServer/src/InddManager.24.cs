@@ -2,8 +2,7 @@ using NLog;
 using System;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using ObleRel.Server.Helper;
-using InDesignServer;
+using InDesign;
 using NLog.Fluent;
 
 
@@ -17,7 +16,7 @@ namespace ObleRel.Server
 
        
 
-            InDesignServer.Application application = (InDesignServer.Application)document.Parent;
+            InDesign.Application application = (InDesign.Application)document.Parent;
 
 
 
@@ -86,7 +85,7 @@ namespace ObleRel.Server
 
             // The new document is created from the preset by name, so the preset's Name must be
             // set before this call and must match the preset argument.
-            Document document_Export = application.Documents.Add(preset);
+            Document document_Export = application.Documents.Add(true, preset);
             // Units, ruler origin and zero point are copied from the source so bounds and page
             // sizes are read in the same units as the table measurements.
             document_Export.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;
@@ -158,7 +157,7 @@ namespace ObleRel.Server
             {
                 ExportItemToPng(document, textFrame, fileName, exportParameter: exportParameter);
             }
-            if ((idExport.idINDD & export) == idExport.idINDD)
+            if ((idExport.idIDMS & export) == idExport.idIDMS)
             {
                 ExportItemToIdms(document, textFrame, fileName);
             }

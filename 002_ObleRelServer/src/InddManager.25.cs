@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using InDesignServer;
+using InDesign;
+using Color = System.Drawing.Color;
+using Rectangle = System.Drawing.Rectangle;
 using NLog;
-using ObleRel.Applications;
 namespace ObleRel.Server
 {
     public static partial class InddManager

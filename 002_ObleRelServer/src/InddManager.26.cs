@@ -4,7 +4,7 @@ using System.Reflection;
 
 using ObleRel.Server;
 
-using InDesignServer;
+using InDesign;
 
 namespace ObleRel.Server {
 	public static partial class InddManager {

@@ -5,7 +5,8 @@ using NLog;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Text.RegularExpressions;
-using InDesignServer;
+using InDesign;
+using Group = InDesign.Group;
 
 namespace ObleRel.Server
 {

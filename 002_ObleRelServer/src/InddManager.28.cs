@@ -5,12 +5,11 @@ namespace ObleRel.Server
 {
     using System.Configuration;
     using System.Runtime.InteropServices;
-    using InDesignServer;
+    using InDesign;
     using NLog;
 
     public static partial class InddManager
     {
-        private static Logger _log;
 
         public static void CreateOverflowBloc(Document document)
         {

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using InDesignServer;
+using InDesign;
 using NLog;
 
 namespace ObleRel.Server

@@ -1,10 +1,7 @@
-using InDesignServer;
+using InDesign;
 using System.Xml.XPath;
 using System.Xml.Schema;
-using ObleRel.Server.Resources.XtendDynamicObjects;
-using ObleRel.Common.Utility;
 using System.IO.Compression;
-using Jenga.Common; 
 
 namespace ObleRel.Server
 {

@@ -5,9 +5,8 @@ using ObleRel.Server.Structure;
 
 using NLog;
 
-using Com.DynamicRealms;
 
-using InDesignServer;
+using InDesign;
 
 namespace ObleRel.Server
 {

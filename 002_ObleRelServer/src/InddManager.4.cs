@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
-using InDesignServer;
+using InDesign;
 
 namespace ObleRel.Server
 {

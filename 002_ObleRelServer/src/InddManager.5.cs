@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Remoting.Channels;
 using System.Xml.Serialization;
-using InDesignServer;
+using InDesign;
 using NLog;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;

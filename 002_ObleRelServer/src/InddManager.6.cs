@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using InDesignServer;
+using InDesign;
 using NLog;
 using System.Diagnostics;
 

@@ -7,12 +7,12 @@ namespace ObleRel.Server
 {
     public static partial class InddManager
     {
-        public static void SetLinkedTextFrame(InDesignServer.Document document)
+        public static void SetLinkedTextFrame(InDesign.Document document)
         {
             try
             {
                 _log.Info("Linking TextFrame");
-                var previousTextFrame = new List<InDesignServer.TextFrame>();
+                var previousTextFrame = new List<InDesign.TextFrame>();
                 var pages = document.Pages;
                 var pagesNo = pages.Count;
                 // A single page returns early, while a zero-page document runs the loop zero
@@ -26,12 +26,12 @@ namespace ObleRel.Server
                 // InDesign COM collections are 1-based, so the indexes run from 1 to Count.
                 for (int i = 1; i <= pagesNo; ++i)
                 {
-                    InDesignServer.Objects pageItems = pages[i].AllPageItems;
+                    InDesign.Objects pageItems = pages[i].AllPageItems;
                     var count = pageItems.Count;
                     for (var ii = 1; ii <= count; ++ii)
                     {
                         dynamic item = pageItems[ii];
-                        if (!(item is InDesignServer.TextFrame))
+                        if (!(item is InDesign.TextFrame))
                         {
                             Marshal.FinalReleaseComObject(item);
                             continue;
@@ -46,7 +46,7 @@ namespace ObleRel.Server
                         }
                         if (!String.IsNullOrEmpty(ei.PreviousTextFrame) || !String.IsNullOrEmpty(ei.NextTextFrame))
                         {
-                            previousTextFrame.Add((InDesignServer.TextFrame)item);
+                            previousTextFrame.Add((InDesign.TextFrame)item);
                         }
                     }
                     Marshal.FinalReleaseComObject(pageItems);

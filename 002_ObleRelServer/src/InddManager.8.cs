@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
-using IXVEZO.Functions;
 using ObleRel.Client;
-using InDesignServer;
-using ObleRel.Resources.Actions;
+using InDesign;
 using NLog;
 
 // ReSharper disable InconsistentNaming

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using System;
 using System.Runtime.InteropServices;
 using System.Linq;
-using ObleRel.Support;
 using System.Drawing.Imaging;
 using System.Text.RegularExpressions;
 using NLog;
@@ -21,7 +20,7 @@ namespace ObleRel.Server {
 
         #region Methods
 
-        public static Tuple<Int32, String> GetFolio(InDesignServer.Page page) {
+        public static Tuple<Int32, String> GetFolio(InDesign.Page page) {
             Tuple<int, string> folio = null;
             try {
                 // A blank prefix is stored as null, so the prefix-less overload of
@@ -43,13 +42,13 @@ namespace ObleRel.Server {
             _log.Trace("Get folio of an item");
             dynamic page = null;
             Boolean releaseItem;
-            if (item is InDesignServer.HyperlinkTextDestination) {
+            if (item is InDesign.HyperlinkTextDestination) {
                 _log.Trace("GetFolio - item is HyperlinkTextDestination");
                 dynamic textSource = item.DestinationText;
                 page = textSource.Paragraphs[1].ParentTextFrames[1];
                 Marshal.FinalReleaseComObject(textSource);
                 releaseItem = true;
-            } else if (item is InDesignServer.Paragraph) {
+            } else if (item is InDesign.Paragraph) {
                 _log.Trace("GetFolio - item is Paragraph");
                 page = item.ParentTextFrames[1];
                 releaseItem = true;
@@ -60,7 +59,7 @@ namespace ObleRel.Server {
                 page = item;
                 releaseItem = false;
             }
-            InDesignServer.Page page2 = page.ParentPage;
+            InDesign.Page page2 = page.ParentPage;
             if (releaseItem) {
                 Marshal.FinalReleaseComObject(page);
             }
@@ -69,7 +68,7 @@ namespace ObleRel.Server {
             return folio;
         }
 
-        public static Int32 GetPageIndex(InDesignServer.Page page) {
+        public static Int32 GetPageIndex(InDesign.Page page) {
             Int32 index = 1;
             try {
                 index = page.DocumentOffset;
@@ -81,18 +80,18 @@ namespace ObleRel.Server {
             return index;
         }
 
-        public static InDesignServer.Page GetPageFromFolio(InDesignServer.Document document, Int32 folio) {
+        public static InDesign.Page GetPageFromFolio(InDesign.Document document, Int32 folio) {
             return GetPageFromFolio(document, new Tuple<Int32, String>(folio, null));
         }
 
-        public static InDesignServer.Page GetPageFromFolio(InDesignServer.Document document, Tuple<Int32, String> folio) {
-            InDesignServer.Page page = null;
+        public static InDesign.Page GetPageFromFolio(InDesign.Document document, Tuple<Int32, String> folio) {
+            InDesign.Page page = null;
             try {
                 Int32 pagesCount = document.Pages.Count;
                 for (Int32 pageIndex = 1; pageIndex <= pagesCount; pageIndex++) {
                     // Pages is indexed from 1. Pages that do not match are released here, and the
                     // matching one is returned for the caller to release.
-                    InDesignServer.Page pageItem = document.Pages[pageIndex];
+                    InDesign.Page pageItem = document.Pages[pageIndex];
                     Tuple<Int32, String> pageFolio = GetFolio(pageItem);
                     if (pageFolio.Equals(folio)) {
                         page = pageItem;

@@ -1,4 +1,4 @@
-using InDesignServer;
+using InDesign;
 using NLog;
 using System;
 

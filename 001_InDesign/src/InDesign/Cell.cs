@@ -13,7 +13,6 @@ namespace InDesign
     [Guid("2AEDEE08-3B9C-43A1-8D17-E51098755F02")]
     [DefaultMember("Name")]
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Cell
     {

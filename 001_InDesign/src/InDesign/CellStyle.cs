@@ -13,7 +13,7 @@ namespace InDesign
     /// to any other embedded copy that has the same Guid, so the Guid must not change.
     /// DefaultMember names the property tied to DispId 0.
     /// </summary>
-    [ComImport, Guid("95D1FBCF-3ECF-4FE2-B185-57E3A9A37A99"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name")]
+    [ComImport, Guid("95D1FBCF-3ECF-4FE2-B185-57E3A9A37A99"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name")]
     public interface CellStyle
     {
         /// <summary>

@@ -13,7 +13,6 @@ namespace InDesign
     [ComImport]
     [Guid("91C566E3-202F-4F41-8F9C-565FB6AC4225")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface CellStyleGroups : IEnumerable
     {
         /// <summary>

@@ -11,7 +11,6 @@ namespace InDesign
     /// </summary>
     [ComImport]
     [Guid("6612DCBF-9FE0-4D5D-B920-58D733AA9572")]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface CellStyles : IEnumerable
     {

@@ -10,7 +10,6 @@ namespace InDesign
     /// through the dispatch enumerator.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("32123964-F287-47F8-A447-F291E6C4E2C8")]
     public interface Cells : IEnumerable

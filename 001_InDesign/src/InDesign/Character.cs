@@ -8,7 +8,6 @@ namespace InDesign
     /// Single character of a story. Only Duplicate is declared, so other members need late binding.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("EE964064-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Character

@@ -12,7 +12,6 @@ namespace InDesign
     [Guid("496F0BE5-7834-11D2-AAF0-00C04FA37726")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     public interface CharacterStyle
     {
         /// <summary>

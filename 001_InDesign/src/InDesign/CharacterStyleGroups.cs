@@ -12,7 +12,6 @@ namespace InDesign
     [ComImport]
     [Guid("F278F04A-05F9-4DBD-B5C9-EB6BC2901A3D")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface CharacterStyleGroups : IEnumerable
     {
         /// <summary>

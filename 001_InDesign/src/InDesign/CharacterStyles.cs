@@ -12,7 +12,6 @@ namespace InDesign
     [ComImport]
     [Guid("496F0BE6-7834-11D2-AAF0-00C04FA37726")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface CharacterStyles : IEnumerable
     {
         /// <summary>

@@ -9,7 +9,6 @@ namespace InDesign
     /// Characters exposes no Count, so walk it with foreach, which uses the dispatch enumerator.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("EE964076-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Characters : IEnumerable

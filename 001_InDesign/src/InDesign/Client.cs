@@ -8,7 +8,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("7761757A-D3DE-11D1-AAA6-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Rectangle {
         /// <summary>
         /// Both parameters are VARIANTs. An omitted argument is sent as a missing-parameter marker,
@@ -154,7 +153,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("7761757B-D3DE-11D1-AAA6-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Item")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Rectangles : System.Collections.IEnumerable {
         /// <summary>
         /// This Add DispId is the same number used for Add on Sections. Each call dispatches
@@ -186,7 +184,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("3C5D982B-F5F2-40D7-AC27-991D1A532E04")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface ScriptPreference {
         /// <summary>
         /// Setting this changes the interaction level for the whole application, not just for this
@@ -213,7 +210,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("EE96406F-06C6-11D2-AAC9-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Section {
         /// <summary>
         /// A plain bool, marshalled as the automation boolean. Whether PageNumberStart is used when
@@ -284,7 +280,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("EE964070-06C6-11D2-AAC9-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Item")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Sections : System.Collections.IEnumerable {
         /// <summary>
         /// Reference is optional. When omitted, a missing-parameter marker is sent and the
@@ -308,7 +303,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("2407F2DA-4E36-11D1-8047-0060B03C02E4")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Spread {
         /// <summary>
         /// Returned as Objects, a collection interface. Its contents are produced by the
@@ -343,7 +337,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("2407F2DB-4E36-11D1-8047-0060B03C02E4")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Spreads : System.Collections.IEnumerable {
         /// <summary>
         /// Count is read at call time. Items added or removed afterwards are not reflected in a
@@ -371,7 +364,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("A3736540-4F5C-11D2-AB07-00C04FA349C7")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Stories : System.Collections.IEnumerable {
         [global::System.Runtime.InteropServices.DispIdAttribute(1668183141)]
         int Count {
@@ -407,8 +399,9 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("EE96407F-06C6-11D2-AAC9-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Story {
+        XMLElement AssociatedXMLElement { get; }
+
         /// <summary>
         /// Contents is a VARIANT. Writing it replaces the story's whole text in one call, and
         /// reading it may not yield a plain string, so check the type.
@@ -505,7 +498,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("B36EB9CA-8E4B-4A1C-B81A-E8FAE5C6AE65")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface StrokeStyle {
         [global::System.Runtime.InteropServices.DispIdAttribute(0)]
         string Name {
@@ -526,7 +518,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("C7389C0F-88CA-4F14-9F2B-DE5D00EE1AD8")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface StrokeStyles : System.Collections.IEnumerable {
         [global::System.Runtime.InteropServices.DispIdAttribute(1668183141)]
         int Count {
@@ -550,7 +541,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("A3736550-4F5C-11D2-AB07-00C04FA349C7")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Swatches : System.Collections.IEnumerable {
         [global::System.Runtime.InteropServices.DispIdAttribute(1668183141)]
         int Count {
@@ -575,7 +565,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("9CDC7984-8607-455F-818E-8BE6F828DEEC")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Table {
         /// <summary>
         /// Height and Width are VARIANTs. The application accepts a number, or a string with units,
@@ -692,7 +681,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("8A87FD5A-A7A7-4267-8713-9A11A3F7955B")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface TableStyleGroups : System.Collections.IEnumerable {
         [global::System.Runtime.InteropServices.DispIdAttribute(1668183141)]
         int Count {
@@ -712,7 +700,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [global::System.Runtime.InteropServices.GuidAttribute("04FFA073-AECB-43A0-89BF-4263DE37A39E")]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface TableStyles : System.Collections.IEnumerable {
         [global::System.Runtime.InteropServices.DispIdAttribute(1668183141)]
         int Count {

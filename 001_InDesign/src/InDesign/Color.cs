@@ -12,7 +12,6 @@ namespace InDesign
     [Guid("2256FBE8-5584-11D1-804A-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     public interface Color
     {
         /// <summary>

@@ -11,7 +11,6 @@ namespace InDesign
     [ComImport]
     [Guid("2256FBE9-5584-11D1-804A-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface Colors : IEnumerable
     {
         /// <summary>

@@ -11,7 +11,6 @@ namespace InDesign
     /// </summary>
     [ComImport]
     [Guid("1A5E8DB4-3443-11D1-803C-0060B03C02E4")]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
     public interface Document

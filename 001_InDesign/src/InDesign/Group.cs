@@ -14,7 +14,6 @@ namespace InDesign
     /// </summary>
     [ComImport]
     [GuidAttribute("7761758B-D3DE-11D1-AAA6-00C04FA349C7")]
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMemberAttribute("Name")]
     public interface Group
@@ -47,6 +46,8 @@ namespace InDesign
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
+
+        PageItems PageItems { get; }
     }
 }
 

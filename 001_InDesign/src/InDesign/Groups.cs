@@ -14,7 +14,6 @@ namespace InDesign
     /// </summary>
     [ComImport]
     [GuidAttribute("EE964062-06C6-11D2-AAC9-00C04FA349C7")]
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMemberAttribute("Item")]
     public interface Groups : System.Collections.IEnumerable

@@ -11,7 +11,6 @@ namespace InDesign
     /// Single ruler guide. GuideColor and Location are VARIANT-typed, so callers pass whatever form
     /// the application accepts and must cast what they read back.
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [GuidAttribute("EE964079-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]

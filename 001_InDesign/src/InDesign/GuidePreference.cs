@@ -9,7 +9,6 @@ namespace InDesign
     /// <summary>
     /// Guide settings object. No DefaultMember, so it has no default dispatch member.
     /// </summary>
-    [TypeIdentifier]
     [GuidAttribute("EE964069-06C6-11D2-AAC9-00C04FA349C7")]
     [ComImport]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]

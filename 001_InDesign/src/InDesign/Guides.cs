@@ -15,7 +15,6 @@ namespace InDesign
     [GuidAttribute("EE96407A-06C6-11D2-AAC9-00C04FA349C7")]
     [ComImport]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface Guides : System.Collections.IEnumerable
     {
         /// <summary>

@@ -13,7 +13,6 @@ namespace InDesign
     [GuidAttribute("60B35A5A-5069-4FD9-B5BD-E5CFE1E10F99")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [ComImport]
-    [TypeIdentifier]
     public interface JPEGExportPreference
     {
         /// <summary>

@@ -12,7 +12,6 @@ namespace InDesign
     /// </summary>
     [GuidAttribute("1A5E8DB8-3443-11D1-803C-0060B03C02E4")]
     [ComImport]
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMemberAttribute("Name")]
     public interface Layer

@@ -11,7 +11,6 @@ namespace InDesign
     /// <summary>
     /// Layer collection. Read-only here: Count, the indexer and enumeration only.
     /// </summary>
-    [TypeIdentifier]
     [GuidAttribute("1A5E8DB9-3443-11D1-803C-0060B03C02E4")]
     [ComImport]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]

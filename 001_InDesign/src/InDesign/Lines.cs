@@ -13,7 +13,6 @@ namespace InDesign
     /// </summary>
     [GuidAttribute("EE96406A-06C6-11D2-AAC9-00C04FA349C7")]
     [ComImport]
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMemberAttribute("Item")]
     public interface Lines : System.Collections.IEnumerable

@@ -14,7 +14,6 @@ namespace InDesign
     [GuidAttribute("77617589-D3DE-11D1-AAA6-00C04FA349C7")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMemberAttribute("Name")]
-    [TypeIdentifier]
     public interface Link
     {
         /// <summary>

@@ -15,7 +15,6 @@ namespace InDesign
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [GuidAttribute("7761758A-D3DE-11D1-AAA6-00C04FA349C7")]
     [ComImport]
-    [TypeIdentifier]
     public interface Links : System.Collections.IEnumerable
     {
         int Count

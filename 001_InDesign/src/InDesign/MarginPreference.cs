@@ -10,7 +10,6 @@ namespace InDesign
     /// Margins and columns. The four margins and ColumnsPositions are VARIANTs, so the unit
     /// interpretation is left to the application.
     /// </summary>
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [GuidAttribute("EE964073-06C6-11D2-AAC9-00C04FA349C7")]
     [ComImport]

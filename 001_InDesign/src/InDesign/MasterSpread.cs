@@ -13,7 +13,6 @@ namespace InDesign
     [GuidAttribute("C66E87FA-079A-11D2-AA63-00C04F99131A")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [ComImport]
-    [TypeIdentifier]
     [DefaultMemberAttribute("Name")]
     public interface MasterSpread
     {

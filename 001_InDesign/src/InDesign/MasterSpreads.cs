@@ -13,7 +13,6 @@ namespace InDesign
     /// </summary>
     [GuidAttribute("1265ADB6-27FB-11D2-AA6D-00C04F99131A")]
     [ComImport]
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MasterSpreads : System.Collections.IEnumerable
     {

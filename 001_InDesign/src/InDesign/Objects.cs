@@ -11,7 +11,6 @@ namespace InDesign
     /// <summary>
     /// Generic page-item collection. Items come back as IDispatch of unknown concrete type.
     /// </summary>
-    [TypeIdentifier]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
     [GuidAttribute("CF550CEA-6B35-47B3-9149-5819BF3E7F35")]
     [ComImport]

@@ -9,7 +9,6 @@ namespace InDesign {
     /// The indexer returns an untyped IDispatch object, so the caller must cast each item.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("FF49C1CA-AF19-458E-AF21-0C3A797E8F89")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Tables : IEnumerable {

@@ -9,7 +9,6 @@ namespace InDesign {
     /// yield a value other than text or a style object.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("EE96407D-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Text {

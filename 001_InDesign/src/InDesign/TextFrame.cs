@@ -11,7 +11,6 @@ namespace InDesign {
     /// DispId rather than by its position in the interface.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("77617580-D3DE-11D1-AAA6-00C04FA349C7")]
     [DefaultMember("Name")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]

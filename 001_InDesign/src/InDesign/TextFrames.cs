@@ -10,7 +10,6 @@ namespace InDesign {
     /// be reached by enumerating the collection.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("77617581-D3DE-11D1-AAA6-00C04FA349C7")]
     [DefaultMember("Item")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]

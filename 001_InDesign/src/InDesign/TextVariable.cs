@@ -10,7 +10,6 @@ namespace InDesign {
     /// object goes to Name.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("EDD2BE26-7D67-4891-A829-F6D366D4F70D")]
     [DefaultMember("Name")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]

@@ -6,7 +6,6 @@ namespace InDesign {
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("7DB4C304-F694-4BCB-AA87-66E5978A716E")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface TextVariables : IEnumerable {

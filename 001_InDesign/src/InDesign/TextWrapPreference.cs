@@ -5,7 +5,6 @@ namespace InDesign {
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("E76DB095-D513-4E19-9DEC-42DC06B44592")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface TextWrapPreference {

@@ -9,7 +9,6 @@ namespace InDesign {
     /// This interface declares no Count, so its size can only be found by enumerating it.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("EE96407E-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Texts : IEnumerable {

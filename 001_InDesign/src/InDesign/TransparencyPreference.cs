@@ -5,7 +5,6 @@ namespace InDesign {
     
     
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("F42EA18C-CF8B-11D4-8950-00B0D02095DE")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface TransparencyPreference {

@@ -9,7 +9,6 @@ namespace InDesign {
     /// them means one round trip each.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("74DD09E5-8658-4C1B-A418-073ECF955393")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface WatermarkPreference {

@@ -8,7 +8,6 @@ namespace InDesign {
     /// Only removing the tag and walking to child elements is exposed through this interface.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("88E69192-43A2-11D4-BE38-005004B43E1C")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface XMLElement {
@@ -26,5 +25,7 @@ namespace InDesign {
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
+
+        object XMLItems { get; }
     }
 }

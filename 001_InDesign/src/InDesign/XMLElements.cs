@@ -10,7 +10,6 @@ namespace InDesign {
     /// enumerating the whole collection.
     /// </summary>
     [ComImport()]
-    [TypeIdentifier()]
     [Guid("02D7A301-43A3-11D4-BE38-005004B43E1C")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface XMLElements : IEnumerable {

@@ -8,7 +8,6 @@ namespace InDesign {
 	/// reached by its DispId rather than by its position in this declaration. Members can be
 	/// reordered or renamed, but the ids must stay as they are.
 	/// </summary>
-	[TypeIdentifierAttribute()]
 	[GuidAttribute("ABD4CBB2-0CFE-11D1-801D-0060B03C02E4")]
 	[ComImportAttribute()]
 	[InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]

@@ -7,7 +7,6 @@ namespace InDesign {
 	/// idDefault has the same value as idOpenOptions.idDefault, and the values must be kept exactly
 	/// as they are.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idBlendingSpace")]
 	public enum idBlendingSpace {
 		
 		idDefault = 1147563124,

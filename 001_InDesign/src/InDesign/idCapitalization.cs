@@ -7,7 +7,6 @@ namespace InDesign {
 	/// Values are passed through to the application unchanged, so renumbering any of them breaks
 	/// calls.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idCapitalization")]
 	public enum idCapitalization {
 		
 		idNormal = 1852797549,

@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// idRGB and idCMYK share their values with the same-named members in the other colour enums.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idColorSpace")]
 	public enum idColorSpace {
 		
 		idRGB = 1666336578,

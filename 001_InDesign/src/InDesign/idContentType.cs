@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// idTextType has the same value as idExportFormat.idTextType.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idContentType")]
 	public enum idContentType {
 		
 		idUnassigned = 1970168179,

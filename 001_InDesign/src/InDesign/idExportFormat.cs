@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Export format codes. Mixing these up sends the export to the wrong format.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idExportFormat")]
 	public enum idExportFormat {
 		
 		/// <summary>

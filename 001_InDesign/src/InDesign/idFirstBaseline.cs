@@ -7,7 +7,6 @@ namespace InDesign {
 	/// Choice of first-baseline offset for text frames. The values are application codes and must
 	/// not be renumbered.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idFirstBaseline")]
 	public enum idFirstBaseline {
 		
 		idAscentOffset = 1296135023,

@@ -7,7 +7,6 @@ namespace InDesign {
 	/// Decides what happens when an imported style has the same name as an existing one: overwrite
 	/// it, rename it, or skip it.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idGlobalClashResolutionStrategy")]
 	public enum idGlobalClashResolutionStrategy {
 		
 		idLoadAllWithOverwrite = 1279350607,

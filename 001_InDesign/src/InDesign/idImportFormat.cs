@@ -7,7 +7,6 @@ namespace InDesign {
 	/// Selects which kinds of styles an import loads. idTextStylesFormat and
 	/// idTableAndCellStylesFormat each cover more than one style kind.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idImportFormat")]
 	public enum idImportFormat {
 		
 		idCharacterStylesFormat = 1131565940,

@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// JPEG encoding mode, either baseline or progressive.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idJPEGOptionsFormat")]
 	public enum idJPEGOptionsFormat {
 		
 		idBaselineEncoding = 1785751394,

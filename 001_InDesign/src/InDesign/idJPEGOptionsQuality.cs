@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Same values as idPNGQualityEnum; keep the two in step.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idJPEGOptionsQuality")]
 	public enum idJPEGOptionsQuality {
 		
 		idLow = 1701727351,

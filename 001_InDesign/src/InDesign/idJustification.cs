@@ -7,7 +7,6 @@ namespace InDesign {
 	/// idCenterAlign shares its value with idVerticalJustification.idCenterAlign. The binding-side
 	/// options depend on which side the spread binds.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idJustification")]
 	public enum idJustification {
 		
 		idLeftAlign = 1818584692,

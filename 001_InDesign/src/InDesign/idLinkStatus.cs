@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// idNormal shares its value with idCapitalization.idNormal and idPosition.idNormal.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idLinkStatus")]
 	public enum idLinkStatus {
 		
 		idNormal = 1852797549,

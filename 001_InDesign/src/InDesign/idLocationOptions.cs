@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// idUnknown is a separate value, not a default.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idLocationOptions")]
 	public enum idLocationOptions {
 		
 		idBefore = 1650812527,

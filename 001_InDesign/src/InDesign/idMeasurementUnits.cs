@@ -7,7 +7,6 @@ namespace InDesign {
 	/// Units the application accepts. Values are not ordered by size, so never compare them
 	/// numerically.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idMeasurementUnits")]
 	public enum idMeasurementUnits {
 		
 		idPoints = 2054188905,

@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Used by _Application.Open, where idDefault is the default argument.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idOpenOptions")]
 	public enum idOpenOptions {
 		
 		idDefault = 1147563124,

@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Has RGB and gray but no CMYK, unlike idJpegColorSpaceEnum.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idPNGColorSpaceEnum")]
 	public enum idPNGColorSpaceEnum {
 		
 		idRGB = 1666336578,

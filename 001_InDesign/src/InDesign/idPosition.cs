@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// The OT members are separate values from idSuperscript and idSubscript.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idPosition")]
 	public enum idPosition {
 		
 		idNormal = 1852797549,

@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Used by _Application.Quit, where the default is idAsk.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idSaveOptions")]
 	public enum idSaveOptions {
 		
 		idNo = 1852776480,

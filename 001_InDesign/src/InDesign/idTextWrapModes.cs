@@ -7,7 +7,6 @@ namespace InDesign {
 	/// idNone means no text wrap. The other values are wrap modes in their own right, not flags to
 	/// combine.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idTextWrapModes")]
 	public enum idTextWrapModes {
 		
 		idNone = 1852796517,

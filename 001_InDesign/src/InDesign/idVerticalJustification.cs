@@ -6,7 +6,6 @@ namespace InDesign {
 	/// <summary>
 	/// Shares idCenterAlign's value with idJustification.idCenterAlign.
 	/// </summary>
-	[TypeIdentifierAttribute("f4b43528-68ea-4c29-8a18-6fbd8e3c24c4", "InDesign.idVerticalJustification")]
 	public enum idVerticalJustification {
 		
 		idTopAlign = 1953460256,

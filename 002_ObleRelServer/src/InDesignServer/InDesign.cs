@@ -1,4 +1,4 @@
-namespace InDesignServer
+namespace InDesign
 {
     using System;
     using System.CodeDom.Compiler;
@@ -7,34 +7,7 @@ namespace InDesignServer
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    /// <summary>
-    /// TypeIdentifier with ComImport makes this an embedded interop type, matched to the type
-    /// library's interface by this Guid. The Guid must stay exactly as it is, or casts from objects
-    /// the server returns will fail.
-    /// </summary>
-    [ComImport, Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    public interface Objects : IEnumerable
-    {
-        /// <summary>
-        /// Calls go through IDispatch by DispId, not by vtable slot. Member order and names can
-        /// change freely, but each DispId must match the type library's. This Count DispId is the
-        /// same on every collection below.
-        /// </summary>
-        int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
-        /// <summary>
-        /// Returns the item as a bare IDispatch object. Callers cast it to the interface they
-        /// expect.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.PreserveSig), DispId(1115244868)] [return: MarshalAs(UnmanagedType.IDispatch)]
-        object ItemByID([In] int Id);
-        /// <summary>
-        /// DispId 0 is the default-value member. The index is marshalled as a VARIANT, so either an
-        /// int position or a string name can be passed.
-        /// </summary>
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
-    }
-
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("496F0BE0-7834-11D2-AAF0-00C04FA37726"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("496F0BE0-7834-11D2-AAF0-00C04FA37726")]
     public interface PDFExportPreference
     {
         /// <summary>
@@ -56,7 +29,7 @@ namespace InDesignServer
     /// DefaultMember("Name") and the Name DispId of 0 describe the same default-value member. Keep
     /// them in step if either changes.
     /// </summary>
-    [ComImport, Guid("A3736549-4F5C-11D2-AB07-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), TypeIdentifier]
+    [ComImport, Guid("A3736549-4F5C-11D2-AB07-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name")]
     public interface PDFExportPreset
     {
         string Name
@@ -74,7 +47,7 @@ namespace InDesignServer
     /// Shares the Count DispId with the other collections, since dispatch lookups are per object,
     /// not per interface.
     /// </summary>
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("A373654A-4F5C-11D2-AB07-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("A373654A-4F5C-11D2-AB07-00C04FA349C7")]
     public interface PDFExportPresets : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
@@ -86,7 +59,7 @@ namespace InDesignServer
         object FirstItem();
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("08DA1FAA-956A-4321-A60A-ED424D95DA0E")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("08DA1FAA-956A-4321-A60A-ED424D95DA0E")]
     public interface PNGExportPreference
     {
         /// <summary>
@@ -164,7 +137,7 @@ namespace InDesignServer
     /// pointer is cast straight to that type. They must stay matching interop declarations carrying
     /// the right Guids.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("49173ED6-8B86-11D1-8065-0060B03C02E4"), DefaultMember("Name"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("49173ED6-8B86-11D1-8065-0060B03C02E4"), DefaultMember("Name")]
     public interface Page
     {
         MarginPreference MarginPreferences { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1768779888)] [return: MarshalAs(UnmanagedType.Interface)] get; }
@@ -180,14 +153,14 @@ namespace InDesignServer
         Guides Guides { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1734960243)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [ComImport, TypeIdentifier, Guid("D7D2C131-D321-11D1-AAA2-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("D7D2C131-D321-11D1-AAA2-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PageItems : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, TypeIdentifier, Guid("49173ED7-8B86-11D1-8065-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("49173ED7-8B86-11D1-8065-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Pages : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
@@ -200,7 +173,7 @@ namespace InDesignServer
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, TypeIdentifier, Guid("EE96407B-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("EE96407B-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Paragraph
     {
         /// <summary>
@@ -221,7 +194,7 @@ namespace InDesignServer
     /// <summary>
     /// Shares the default-member pattern: DispId 0 is Name, matching DefaultMember.
     /// </summary>
-    [ComImport, Guid("496F0BE1-7834-11D2-AAF0-00C04FA37726"), DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport, Guid("496F0BE1-7834-11D2-AAF0-00C04FA37726"), DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ParagraphStyle
     {
         /// <summary>
@@ -241,21 +214,21 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("736A624E-CA83-46C8-A626-4F6DD4CCFBE0"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("736A624E-CA83-46C8-A626-4F6DD4CCFBE0")]
     public interface ParagraphStyleGroups : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, TypeIdentifier, Guid("496F0BE2-7834-11D2-AAF0-00C04FA37726"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("496F0BE2-7834-11D2-AAF0-00C04FA37726"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ParagraphStyles : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407C-06C6-11D2-AAC9-00C04FA349C7"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407C-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Paragraphs : IEnumerable
     {
         /// <summary>
@@ -265,7 +238,7 @@ namespace InDesignServer
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, Guid("DA059773-68F3-4D85-AE97-5590A3821E34"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("DA059773-68F3-4D85-AE97-5590A3821E34"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PreflightOption
     {
         /// <summary>
@@ -283,7 +256,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, Guid("FED458F5-51C2-4046-B14F-924967F8ABE0"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport, Guid("FED458F5-51C2-4046-B14F-924967F8ABE0"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PreflightProcess
     {
         /// <summary>
@@ -293,9 +266,10 @@ namespace InDesignServer
         [MethodImpl(MethodImplOptions.PreserveSig), DispId(1349670736)]
         bool WaitForProcess([In, Optional, MarshalAs(UnmanagedType.Struct)] object WaitTime);
         string ProcessResults { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1349546578)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        object TargetObject { get; }
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("9DF9D22D-42BD-44B5-ADCC-C42FD947E769")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("9DF9D22D-42BD-44B5-ADCC-C42FD947E769")]
     public interface PreflightProcesses : IEnumerable
     {
         /// <summary>
@@ -308,7 +282,7 @@ namespace InDesignServer
         object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("6A61125E-F75F-4B40-A987-846C18D82DB4"), DefaultMember("Name"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("6A61125E-F75F-4B40-A987-846C18D82DB4"), DefaultMember("Name")]
     public interface PreflightProfile
     {
         /// <summary>
@@ -336,7 +310,7 @@ namespace InDesignServer
         }
     }
 
-    [ComImport, Guid("D70FBB1B-B7E4-4ED8-982E-DBA0FCA64E22"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("D70FBB1B-B7E4-4ED8-982E-DBA0FCA64E22"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PreflightProfiles : IEnumerable
     {
         int Count { [MethodImpl(MethodImplOptions.PreserveSig), DispId(1668183141)] get; }

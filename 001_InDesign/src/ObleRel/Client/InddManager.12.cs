@@ -8,9 +8,8 @@ namespace ObleRel.Client
     /// <summary>
     /// Static helpers that walk InDesign documents through COM, where collections are 1-based.
     /// </summary>
-    public static class InddManager
+    public static partial class InddManager
     {
-        private static Logger _log;
 
         /// <summary>
         /// Chooses the typed overload at run time; any other type is only logged as a warning.

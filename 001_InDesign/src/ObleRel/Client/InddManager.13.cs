@@ -1,10 +1,7 @@
-using ObleRel.Client.InDesignControl.PageItem;
 using System;
 using NLog;
 using InDesign;
 using System.Runtime.InteropServices;
-using ObleRel.Client.InDesignControl;
-using ObleRel.Client.InDesignControl.Pages;
 
 namespace ObleRel.Client
 {

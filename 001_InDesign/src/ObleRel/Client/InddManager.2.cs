@@ -5,7 +5,6 @@ namespace ObleRel.Client
     using System.Runtime.Remoting;
     using InDesign;
     using NLog;
-    using XML = ObleRel.XML;
     using System.Linq;
     using System.Runtime.InteropServices;
 
@@ -278,7 +277,7 @@ namespace ObleRel.Client
         public static double MagnetArticleToRow(double position, double[] rowPositions,
             XML.VerticalAlignment verticalAlignment)
         {
-            if (verticalAlignment == XML.VerticalAlignment.NONE)
+            if (verticalAlignment == XML.VerticalAlignment.None)
                 return position;
             // Unlike the column snap, fewer than two rows always leave the position unchanged,
             // whatever the alignment.

@@ -3,21 +3,10 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using InDesign;
 using NLog;
-using Action = InDesign.Action;
 using CharacterStyle = InDesign.CharacterStyle;
-using Cursor = InDesign.Cursor;
-using Footnote = InDesign.Footnote;
-using Image = InDesign.Image;
-using Index = InDesign.Index;
-using ListBox = InDesign.ListBox;
 using Paragraph = InDesign.Paragraph;
 using ParagraphStyle = InDesign.ParagraphStyle;
-using Picture = InDesign.Picture;
-using ProgressBar = InDesign.ProgressBar;
-using Script = InDesign.Script;
-using Style = InDesign.Style;
 using Table = InDesign.Table;
-using TOCStyle = InDesign.TOCStyle;
 
 namespace ObleRel.Client
 {
@@ -163,7 +152,7 @@ namespace ObleRel.Client
                 ExportItemToPng(document, f, fileName, null, exportParameter);
             }
 
-            if ((export & idExport.idIDMs) == idExport.idIDMs)
+            if ((export & idExport.idIDMS) == idExport.idIDMS)
             {
                 ExportItemToIdms(document, f, fileName);
             }

@@ -8,7 +8,7 @@ using InDesign;
 
 namespace ObleRel.Client
 {
-	public static class InddManager
+	public static partial class InddManager
 	{
 		private static void FitTextFrameVerticlallyForTable(TextFrame textFrame)
 		{

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using ObleRel.Client.Annotations;
+using JetBrains.Annotations;
 using InDesign;
 
 namespace ObleRel.Client

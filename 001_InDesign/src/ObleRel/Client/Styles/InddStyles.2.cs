@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 
 using NLog;
-using InDesign_API;
 
 namespace ObleRel.Client.Styles
 {

@@ -1,7 +1,4 @@
 namespace ObleRel.Client.Styles {
-    using ObleRel.Client.Exceptions;
-    using ObleRel.Client.Managers;
-    using ObleRel.Client.UserInterface;
     using NLog;
 
     public static partial class InddStyles {
