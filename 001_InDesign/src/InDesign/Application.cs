@@ -94,9 +94,9 @@ namespace InDesign
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("FAE990CC-6FD8-49DF-AD85-BE48D28CCD72")]
     public interface Font
     {
-        string Name { get; }
         string FontFamily { get; }
         string FontStyleName { get; }
+        string Name { get; }
     }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("897AB622-106D-41F3-B664-98D2E5C94385")]

@@ -17,6 +17,17 @@ namespace InDesign
     public interface Cell
     {
         /// <summary>
+        /// Tables holds tables nested inside this cell, not the table that contains it.
+        /// </summary>
+        Tables Tables
+        {
+            [MethodImpl(MethodImplOptions.PreserveSig)]
+            [DispId(1415736435)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
         /// Insets are typed object because the value crosses as a VARIANT. The application can take
         /// either a number or a string that carries a unit. Callers must cast what comes back
         /// rather than assume a double.
@@ -487,17 +498,6 @@ namespace InDesign
         {
             [MethodImpl(MethodImplOptions.PreserveSig)]
             [DispId(1885434483)]
-            [return: MarshalAs(UnmanagedType.Interface)]
-            get;
-        }
-
-        /// <summary>
-        /// Tables holds tables nested inside this cell, not the table that contains it.
-        /// </summary>
-        Tables Tables
-        {
-            [MethodImpl(MethodImplOptions.PreserveSig)]
-            [DispId(1415736435)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }

@@ -15,15 +15,6 @@ namespace InDesign
     public interface CellStyles : IEnumerable
     {
         /// <summary>
-        /// Creates a cell style in this collection and returns it as a typed interface rather than
-        /// a bare dispatch object.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.PreserveSig)]
-        [DispId(1668441452)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        CellStyle Add();
-
-        /// <summary>
         /// Same DispId as Count on every collection here, so the application resolves it per
         /// object.
         /// </summary>
@@ -36,5 +27,14 @@ namespace InDesign
         /// </summary>
         [DispId(0)]
         object this[[In][MarshalAs(UnmanagedType.Struct)] object Index] { [MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+
+        /// <summary>
+        /// Creates a cell style in this collection and returns it as a typed interface rather than
+        /// a bare dispatch object.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig)]
+        [DispId(1668441452)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        CellStyle Add();
     }
 }

@@ -400,8 +400,6 @@ namespace InDesign {
     [global::System.Runtime.InteropServices.GuidAttribute("EE96407F-06C6-11D2-AAC9-00C04FA349C7")]
     [global::System.Reflection.DefaultMemberAttribute("Name")]
     public interface Story {
-        XMLElement AssociatedXMLElement { get; }
-
         /// <summary>
         /// Contents is a VARIANT. Writing it replaces the story's whole text in one call, and
         /// reading it may not yield a plain string, so check the type.
@@ -431,6 +429,33 @@ namespace InDesign {
         }
         
         /// <summary>
+        /// The same DispId is used for Table.Id. This value is the key accepted by
+        /// Stories.ItemByID.
+        /// </summary>
+        [global::System.Runtime.InteropServices.DispIdAttribute(1229201440)]
+        int Id {
+            [global::System.Runtime.InteropServices.DispIdAttribute(1229201440)]
+            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            get;
+        }
+        
+        [global::System.Runtime.InteropServices.DispIdAttribute(1953263219)]
+        Lines Lines {
+            [global::System.Runtime.InteropServices.DispIdAttribute(1953263219)]
+            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+        
+        [global::System.Runtime.InteropServices.DispIdAttribute(1415736435)]
+        Tables Tables {
+            [global::System.Runtime.InteropServices.DispIdAttribute(1415736435)]
+            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+        
+        /// <summary>
         /// Returned as a VARIANT, so the value may be an array of frame objects. Element types must
         /// be checked before casting.
         /// </summary>
@@ -439,17 +464,6 @@ namespace InDesign {
             [global::System.Runtime.InteropServices.DispIdAttribute(1937007475)]
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
             [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Struct)]
-            get;
-        }
-        
-        /// <summary>
-        /// The same DispId is used for Table.Id. This value is the key accepted by
-        /// Stories.ItemByID.
-        /// </summary>
-        [global::System.Runtime.InteropServices.DispIdAttribute(1229201440)]
-        int Id {
-            [global::System.Runtime.InteropServices.DispIdAttribute(1229201440)]
-            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
             get;
         }
         
@@ -473,21 +487,7 @@ namespace InDesign {
             get;
         }
         
-        [global::System.Runtime.InteropServices.DispIdAttribute(1953263219)]
-        Lines Lines {
-            [global::System.Runtime.InteropServices.DispIdAttribute(1953263219)]
-            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-            [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
-            get;
-        }
-        
-        [global::System.Runtime.InteropServices.DispIdAttribute(1415736435)]
-        Tables Tables {
-            [global::System.Runtime.InteropServices.DispIdAttribute(1415736435)]
-            [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
-            [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
-            get;
-        }
+        XMLElement AssociatedXMLElement { get; }
     }
     
     /// <summary>

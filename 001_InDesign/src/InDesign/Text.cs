@@ -26,6 +26,17 @@ namespace InDesign {
         }
         
         /// <summary>
+        /// Returns the Characters collection, whose interface is declared elsewhere in this
+        /// library.
+        /// </summary>
+        Characters Characters {
+            [DispId(1667789427)]
+            [MethodImpl(MethodImplOptions.PreserveSig)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
         /// Typed as object so that either a style reference or other values the application accepts
         /// can be assigned. Reads must be cast.
         /// </summary>
@@ -39,17 +50,6 @@ namespace InDesign {
             [param: In()]
             [param: MarshalAs(UnmanagedType.Struct)]
             set;
-        }
-        
-        /// <summary>
-        /// Returns the Characters collection, whose interface is declared elsewhere in this
-        /// library.
-        /// </summary>
-        Characters Characters {
-            [DispId(1667789427)]
-            [MethodImpl(MethodImplOptions.PreserveSig)]
-            [return: MarshalAs(UnmanagedType.Interface)]
-            get;
         }
     }
 }

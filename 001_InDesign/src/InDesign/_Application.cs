@@ -34,17 +34,6 @@ namespace InDesign {
 		}
 		
 		/// <summary>
-		/// Script preferences hold settings such as the user interaction level, which takes values
-		/// from idUserInteractionLevels.
-		/// </summary>
-		[DispIdAttribute(1884513138)]
-		ScriptPreference ScriptPreferences {
-			[MethodImplAttribute(MethodImplOptions.PreserveSig)]
-			[return: MarshalAsAttribute(UnmanagedType.Interface)]
-			get;
-		}
-		
-		/// <summary>
 		/// Application-wide PNG export settings; they use the idPNG enums declared alongside.
 		/// </summary>
 		[DispIdAttribute(1886416464)]
@@ -96,13 +85,6 @@ namespace InDesign {
 			get;
 		}
 		
-		[DispIdAttribute(1181635699)]
-		Fonts Fonts {
-			[MethodImplAttribute(MethodImplOptions.PreserveSig)]
-			[return: MarshalAsAttribute(UnmanagedType.Interface)]
-			get;
-		}
-		
 		/// <summary>
 		/// Returns a VARIANT, so callers must cast the result to the type they expect. With the
 		/// defaults, the document opens in a visible window using idDefault.
@@ -126,5 +108,23 @@ namespace InDesign {
 		[DispIdAttribute(1903520116)]
 		[MethodImplAttribute(MethodImplOptions.PreserveSig)]
 		void Quit([In] idSaveOptions Saving = InDesign.idSaveOptions.idAsk);
+		
+		/// <summary>
+		/// Script preferences hold settings such as the user interaction level, which takes values
+		/// from idUserInteractionLevels.
+		/// </summary>
+		[DispIdAttribute(1884513138)]
+		ScriptPreference ScriptPreferences {
+			[MethodImplAttribute(MethodImplOptions.PreserveSig)]
+			[return: MarshalAsAttribute(UnmanagedType.Interface)]
+			get;
+		}
+		
+		[DispIdAttribute(1181635699)]
+		Fonts Fonts {
+			[MethodImplAttribute(MethodImplOptions.PreserveSig)]
+			[return: MarshalAsAttribute(UnmanagedType.Interface)]
+			get;
+		}
 	}
 }

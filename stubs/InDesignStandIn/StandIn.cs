@@ -1,0 +1,269 @@
+// Stand-in for the desktop publishing application (desktop and server edition). The application
+// is a host program that can't be had here, and Mono has no COM, so each of its objects is the
+// transparent proxy of a StandIn. An object keeps its property values; a property of an interface
+// type reads a child object of that type, made on first read; a collection holds a 1-based list
+// that Add appends to, that the indexer reads by position or name and that foreach walks; other
+// methods are recorded and answer a default or a new object of their return type. Late-bound
+// (dynamic) calls are answered by name, ignoring case, as the application's IDispatch does. Casts
+// and `is` answer by interface name, since each assembly embeds its own copy of the interop types.
+// It computes nothing that the libraries compute.
+namespace InDesignStandIn
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Dynamic;
+    using System.Linq;
+    using System.Linq.Expressions;
+    using System.Reflection;
+    using System.Runtime.Remoting;
+    using System.Runtime.Remoting.Messaging;
+    using System.Runtime.Remoting.Proxies;
+
+    public class StandIn : RealProxy, IRemotingTypeInfo
+    {
+        private readonly Type _kind;
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private StandIn _owner;
+        private StandIn _holder;
+
+        /// <summary>The items of a collection, in order (position 1 is Items[0]).</summary>
+        public readonly List<object> Items = new List<object>();
+
+        /// <summary>Every method called on this object, with its arguments, in order.</summary>
+        public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
+
+        private StandIn(Type kind) : base(kind)
+        {
+            _kind = kind;
+        }
+
+        /// <summary>A new object of the named interface, such as "Application".</summary>
+        public static dynamic Create(string kind)
+        {
+            return new StandIn(typeof(InDesign.Document).Assembly.GetType("InDesign." + kind, true)).GetTransparentProxy();
+        }
+
+        /// <summary>The StandIn behind an object of the stand-in.</summary>
+        public static StandIn Of(object o)
+        {
+            return RemotingServices.IsTransparentProxy(o) ? RemotingServices.GetRealProxy(o) as StandIn : null;
+        }
+
+        public static bool IsStandIn(object o)
+        {
+            return Of(o) != null;
+        }
+
+        /// <summary>Appends an item to a collection, as the application does when it makes one.</summary>
+        public static object Put(object collection, object item)
+        {
+            var list = Of(collection);
+            list.Items.Add(item);
+            Of(item)._holder = list;
+            return item;
+        }
+
+        /// <summary>The calls of that name made on an object, one argument list each.</summary>
+        public static List<object[]> CallsOf(object o, string name)
+        {
+            return Of(o).Calls.Where(c => c.Key == name).Select(c => c.Value).ToList();
+        }
+
+        public string TypeName
+        {
+            get { return _kind.FullName; }
+            set { }
+        }
+
+        public bool CanCastTo(Type type, object o)
+        {
+            return type.IsAssignableFrom(_kind) || type == typeof(IDynamicMetaObjectProvider)
+                   || _kind.Name == type.Name || _kind.GetInterfaces().Any(i => i.Name == type.Name && i.Namespace == type.Namespace);
+        }
+
+        private bool IsCollection
+        {
+            get { return typeof(IEnumerable).IsAssignableFrom(_kind); }
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var method = (MethodInfo)call.MethodBase;
+            try
+            {
+                object result;
+                if (method.Name == "GetMetaObject")
+                    result = new Meta((Expression)call.Args[0], GetTransparentProxy());
+                else if (method.Name.StartsWith("get_"))
+                    result = call.ArgCount == 0 ? Get(method.Name.Substring(4), method.ReturnType) : Index(call.Args[0]);
+                else if (method.Name.StartsWith("set_"))
+                    result = Set(method.Name.Substring(4), call.Args[0]);
+                else
+                    result = Call(method.Name, call.Args, method.ReturnType);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+            catch (Exception e)
+            {
+                return new ReturnMessage(e, call);
+            }
+        }
+
+        private object Get(string name, Type type)
+        {
+            object value;
+            if (IsCollection && name == "Count")
+                return Items.Count;
+            if (_values.TryGetValue(name, out value))
+                return value;
+            if (name == "Parent" && (_holder ?? this)._owner != null)
+                return (_holder ?? this)._owner.GetTransparentProxy();
+            if (type.IsInterface && type != typeof(IEnumerable))
+            {
+                var child = new StandIn(type) { _owner = this };
+                return _values[name] = child.GetTransparentProxy();
+            }
+            if (type == typeof(string))
+                return "";
+            return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+        }
+
+        private object Set(string name, object value)
+        {
+            _values[name] = value;
+            return null;
+        }
+
+        private object Index(object index)
+        {
+            if (index is string)
+            {
+                var item = Items.FirstOrDefault(i => Equals(Of(i).Get("Name", typeof(string)), index));
+                if (item == null)
+                    throw new ArgumentException("No item named " + index);
+                return item;
+            }
+            var position = Convert.ToInt32(index);
+            return Items[position < 0 ? Items.Count + position : position - 1];
+        }
+
+        private object Call(string name, object[] args, Type returnType)
+        {
+            Calls.Add(new KeyValuePair<string, object[]>(name, args));
+            switch (name)
+            {
+                case "GetEnumerator":
+                    return Items.ToList().GetEnumerator();
+                case "ItemByID":
+                    return Items.FirstOrDefault(i => Equals(Convert.ToString(Of(i).Get("Id", typeof(int))), Convert.ToString(args[0])));
+                case "ItemByName":
+                case "Item":
+                    return Index(args[0]);
+                case "Delete":
+                case "Remove":
+                    if (_holder != null)
+                        _holder.Items.Remove(GetTransparentProxy());
+                    return null;
+                case "Add":
+                    var item = new StandIn(returnType.IsInterface ? returnType : Kind(ItemKindName())) { _holder = this };
+                    Items.Add(item.GetTransparentProxy());
+                    return item.GetTransparentProxy();
+                case "Open":
+                    var document = Of(Of(Get("Documents", Kind("Documents"))).Call("Add", new object[0], Kind("Document")));
+                    document._values["FullName"] = args[0];
+                    document._values["Name"] = System.IO.Path.GetFileName(Convert.ToString(args[0]));
+                    return document.GetTransparentProxy();
+            }
+            return returnType.IsInterface ? new StandIn(returnType) { _owner = this }.GetTransparentProxy() : Get("", returnType);
+        }
+
+        private string ItemKindName()
+        {
+            var name = _kind.Name;
+            return name.EndsWith("ies") ? name.Substring(0, name.Length - 3) + "y" : name.TrimEnd('s');
+        }
+
+        private Type Kind(string name)
+        {
+            return _kind.Assembly.GetType(_kind.Namespace + "." + name) ?? typeof(InDesign.Document).Assembly.GetType("InDesign." + name, true);
+        }
+
+        private IEnumerable<Type> Interfaces
+        {
+            get { return new[] { _kind }.Concat(_kind.GetInterfaces()); }
+        }
+
+        public static object DynamicGet(object o, string name)
+        {
+            var standIn = Of(o);
+            var property = standIn.Interfaces.SelectMany(t => t.GetProperties()).FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+            return standIn.Get(property?.Name ?? name, property?.PropertyType ?? typeof(object));
+        }
+
+        public static object DynamicSet(object o, string name, object value)
+        {
+            Of(o).Set(name, value);
+            return value;
+        }
+
+        public static object DynamicCall(object o, string name, object[] args)
+        {
+            var standIn = Of(o);
+            var method = standIn.Interfaces.SelectMany(t => t.GetMethods()).FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
+            return standIn.Call(method?.Name ?? name, args, method?.ReturnType ?? typeof(object));
+        }
+
+        public static object DynamicIndex(object o, object index)
+        {
+            return Of(o).Index(index);
+        }
+
+        /// <summary>Binds late-bound calls on an object of the stand-in to the methods above.</summary>
+        private class Meta : DynamicMetaObject
+        {
+            public Meta(Expression expression, object value) : base(expression, BindingRestrictions.Empty, value)
+            {
+            }
+
+            private DynamicMetaObject Bind(string method, Type type, params Expression[] args)
+            {
+                var self = Expression.Convert(Expression, typeof(object));
+                var restriction = BindingRestrictions.GetExpressionRestriction(Expression.Call(typeof(StandIn).GetMethod("IsStandIn"), self));
+                Expression call = Expression.Call(typeof(StandIn).GetMethod(method), new Expression[] { self }.Concat(args));
+                return new DynamicMetaObject(type == typeof(void) ? (Expression)Expression.Block(call, Expression.Empty()) : Expression.Convert(call, type), restriction);
+            }
+
+            private static Expression Boxed(DynamicMetaObject value)
+            {
+                return Expression.Convert(value.Expression, typeof(object));
+            }
+
+            public override DynamicMetaObject BindGetMember(GetMemberBinder binder)
+            {
+                return Bind("DynamicGet", binder.ReturnType, Expression.Constant(binder.Name));
+            }
+
+            public override DynamicMetaObject BindSetMember(SetMemberBinder binder, DynamicMetaObject value)
+            {
+                return Bind("DynamicSet", binder.ReturnType, Expression.Constant(binder.Name), Boxed(value));
+            }
+
+            public override DynamicMetaObject BindInvokeMember(InvokeMemberBinder binder, DynamicMetaObject[] args)
+            {
+                return Bind("DynamicCall", binder.ReturnType, Expression.Constant(binder.Name), Expression.NewArrayInit(typeof(object), args.Select(Boxed)));
+            }
+
+            public override DynamicMetaObject BindGetIndex(GetIndexBinder binder, DynamicMetaObject[] indexes)
+            {
+                return Bind("DynamicIndex", binder.ReturnType, Boxed(indexes[0]));
+            }
+
+            public override DynamicMetaObject BindConvert(ConvertBinder binder)
+            {
+                var restriction = BindingRestrictions.GetExpressionRestriction(Expression.Call(typeof(StandIn).GetMethod("IsStandIn"), Expression.Convert(Expression, typeof(object))));
+                return new DynamicMetaObject(Expression.Convert(Expression, binder.Type), restriction);
+            }
+        }
+    }
+}
