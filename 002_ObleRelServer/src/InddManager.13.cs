@@ -26,8 +26,8 @@ namespace ObleRel.Server
                 tv.VariableOptions.Contents = value;
                 // Releases the COM wrappers so the server does not keep references to the document
                 // objects after each call.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(tv);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(tvs);
+                Marshal.FinalReleaseComObject(tv);
+                Marshal.FinalReleaseComObject(tvs);
             }
         }
 
@@ -180,8 +180,8 @@ namespace ObleRel.Server
                         }
                         color.ColorValue = value;
                     }
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(color);
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(colors);
+                    Marshal.FinalReleaseComObject(color);
+                    Marshal.FinalReleaseComObject(colors);
                 }
             }
             catch (Exception ex)

@@ -51,12 +51,12 @@ namespace ObleRel.Server
                     _log.Trace("Swatch '{0}' has been replaced by '{1}'", oldColorName, newColorName);
                     // Each COM wrapper is released as soon as it is no longer needed, so the
                     // server does not keep references to the document's swatches.
-                    newSwatches.ForEach(s => System.Runtime.InteropServices.Marshal.FinalReleaseComObject(s));
+                    newSwatches.ForEach(s => Marshal.FinalReleaseComObject(s));
                     newSwatches.Clear();
                     newSwatches = null;
                 }
 
-                oldSwatches.ForEach(s => System.Runtime.InteropServices.Marshal.FinalReleaseComObject(s));
+                oldSwatches.ForEach(s => Marshal.FinalReleaseComObject(s));
                 oldSwatches.Clear();
                 oldSwatches = null;
             }
@@ -104,7 +104,7 @@ namespace ObleRel.Server
                 {
                     // Swatches that do not match are released at once; only the returned ones stay
                     // alive, and the caller must release them.
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(swatch);
+                    Marshal.FinalReleaseComObject(swatch);
                 }
             }
 

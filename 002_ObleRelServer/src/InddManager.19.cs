@@ -99,12 +99,12 @@ namespace ObleRel.Server
 
           // Styles found here are only read by name or passed to Delete, so each COM reference is
           // released inside the loop rather than held until the end.
-          paragraphStylesNew.ForEach(p => System.Runtime.InteropServices.Marshal.FinalReleaseComObject(p));
+          paragraphStylesNew.ForEach(p => Marshal.FinalReleaseComObject(p));
           paragraphStylesNew.Clear();
           paragraphStylesNew = null;
         }
 
-        paragraphStyles.ForEach(p => System.Runtime.InteropServices.Marshal.FinalReleaseComObject(p));
+        paragraphStyles.ForEach(p => Marshal.FinalReleaseComObject(p));
         paragraphStyles.Clear();
         paragraphStyles = null;
       }
@@ -205,7 +205,7 @@ namespace ObleRel.Server
 
         // Styles that do not match are released at once; the ones returned belong to the caller,
         // who must release them.
-        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(paragraphStyle);
+        Marshal.FinalReleaseComObject(paragraphStyle);
       }
 
       return paragraphStyleResult;
@@ -302,11 +302,11 @@ namespace ObleRel.Server
           return strokeStyle;
         }
 
-        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(strokeStyle);
+        Marshal.FinalReleaseComObject(strokeStyle);
         strokeStyle = null;
       }
 
-      System.Runtime.InteropServices.Marshal.FinalReleaseComObject(strokeStyles);
+      Marshal.FinalReleaseComObject(strokeStyles);
 
       return null;
     }
@@ -398,7 +398,7 @@ namespace ObleRel.Server
             // Closed with idNo so the rename work stays out of the temp file on disk; the finally
             // block runs even after the empty catch has swallowed an error.
             tempDocument.Close(InDesign.idSaveOptions.idNo, Missing.Value, Missing.Value, false);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(tempDocument);
+            Marshal.FinalReleaseComObject(tempDocument);
           }
         }
       }

@@ -28,10 +28,10 @@ namespace ObleRel.Server
                 UpdateLink(link);
                 // Each link proxy is released at once so the COM references on the server do not
                 // build up over documents with many links.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(link);
+                Marshal.FinalReleaseComObject(link);
             }
 
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(links);
+            Marshal.FinalReleaseComObject(links);
         }
 
         /// <summary>
@@ -105,10 +105,10 @@ namespace ObleRel.Server
             {
                 Link link = links[i];
                 UpdateLink(link, oldLink, newLink);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(link);
+                Marshal.FinalReleaseComObject(link);
             }
 
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(links);
+            Marshal.FinalReleaseComObject(links);
         }
 
         /// <summary>
@@ -254,8 +254,8 @@ namespace ObleRel.Server
 
             // The preference objects are released only after every property has been written back;
             // releasing them earlier would break the restore writes.
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(originalJpegSettings);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(originalTransparencySettings);
+            Marshal.FinalReleaseComObject(originalJpegSettings);
+            Marshal.FinalReleaseComObject(originalTransparencySettings);
             Log.Trace("ExportItemToJpg - Export done");
         }
 
@@ -343,7 +343,7 @@ namespace ObleRel.Server
             originalPngSettings.PNGExportRange = tmpPngExportRange;
             originalPngSettings.PNGQuality = tmpPngQuality;
             originalPngSettings.PNGColorSpace = tmpPngColorSpace;
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(originalPngSettings);
+            Marshal.FinalReleaseComObject(originalPngSettings);
             Log.Trace("ExportItemToPng - Export done");
         }
 
@@ -404,8 +404,8 @@ namespace ObleRel.Server
                 catch (Exception ex)
                 {
                     Log.ErrorException("No preset found", ex);
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdfExportPreset);
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdfExportPrefs);
+                    Marshal.FinalReleaseComObject(pdfExportPreset);
+                    Marshal.FinalReleaseComObject(pdfExportPrefs);
                     return;
                 }
 
@@ -443,9 +443,9 @@ namespace ObleRel.Server
             }
 
             Log.Trace("ExportItemToPdf - Export done");
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(activePreset);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdfExportPreset);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdfExportPrefs);
+            Marshal.FinalReleaseComObject(activePreset);
+            Marshal.FinalReleaseComObject(pdfExportPreset);
+            Marshal.FinalReleaseComObject(pdfExportPrefs);
         }
 
         /// <summary>

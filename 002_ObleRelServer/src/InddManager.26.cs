@@ -40,7 +40,7 @@ namespace ObleRel.Server {
 						preflightProcess = currentProcess;
 						break;
 					}
-					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(currentProcess);
+					Marshal.FinalReleaseComObject(currentProcess);
 				}
 
 				string processeResult;
@@ -56,8 +56,8 @@ namespace ObleRel.Server {
 				}
 
 
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProcess);
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProcesses);
+				Marshal.FinalReleaseComObject(preflightProcess);
+				Marshal.FinalReleaseComObject(preflightProcesses);
 				// Surrounding CR/LF is trimmed before the comparison, so "None\r\n" also counts as
 				// no problems.
 				if (processeResult.Trim(new char[] { '\r', '\n' }).Equals("None")) {
@@ -90,9 +90,9 @@ namespace ObleRel.Server {
 						preflightProfile = currentProfile;
 						break;
 					}
-					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(currentProfile);
+					Marshal.FinalReleaseComObject(currentProfile);
 				}
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfiles);
+				Marshal.FinalReleaseComObject(preflightProfiles);
 			} catch (Exception ex) {
 				_log.WarnException("Unable to get the preflight profile", ex);
 			}
@@ -111,9 +111,9 @@ namespace ObleRel.Server {
 					preflightProfile = currentProfile;
 					break;
 				}
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(currentProfile);
+				Marshal.FinalReleaseComObject(currentProfile);
 			}
-			System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfiles);
+			Marshal.FinalReleaseComObject(preflightProfiles);
 
 			// An existing profile is updated in place from the file and the temporary loaded copy
 			// is deleted, so only one profile keeps the name.
@@ -129,7 +129,7 @@ namespace ObleRel.Server {
 				preflightProfile.Name = profileName;
 			}
 
-			System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfile);
+			Marshal.FinalReleaseComObject(preflightProfile);
 
 		}
 
@@ -144,14 +144,14 @@ namespace ObleRel.Server {
 					// missing folder.
 					IO.CreateDirectoryFromPathFile(profilePath);
 					preflightProfile.Save(profilePath);
-					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfile);
+					Marshal.FinalReleaseComObject(preflightProfile);
 					// This early return leaves the collection unreleased; only the not-found path
 					// releases it.
 					return;
 				}
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfile);
+				Marshal.FinalReleaseComObject(preflightProfile);
 			}
-			System.Runtime.InteropServices.Marshal.FinalReleaseComObject(preflightProfiles);
+			Marshal.FinalReleaseComObject(preflightProfiles);
 			_log.Warn("Unable to export the profile {0} as it not found", profileName);
 		}
 		public static bool CompareGeometricBounds(object[] first, object[] second) {

@@ -22,6 +22,17 @@ namespace InDesignStandIn
 
     public class StandIn : RealProxy, IRemotingTypeInfo
     {
+        /// <summary>
+        /// VARIANT members for which the application hands back an object of its own even before
+        /// anything is put there.
+        /// </summary>
+        private static readonly HashSet<string> ObjectVariants = new HashSet<string> { "VariableOptions" };
+
+        /// <summary>The kind of an object that no interface describes.</summary>
+        public interface IPlainObject
+        {
+        }
+
         private readonly Type _kind;
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private StandIn _owner;
@@ -117,8 +128,19 @@ namespace InDesignStandIn
                 return Items.Count;
             if (_values.TryGetValue(name, out value))
                 return value;
+            if (name == "DocumentOffset" && _holder != null)
+                return _holder.Position(this);
+            if (name == "AppliedSection" && _holder != null && _holder._owner != null)
+            {
+                var offset = _holder.Position(this);
+                return Of(_holder._owner.Get("Sections", Kind("Sections"))).Items.LastOrDefault(i => (int)DynamicGet(DynamicGet(i, "PageStart"), "DocumentOffset") <= offset);
+            }
+            if (name == "PageNumberStart" && _holder != null && _holder.Position(this) == 0)
+                return Of(_holder._owner.Get("DocumentPreferences", Kind("DocumentPreference"))).Get("StartPageNumber", typeof(int));
             if (name == "Parent" && (_holder ?? this)._owner != null)
                 return (_holder ?? this)._owner.GetTransparentProxy();
+            if (type == typeof(object) && ObjectVariants.Contains(name))
+                type = typeof(IPlainObject);
             if (type.IsInterface && type != typeof(IEnumerable))
             {
                 var child = new StandIn(type) { _owner = this };
@@ -163,19 +185,46 @@ namespace InDesignStandIn
                 case "Delete":
                 case "Remove":
                     if (_holder != null)
-                        _holder.Items.Remove(GetTransparentProxy());
+                        _holder.Items.RemoveAt(_holder.Position(this));
                     return null;
                 case "Add":
-                    var item = new StandIn(returnType.IsInterface ? returnType : Kind(ItemKindName())) { _holder = this };
-                    Items.Add(item.GetTransparentProxy());
-                    return item.GetTransparentProxy();
+                    return Add(args, returnType.IsInterface ? returnType : Kind(ItemKindName()));
                 case "Open":
-                    var document = Of(Of(Get("Documents", Kind("Documents"))).Call("Add", new object[0], Kind("Document")));
+                    var document = Of(Of(Get("Documents", Kind("Documents"))).Add(new object[0], Kind("Document")));
                     document._values["FullName"] = args[0];
                     document._values["Name"] = System.IO.Path.GetFileName(Convert.ToString(args[0]));
                     return document.GetTransparentProxy();
+                case "Equals":
+                    return ReferenceEquals(GetTransparentProxy(), args[0]);
+                case "GetHashCode":
+                    return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+                case "ToString":
+                    return _kind.Name;
             }
             return returnType.IsInterface ? new StandIn(returnType) { _owner = this }.GetTransparentProxy() : Get("", returnType);
+        }
+
+        private int Position(StandIn item)
+        {
+            return Items.FindIndex(i => Of(i) == item);
+        }
+
+        /// <summary>
+        /// Appends a new item. As in the application, a new document has one page and one section
+        /// that starts there, and a new section starts at the page given, else at the last page.
+        /// </summary>
+        private object Add(object[] args, Type kind)
+        {
+            var item = new StandIn(kind) { _holder = this };
+            Items.Add(item.GetTransparentProxy());
+            if (kind.Name == "Document")
+            {
+                Of(item.Get("DocumentPreferences", item.Kind("DocumentPreference"))).Set("StartPageNumber", 1);
+                Of(item.Get("Sections", item.Kind("Sections"))).Add(new[] { Of(item.Get("Pages", item.Kind("Pages"))).Add(args, item.Kind("Page")) }, item.Kind("Section"));
+            }
+            if (_kind.Name == "Sections")
+                item.Set("PageStart", args.FirstOrDefault(IsStandIn) ?? Of(_owner.Get("Pages", Kind("Pages"))).Items.LastOrDefault());
+            return item.GetTransparentProxy();
         }
 
         private string ItemKindName()

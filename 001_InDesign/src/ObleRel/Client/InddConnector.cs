@@ -145,8 +145,10 @@ namespace ObleRel.Client
 				}
 			}
 
-			// The CurrentApplication getter loads a new instance when none is set.
-			CurrentApplication.ScriptPreferences.UserInteractionLevel = _appUserInteract;
+			// Only an application still set gets its interaction level back; reading
+			// CurrentApplication here would load a new one (as the finalizer did after an unload).
+			if (IsApplicationSet)
+				CurrentApplication.ScriptPreferences.UserInteractionLevel = _appUserInteract;
 			CurrentApplication = null;
 			if (_comObject != null)
 			{

@@ -65,10 +65,10 @@ namespace ObleRel.Client
                         // overwritten in the loop.
                         if (font != null)
                         {
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(font);
+                            Marshal.FinalReleaseComObject(font);
                             font = null;
                         }
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(iLinks);
+                        Marshal.FinalReleaseComObject(iLinks);
                         iLinks = null;
                     }
                     catch (Exception e) { Log.ErrorException("Could not load all the styles", e); }

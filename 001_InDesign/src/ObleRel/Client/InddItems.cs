@@ -56,7 +56,7 @@ namespace ObleRel.Client
         /// </summary>
         public void RemoveItem(InddItem inddItem)
         {
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(inddItem.ItemPtr);
+            Marshal.FinalReleaseComObject(inddItem.ItemPtr);
             ListItems.Remove(inddItem);
         }
 
@@ -64,7 +64,7 @@ namespace ObleRel.Client
         {
             inddItems.ForEach(item =>
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(item.ItemPtr);
+                Marshal.FinalReleaseComObject(item.ItemPtr);
                 ListItems.Remove(item);
             });
         }
@@ -272,7 +272,7 @@ namespace ObleRel.Client
 
         public void Clear()
         {
-            ListItems.ForEach(i => System.Runtime.InteropServices.Marshal.FinalReleaseComObject(i.ItemPtr));
+            ListItems.ForEach(i => Marshal.FinalReleaseComObject(i.ItemPtr));
             ListItems.Clear();
         }
 

@@ -81,14 +81,14 @@ namespace ObleRel.Client
                         }
 
                         // Do a final release
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(stop);
+                        Marshal.FinalReleaseComObject(stop);
                     }
 
                     // Do a final release
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(existingGradient);
+                    Marshal.FinalReleaseComObject(existingGradient);
                     // These releases are skipped when an exception is thrown, leaving the gradient
                     // and collection references to the garbage collector.
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(gradients);
+                    Marshal.FinalReleaseComObject(gradients);
                 }
             }
             catch (Exception ex)

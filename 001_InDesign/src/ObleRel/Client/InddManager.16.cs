@@ -45,7 +45,7 @@ namespace ObleRel.Client
                     }
                 }
                 // Releases the stops collection only after every stop has been read.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_with13);
+                Marshal.FinalReleaseComObject(_with13);
             }
             else
             {

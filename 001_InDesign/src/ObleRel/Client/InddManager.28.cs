@@ -64,11 +64,11 @@ namespace ObleRel.Client
                             rec.StrokeWeight = 5;
                             // Each COM reference is released inside the loop so proxies do not
                             // pile up across many stories.
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(rec);
+                            Marshal.FinalReleaseComObject(rec);
                         }
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(tf);
+                        Marshal.FinalReleaseComObject(tf);
                     }
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(story);
+                    Marshal.FinalReleaseComObject(story);
                 }
             }
             catch (Exception ex)

@@ -43,7 +43,7 @@ namespace ObleRel.Client
                     pageItems[i].Label = string.Empty;
                 }
 
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pageItems);
+                Marshal.FinalReleaseComObject(pageItems);
 
                 // SE LIMPIAN LAS PROPIEDADES OCULTAS DE LAS HISTORIAS.
                 dynamic stories = document.Stories;
@@ -54,11 +54,11 @@ namespace ObleRel.Client
                     stories[i].Label = string.Empty;
                 }
 
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(stories);
+                Marshal.FinalReleaseComObject(stories);
 
                 // Pages is released last because it was read first and is not used by the later
                 // loops.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pages);
+                Marshal.FinalReleaseComObject(pages);
             }
             catch (Exception exception)
             {
@@ -116,13 +116,13 @@ namespace ObleRel.Client
 
                     // Release each item's proxy inside the loop so COM references do not pile up
                     // over large spreads.
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pageItem);
+                    Marshal.FinalReleaseComObject(pageItem);
                 }
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pageItems);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(spread);
+                Marshal.FinalReleaseComObject(pageItems);
+                Marshal.FinalReleaseComObject(spread);
             }
 
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(spreads);
+            Marshal.FinalReleaseComObject(spreads);
         }
 
         /// <summary>
