@@ -43,7 +43,7 @@ namespace ObleRel.Server
         public static string Indent(string log)
         {
             var environmentStackTrace = Environment.StackTrace;
-            var separator = new[] { "\r\n" };
+            var separator = new[] { Environment.NewLine };
             var split = environmentStackTrace.Split(separator, StringSplitOptions.None);
             var indentPosition = split.Length;
             StackTrace trace = new StackTrace();

@@ -37,7 +37,7 @@ namespace ObleRel.Client
         public static String Indent(String log)
         {
             var strace = Environment.StackTrace;
-            var lines = strace.Split(new string[]{"\r\n"}, StringSplitOptions.None);
+            var lines = strace.Split(new string[]{Environment.NewLine}, StringSplitOptions.None);
 
             var nbline = lines.Length;
 
