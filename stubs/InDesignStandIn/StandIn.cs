@@ -113,6 +113,9 @@ namespace InDesignStandIn
                     result = Set(method.Name.Substring(4), call.Args[0]);
                 else
                     result = Call(method.Name, call.Args, method.ReturnType);
+                var type = method.ReturnType;
+                if (result != null && type.IsValueType && type != typeof(void) && !type.IsInstanceOfType(result))
+                    result = type.IsEnum ? Enum.ToObject(type, Convert.ToInt64(result)) : Convert.ChangeType(result, type);
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
             catch (Exception e)
