@@ -35,7 +35,7 @@ namespace ObleRel.Example
         /// <summary>Hands the application to the connector, as the calling program does.</summary>
         private static object Connect(object connector)
         {
-            connector.GetType().GetProperty("CurrentApplication").SetValue(connector, (object)StandIn.Create("Application"));
+            connector.GetType().GetProperty("CurrentApplication").SetValue(connector, (object)StandIn.Create("Application", connector.GetType().Assembly));
             return connector;
         }
 

@@ -49,10 +49,20 @@ namespace InDesignStandIn
             _kind = kind;
         }
 
-        /// <summary>A new object of the named interface, such as "Application".</summary>
-        public static dynamic Create(string kind)
+        /// <summary>
+        /// A new object of the named interface, such as "Application", as the given assembly
+        /// declares it (the interop assembly by default). Objects made from it take their kinds
+        /// from the same assembly, so a library's own enum values come back to it.
+        /// </summary>
+        public static dynamic Create(string kind, Assembly assembly = null)
         {
-            return new StandIn(typeof(InDesign.Document).Assembly.GetType("InDesign." + kind, true)).GetTransparentProxy();
+            return new StandIn(typeof(InDesign.Document).Assembly.GetType("InDesign." + kind, true)).New(kind, assembly);
+        }
+
+        /// <summary>A new object of the named interface, of the same assembly as this one.</summary>
+        public object New(string kind, Assembly assembly = null)
+        {
+            return new StandIn(assembly?.GetType("InDesign." + kind) ?? Kind(kind)).GetTransparentProxy();
         }
 
         /// <summary>The StandIn behind an object of the stand-in.</summary>
@@ -113,15 +123,20 @@ namespace InDesignStandIn
                     result = Set(method.Name.Substring(4), call.Args[0]);
                 else
                     result = Call(method.Name, call.Args, method.ReturnType);
-                var type = method.ReturnType;
-                if (result != null && type.IsValueType && type != typeof(void) && !type.IsInstanceOfType(result))
-                    result = type.IsEnum ? Enum.ToObject(type, Convert.ToInt64(result)) : Convert.ChangeType(result, type);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+                return new ReturnMessage(As(method.ReturnType, result), null, 0, call.LogicalCallContext, call);
             }
             catch (Exception e)
             {
                 return new ReturnMessage(e, call);
             }
+        }
+
+        /// <summary>A number or enum value in the type the member declares, as a VARIANT is converted.</summary>
+        private static object As(Type type, object value)
+        {
+            if (value == null || !type.IsValueType || type == typeof(void) || type.IsInstanceOfType(value))
+                return value;
+            return type.IsEnum ? Enum.ToObject(type, Convert.ToInt64(value)) : Convert.ChangeType(value, type);
         }
 
         private object Get(string name, Type type)
@@ -250,7 +265,7 @@ namespace InDesignStandIn
         {
             var standIn = Of(o);
             var property = standIn.Interfaces.SelectMany(t => t.GetProperties()).FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
-            return standIn.Get(property?.Name ?? name, property?.PropertyType ?? typeof(object));
+            return As(property?.PropertyType ?? typeof(object), standIn.Get(property?.Name ?? name, property?.PropertyType ?? typeof(object)));
         }
 
         public static object DynamicSet(object o, string name, object value)

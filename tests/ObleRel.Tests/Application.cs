@@ -15,7 +15,7 @@ namespace ObleRel.Tests
         public static dynamic Connector(string library)
         {
             object connector = library == "client" ? (object)new Client.InddConnector(null, null) : new Server.InddConnector(null, null);
-            connector.GetType().GetProperty("CurrentApplication").SetValue(connector, (object)StandIn.Create("Application"));
+            connector.GetType().GetProperty("CurrentApplication").SetValue(connector, (object)StandIn.Create("Application", connector.GetType().Assembly));
             return connector;
         }
 
@@ -27,7 +27,7 @@ namespace ObleRel.Tests
         /// <summary>Appends a new object of the named kind to a collection.</summary>
         public static dynamic Put(dynamic collection, string kind)
         {
-            return StandIn.Put(collection, StandIn.Create(kind));
+            return StandIn.Put(collection, StandIn.Of(collection).New(kind));
         }
 
         public static object[] LastCall(object o, string name)

@@ -53,13 +53,20 @@ namespace ObleRel.Tests
             LogManager.Configuration = null;
         }
 
-        /// <summary>Answers each request with its content type and body.</summary>
-        private static string Listen(int requests)
+        /// <summary>A local address that no one listens on.</summary>
+        private static string FreeUrl()
         {
             var socket = new TcpListener(IPAddress.Loopback, 0);
             socket.Start();
             var url = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port + "/";
             socket.Stop();
+            return url;
+        }
+
+        /// <summary>Answers each request with its content type and body.</summary>
+        private static string Listen(int requests)
+        {
+            var url = FreeUrl();
             var listener = new HttpListener();
             listener.Prefixes.Add(url);
             listener.Start();
@@ -105,7 +112,7 @@ namespace ObleRel.Tests
 
             Exception failure = null;
             var failed = new ManualResetEvent(false);
-            Server.HttpSocket.PostAsync(url, form, s => { failure = s.Exception; failed.Set(); });
+            Server.HttpSocket.PostAsync(FreeUrl(), form, s => { failure = s.Exception; failed.Set(); });
             Assert.True(failed.WaitOne(20000));
             Assert.IsType<WebException>(failure);
             File.Delete(file);
