@@ -212,6 +212,17 @@ namespace InDesignStandIn
                     document._values["FullName"] = args[0];
                     document._values["Name"] = System.IO.Path.GetFileName(Convert.ToString(args[0]));
                     return document.GetTransparentProxy();
+                // A page moved to a spread leaves its own, and a spread left with no page goes.
+                case "Move":
+                    var target = Of(args.LastOrDefault(IsStandIn));
+                    if (_holder == null || target == null)
+                        break;
+                    var from = _holder;
+                    from.Items.RemoveAt(from.Position(this));
+                    StandIn.Put(target.Get("Pages", Kind("Pages")), GetTransparentProxy());
+                    if (from.Items.Count == 0 && from._owner?._holder != null)
+                        from._owner._holder.Items.RemoveAt(from._owner._holder.Position(from._owner));
+                    return GetTransparentProxy();
                 case "Equals":
                     return ReferenceEquals(GetTransparentProxy(), args[0]);
                 case "GetHashCode":
@@ -253,7 +264,12 @@ namespace InDesignStandIn
 
         private Type Kind(string name)
         {
-            return _kind.Assembly.GetType(_kind.Namespace + "." + name) ?? typeof(InDesign.Document).Assembly.GetType("InDesign." + name, true);
+            return KindOrNull(name) ?? typeof(InDesign.Document).Assembly.GetType("InDesign." + name, true);
+        }
+
+        private Type KindOrNull(string name)
+        {
+            return _kind.Assembly.GetType(_kind.Namespace + "." + name) ?? typeof(InDesign.Document).Assembly.GetType("InDesign." + name);
         }
 
         private IEnumerable<Type> Interfaces
@@ -265,7 +281,10 @@ namespace InDesignStandIn
         {
             var standIn = Of(o);
             var property = standIn.Interfaces.SelectMany(t => t.GetProperties()).FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
-            return As(property?.PropertyType ?? typeof(object), standIn.Get(property?.Name ?? name, property?.PropertyType ?? typeof(object)));
+            // A member that no interface here declares, named like a collection (Pages, Guides),
+            // reads a collection of that kind, as the application's own objects have them.
+            var type = property?.PropertyType ?? (name.EndsWith("s") ? standIn.KindOrNull(name) : null) ?? typeof(object);
+            return As(type, standIn.Get(property?.Name ?? name, type));
         }
 
         public static object DynamicSet(object o, string name, object value)
