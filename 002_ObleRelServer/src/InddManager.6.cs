@@ -123,7 +123,7 @@ namespace ObleRel.Server
                         {
                             _log.Debug($"Linked item has Label {nextTextFrame.Label}");
                             textFrameInformation = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(nextTextFrame.Label));
-                            textFrameInformation.PreviousTextFrame = item.Id.ToString();
+                            textFrameInformation.PreviousTextFrame = nextFrameId;
                             nextTextFrame.Label = SetJsonString(JsonHelper.JsonSerializer(textFrameInformation));
                             Marshal.FinalReleaseComObject(nextTextFrame);
                         }

@@ -161,7 +161,7 @@ namespace InDesignStandIn
                 type = typeof(IPlainObject);
             if (type.IsInterface && type != typeof(IEnumerable))
             {
-                var child = new StandIn(type) { _owner = this };
+                var child = new StandIn(KindOrNull(type.Name) ?? type) { _owner = this };
                 return _values[name] = child.GetTransparentProxy();
             }
             if (type == typeof(string))
@@ -200,8 +200,13 @@ namespace InDesignStandIn
                 case "ItemByName":
                 case "Item":
                     return Index(args[0]);
+                case "FirstItem":
+                    return Items.First();
+                case "LastItem":
+                    return Items.Last();
                 case "Delete":
                 case "Remove":
+                case "Untag":
                     if (_holder != null)
                         _holder.Items.RemoveAt(_holder.Position(this));
                     return null;
@@ -272,9 +277,17 @@ namespace InDesignStandIn
             return _kind.Assembly.GetType(_kind.Namespace + "." + name) ?? typeof(InDesign.Document).Assembly.GetType("InDesign." + name);
         }
 
+        /// <summary>
+        /// The interfaces this object answers to: its kind, then the whole interop declaration of
+        /// the same name, since an embedded copy holds only the members its library calls.
+        /// </summary>
         private IEnumerable<Type> Interfaces
         {
-            get { return new[] { _kind }.Concat(_kind.GetInterfaces()); }
+            get
+            {
+                var whole = typeof(InDesign.Document).Assembly.GetType("InDesign." + _kind.Name);
+                return new[] { _kind, whole }.Where(t => t != null).SelectMany(t => new[] { t }.Concat(t.GetInterfaces()));
+            }
         }
 
         public static object DynamicGet(object o, string name)
