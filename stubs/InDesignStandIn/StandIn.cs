@@ -144,8 +144,11 @@ namespace InDesignStandIn
             object value;
             if (IsCollection && name == "Count")
                 return Items.Count;
+            // A value a test stands in with for the application's own computation (such as
+            // whether a story overflows) is computed on each read; an array comes back as the
+            // application hands arrays back, an array of VARIANTs.
             if (_values.TryGetValue(name, out value))
-                return value;
+                return value is Func<object> ? ((Func<object>)value)() : value is Array && !(value is object[]) ? ((Array)value).Cast<object>().ToArray() : value;
             if (name == "DocumentOffset" && _holder != null)
                 return _holder.Position(this);
             if (name == "AppliedSection" && _holder != null && _holder._owner != null)
@@ -220,7 +223,7 @@ namespace InDesignStandIn
                 // A page moved to a spread leaves its own, and a spread left with no page goes.
                 case "Move":
                     var target = Of(args.LastOrDefault(IsStandIn));
-                    if (_holder == null || target == null)
+                    if (_kind.Name != "Page" || _holder == null || target == null)
                         break;
                     var from = _holder;
                     from.Items.RemoveAt(from.Position(this));
@@ -232,6 +235,8 @@ namespace InDesignStandIn
                     return ReferenceEquals(GetTransparentProxy(), args[0]);
                 case "GetHashCode":
                     return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+                case "GetType":
+                    return GetTransparentProxy().GetType();
                 case "ToString":
                     return _kind.Name;
             }
