@@ -44,6 +44,12 @@ namespace InDesignStandIn
         /// <summary>Every method called on this object, with its arguments, in order.</summary>
         public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
 
+        /// <summary>
+        /// Answers that a test gives, by method name, for work of the application's own that the
+        /// stand-in does not do (reading a file, importing styles).
+        /// </summary>
+        public readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
+
         private StandIn(Type kind) : base(kind)
         {
             _kind = kind;
@@ -194,6 +200,9 @@ namespace InDesignStandIn
         private object Call(string name, object[] args, Type returnType)
         {
             Calls.Add(new KeyValuePair<string, object[]>(name, args));
+            Func<object[], object> answer;
+            if (Answers.TryGetValue(name, out answer))
+                return answer(args);
             switch (name)
             {
                 case "GetEnumerator":
@@ -215,8 +224,13 @@ namespace InDesignStandIn
                     return null;
                 case "Add":
                     return Add(args, returnType.IsInterface ? returnType : Kind(ItemKindName()));
+                // Opening reads the file into a new document; a document already open is handed back.
                 case "Open":
-                    var document = Of(Of(Get("Documents", Kind("Documents"))).Add(new object[0], Kind("Document")));
+                    var documents = Of(Get("Documents", Kind("Documents")));
+                    var open = documents.Items.FirstOrDefault(d => Equals(Of(d).Get("FullName", typeof(string)), args[0]));
+                    if (open != null)
+                        return open;
+                    var document = Of(documents.Add(new object[0], Kind("Document")));
                     document._values["FullName"] = args[0];
                     document._values["Name"] = System.IO.Path.GetFileName(Convert.ToString(args[0]));
                     return document.GetTransparentProxy();
