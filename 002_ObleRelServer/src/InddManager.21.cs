@@ -133,7 +133,7 @@ namespace ObleRel.Server
                 string path = link.FilePath.ToString();
                 if (path.Contains(oldLink, true, true))
                 {
-                    path = path.Replace(oldLink, newLink, true, true);
+                    path = path.Replace(oldLink, newLink, true, false);
                     // Link.Parent is the placed graphic and its Parent is the frame holding it, so
                     // Place puts the new file into that same frame instead of calling Relink on
                     // the link.

@@ -219,6 +219,7 @@ namespace InDesignStandIn
                 case "Delete":
                 case "Remove":
                 case "Untag":
+                case "Unlink":
                     if (_holder != null)
                         _holder.Items.RemoveAt(_holder.Position(this));
                     return null;

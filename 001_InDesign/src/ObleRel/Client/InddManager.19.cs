@@ -89,7 +89,7 @@ namespace ObleRel.Client
                     // framework. The match is a substring one, so an oldName of "Cover1" turns
                     // "StoryContent.Cover1" into "StoryContent.USA.Cover1" when newName is
                     // "USA.Cover1".
-                    string answerStyleName = styleName.Replace(oldName, newName, true, true);
+                    string answerStyleName = styleName.Replace(oldName, newName, true, false);
 
                     List<ParagraphStyle> answerStyles = GetParagraphStyles(document, answerStyleName, true);
 
@@ -162,7 +162,7 @@ namespace ObleRel.Client
 
                 foreach (string styleName in styles)
                 {
-                    string answerStyleName = styleName.Replace(oldName, newName, true, true);
+                    string answerStyleName = styleName.Replace(oldName, newName, true, false);
 
                     // A rename in the XML only happens if the target style already exists on some
                     // node of this type. When it is missing, the style is only logged and left as
