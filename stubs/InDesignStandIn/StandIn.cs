@@ -82,12 +82,15 @@ namespace InDesignStandIn
             return Of(o) != null;
         }
 
-        /// <summary>Appends an item to a collection, as the application does when it makes one.</summary>
+        /// <summary>
+        /// Appends an item to a collection, as the application does when it makes one. An item
+        /// already held elsewhere (a page of a document put in a spread) keeps its first holder.
+        /// </summary>
         public static object Put(object collection, object item)
         {
             var list = Of(collection);
             list.Items.Add(item);
-            Of(item)._holder = list;
+            Of(item)._holder = Of(item)._holder ?? list;
             return item;
         }
 
@@ -242,10 +245,17 @@ namespace InDesignStandIn
                         break;
                     var from = _holder;
                     from.Items.RemoveAt(from.Position(this));
+                    _holder = null;
                     StandIn.Put(target.Get("Pages", Kind("Pages")), GetTransparentProxy());
                     if (from.Items.Count == 0 && from._owner?._holder != null)
                         from._owner._holder.Items.RemoveAt(from._owner._holder.Position(from._owner));
                     return GetTransparentProxy();
+                // A duplicate is a new object of the same kind with the same values.
+                case "Duplicate":
+                    var copy = new StandIn(_kind) { _owner = _owner };
+                    foreach (var value in _values)
+                        copy._values[value.Key] = value.Value;
+                    return copy.GetTransparentProxy();
                 case "Equals":
                     return ReferenceEquals(GetTransparentProxy(), args[0]);
                 case "GetHashCode":
