@@ -195,6 +195,34 @@ namespace ObleRel.Tests
             Assert.Equal(new object[] { 0, 0, 101.0, 302.0 }, copy.TextFrames[1].VisibleBounds);
         }
 
+        [Theory]
+        [MemberData(nameof(Libraries))]
+        public void GrayJpegsAndMissingPresetsChangeOnlyThatExport(string library)
+        {
+            dynamic document = Document(library);
+            dynamic application = document.Parent;
+            dynamic jpg = application.JPEGExportPreferences;
+            jpg.SimulateOverprint = true;
+            jpg.AntiAlias = false;
+            string inForce = null;
+            StandIn.Of(document).Answers["Export"] = (Func<object[], object>)(args =>
+            {
+                inForce = jpg.SimulateOverprint + " " + jpg.AntiAlias + " " + document.TransparencyPreferences.BlendingSpace + " " + jpg.JpegColorSpace;
+                return null;
+            });
+            var file = Application.Temp() + ".jpg";
+            if (library == "client") ClientManager.ExportItemToJpg(document, document, file, null, new Client.Export { ExportColor = Client.Export.ExportColors.Gray });
+            else ServerManager.ExportItemToJpg(document, document, file, null, new Server.Export { ExportColor = Server.Export.ExportColors.Gray });
+            Assert.Equal("False True idRGB idGray", inForce);
+            Assert.True(jpg.SimulateOverprint);
+            Assert.False(jpg.AntiAlias);
+
+            StandIn.Of(application.PDFExportPresets).Items.Clear();
+            if (library == "client") ClientManager.ExportItemToPdf(document, document, file);
+            else ServerManager.ExportItemToPdf(document, document, file);
+            Assert.Single(StandIn.CallsOf(document, "Export"));
+        }
+
         private static string Picture(int width, int height)
         {
             var file = Application.Temp() + ".png";
