@@ -6,7 +6,10 @@
 // methods are recorded and answer a default or a new object of their return type. Late-bound
 // (dynamic) calls are answered by name, ignoring case, as the application's IDispatch does. Casts
 // and `is` answer by interface name, since each assembly embeds its own copy of the interop types.
-// It computes nothing that the libraries compute.
+// It computes nothing that the libraries compute; it knows only the few rules of the application's
+// own that jobs read back (a new document's page and section, page offsets and sections, opening,
+// deleting, moving and duplicating), each marked where it is answered, and a test answers for the
+// rest (Answers, or a Func<object> value for a computed property).
 namespace InDesignStandIn
 {
     using System;
