@@ -83,6 +83,13 @@ namespace ObleRel.Tests
             Assert.Equal(new[] { "idPDFType out.pdf idAllPages Screen", "idJPG out.jpg idExportAll idHigh ", "idPNGFormat out.png idExportAll idMedium", "idInDesignSnippet out.idms " }, log);
             Assert.Equal(0, (int)application.JPEGExportPreferences.JPEGExportRange);
             Assert.Equal(0, (int)application.PNGExportPreferences.PNGQuality);
+
+            hidden.Name = "Back";
+            bool? printable = null;
+            StandIn.Of(document).Answers["Export"] = (Func<object[], object>)(args => printable = hidden.Printable);
+            Export(library, document, document, Path.Combine(Application.Temp(), "out"), 4, null, false, null, "Back,Other");
+            Assert.True(printable);
+            Assert.False(hidden.Printable);
         }
 
         [Theory]
@@ -157,6 +164,46 @@ namespace ObleRel.Tests
             else ServerManager.ExportArticleMultiPage(document, file, isPlain: true);
             using (var combined = new Bitmap(file))
                 Assert.Equal(new Size(60, 40), combined.Size);
+        }
+
+        [Theory]
+        [MemberData(nameof(Libraries))]
+        public void ArticlesOnSeveralPagesAreExportedWithoutMarginsThenPutBack(string library)
+        {
+            dynamic document = Document(library);
+            document.Pages.Add();
+            document.DocumentPreferences.PageWidth = 210.0;
+            document.DocumentPreferences.PageHeight = 300.0;
+            var items = new List<object>();
+            for (var i = 1; i <= 2; i++)
+            {
+                dynamic page = document.Pages[i];
+                page.MarginPreferences.Top = 10.0;
+                page.MarginPreferences.Left = 20.0;
+                page.MarginPreferences.Bottom = 30.0;
+                page.MarginPreferences.Right = 40.0;
+                dynamic item = Application.Put(page.PageItems, "Rectangle");
+                item.VisibleBounds = new object[] { 50.0, 60.0, 100.0, 150.0 };
+                items.Add(item);
+            }
+            var log = Record(document, document.Parent, 30, 40);
+            StandIn.Of(document).Answers["Export"] = (Func<object[], object>)(args =>
+            {
+                log.Add(args[0] + " " + document.DocumentPreferences.PageWidth + "x" + document.DocumentPreferences.PageHeight + " " + document.Pages[2].MarginPreferences.Left);
+                if (args[0].ToString() == "idJPG")
+                    using (var picture = new Bitmap(30, 40))
+                        picture.Save((string)args[1], ImageFormat.Jpeg);
+                return null;
+            });
+            var file = Application.Temp() + ".jpg";
+            if (library == "client") ClientManager.ExportArticleMultiPage(document, file);
+            else ServerManager.ExportArticleMultiPage(document, file);
+            Assert.Equal(new[] { "idPDFType 170x280 0", "idJPG 170x280 0", "idJPG 170x280 0" }, log);
+            using (var combined = new Bitmap(file))
+                Assert.Equal(new Size(30, 80), combined.Size);
+            Assert.Equal(new object[] { 210.0, 40.0 }, new object[] { document.DocumentPreferences.PageWidth, document.Pages[2].MarginPreferences.Right });
+            Assert.Equal(new[] { new[] { -10.0, 10.0 }, new[] { 10.0, 10.0 } }, items.Select(i => (double[])StandIn.CallsOf(i, "Move")[0][0]));
+            Assert.All(items, i => Assert.Equal(new[] { 60.0, 50.0 }, (double[])Application.LastCall(i, "Move")[0]));
         }
 
         [Theory]
