@@ -161,6 +161,9 @@ namespace InDesignStandIn
             // application hands arrays back, an array of VARIANTs.
             if (_values.TryGetValue(name, out value))
                 return value is Func<object> ? ((Func<object>)value)() : value is Array && !(value is object[]) ? ((Array)value).Cast<object>().ToArray() : value;
+            // As in the application: a page's offset is its position in the document, its section
+            // the last one starting at or before it, and the first section numbers its pages from
+            // the document's start page number.
             if (name == "DocumentOffset" && _holder != null)
                 return _holder.Position(this);
             if (name == "AppliedSection" && _holder != null && _holder._owner != null)
