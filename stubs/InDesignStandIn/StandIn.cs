@@ -218,9 +218,6 @@ namespace InDesignStandIn
                     return Items.ToList().GetEnumerator();
                 case "ItemByID":
                     return Items.FirstOrDefault(i => Equals(Convert.ToString(Of(i).Get("Id", typeof(int))), Convert.ToString(args[0])));
-                case "ItemByName":
-                case "Item":
-                    return Index(args[0]);
                 case "FirstItem":
                     return Items.First();
                 case "LastItem":

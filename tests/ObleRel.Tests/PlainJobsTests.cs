@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
 using System.Threading;
 using System.Xml;
 using ObleRel.Client;
