@@ -46,7 +46,7 @@ namespace ObleRel.Server
 
                 // crop calculations
                 imageInformation.WidthImageMm = imageInformation.WidthImageMm * 100 / imageInformation.HorizontalScale;
-                imageInformation.HeightImageMm = imageInformation.HeightImageMm * 100/ imageInformation.HorizontalScale;
+                imageInformation.HeightImageMm = imageInformation.HeightImageMm * 100/ imageInformation.VerticalScale;
 
                 //Convert to pixels
                 imageInformation.WidthImage = ConvertUnit(imageInformation.WidthImageMm.ToString(), "px", imageInformation.HorizontalPpi);
@@ -58,7 +58,7 @@ namespace ObleRel.Server
 
                 //XCrop calculations
                 imageInformation.XCrop = imageInformation.XCrop * 100 / imageInformation.HorizontalScale;
-                imageInformation.YCrop = imageInformation.YCrop * 100 / imageInformation.HorizontalScale;
+                imageInformation.YCrop = imageInformation.YCrop * 100 / imageInformation.VerticalScale;
 
                 //Convert to pixels
                 imageInformation.XCrop = ConvertUnit(imageInformation.XCrop.ToString(), "px", imageInformation.HorizontalPpi);
@@ -69,7 +69,7 @@ namespace ObleRel.Server
                 imageInformation.HeightCrop = imageSpaceBounds[2] - imageSpaceBounds[0];
 
                 imageInformation.WidthCrop = imageInformation.WidthCrop * 100 / imageInformation.HorizontalScale;
-                imageInformation.HeightCrop = imageInformation.HeightCrop * 100 / imageInformation.HorizontalScale;
+                imageInformation.HeightCrop = imageInformation.HeightCrop * 100 / imageInformation.VerticalScale;
 
                 imageInformation.WidthCrop = ConvertUnit(StringExtension.ToDouble(imageInformation.WidthCrop, 6).ToString(), "px", imageInformation.HorizontalPpi);
                 imageInformation.HeightCrop = ConvertUnit(StringExtension.ToDouble(imageInformation.HeightCrop, 6).ToString(), "px", imageInformation.VerticalPpi);

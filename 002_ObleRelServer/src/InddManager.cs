@@ -150,14 +150,14 @@ namespace ObleRel.Server {
                         // 18 pt, about 6.35 mm.
                         String[] parts = position.Split('p');
                         offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.')) * 12;
-                        if (parts.Length > 1) {
+                        if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
                             offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'));
                         }
                         offset /= 2.83464566929;
                     } else if (unit.Contains("c")) {
                         String[] parts = position.Split('c');
                         offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.')) * 12.789921259842519;
-                        if (parts.Length > 1) {
+                        if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
                             offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'));
                         }
                         offset /= 2.83464566929;

@@ -158,9 +158,9 @@ namespace InDesignStandIn
                 return Items.Count;
             // A value a test stands in with for the application's own computation (such as
             // whether a story overflows) is computed on each read; an array comes back as the
-            // application hands arrays back, an array of VARIANTs.
+            // application hands arrays back, a new array of VARIANTs on each read.
             if (_values.TryGetValue(name, out value))
-                return value is Func<object> ? ((Func<object>)value)() : value is Array && !(value is object[]) ? ((Array)value).Cast<object>().ToArray() : value;
+                return value is Func<object> ? ((Func<object>)value)() : value is Array ? ((Array)value).Cast<object>().ToArray() : value;
             // As in the application: a page's offset is its position in the document, its section
             // the last one starting at or before it, and the first section numbers its pages from
             // the document's start page number.

@@ -159,10 +159,10 @@ namespace ObleRel.Tests
             dynamic document = Document(library);
             document.Pages.Add();
             Record(document, document.Parent, 30, 40);
-            var file = Application.Temp() + ".jpg";
+            var file = Path.ChangeExtension(Application.Temp(), null);
             if (library == "client") ClientManager.ExportArticleMultiPage(document, file, isPlain: true);
             else ServerManager.ExportArticleMultiPage(document, file, isPlain: true);
-            using (var combined = new Bitmap(file))
+            using (var combined = new Bitmap(file + ".jpg"))
                 Assert.Equal(new Size(60, 40), combined.Size);
         }
 

@@ -25,6 +25,8 @@ namespace ObleRel.Tests
         [InlineData("1ag", 11.8143)]
         [InlineData("1p6", 16.35)]
         [InlineData("1c2", 15.2176)]
+        [InlineData("0.5p", 12.1167)]
+        [InlineData("2c", 19.024)]
         public void ConvertUnitGivesMillimetresFromThePageEdge(string position, double expected)
         {
             Assert.Equal(expected, ClientManager.ConvertUnit(position, 210, 10, 10), 3);

@@ -75,13 +75,13 @@ namespace ObleRel.Tests
             frame.Graphics = StandIn.Of(document).New("PageItems");
             dynamic graphic = Application.Put(frame.Graphics, "Rectangle");
             graphic.ActualPpi = new object[] { 300.0, 150.0 };
-            graphic.HorizontalScale = 50.0;
+            graphic.HorizontalScale = 80.0;
             graphic.VerticalScale = 50.0;
             graphic.GeometricBounds = new object[] { 7.3, 10.0, 45.4, 60.8 };
             var info = library == "client" ? (object)ClientManager.ExtractImageInformation(frame) : ServerManager.ExtractImageInformation(frame);
             dynamic image = info;
             Assert.Equal(new[] { 300.0, 150.0, 50.0 }, new double[] { image.HorizontalPpi, image.VerticalPpi, image.VerticalScale });
-            Assert.Equal(new[] { 101.6, 76.2, 1200.0, 450.0, 0.0, 150.0, 1200.0, 300.0 },
+            Assert.Equal(new[] { 63.5, 76.2, 750.0, 450.0, 0.0, 150.0, 750.0, 300.0 },
                 new double[] { image.WidthImageMm, image.HeightImageMm, image.WidthImage, image.HeightImage, image.XCrop, image.YCrop, image.WidthCrop, image.HeightCrop }.Select(v => Math.Round(v, 3)));
             frame.Graphics = StandIn.Of(document).New("PageItems");
             dynamic empty = library == "client" ? (object)ClientManager.ExtractImageInformation(frame) : ServerManager.ExtractImageInformation(frame);
@@ -108,7 +108,7 @@ namespace ObleRel.Tests
             Assert.Equal(new object[] { 5.0, 10.0, 60.0, 60.0 }, bounds(items, image, false));
             dynamic group = StandIn.Of(document).New("Group");
             group.PageItems = items;
-            image.GeometricBounds = new object[] { 10.0, 10.0, 50.0, 50.0 };
+            Assert.Equal(new object[] { 10.0, 10.0, 50.0, 50.0 }, image.GeometricBounds);
             Assert.Equal(new object[] { 5.0, 10.0, 60.0, 60.0 }, bounds(group, image, false));
             Assert.Equal(new object[] { 12.0, 12.0, 48.0, 48.0 }, bounds(image, image, true));
         }
@@ -229,6 +229,20 @@ namespace ObleRel.Tests
             Assert.All(items.ListItems, i => Assert.Equal(new object[] { new[] { 0.0, 1.0 } }, Application.LastCall(i.ItemPtr, "Move")));
             Assert.Same(items.ListItems[0], items.FirstItem());
             Assert.Equal(3, items.LastItem().Id);
+
+            // A bottom-aligned item meets the bottom edge, then goes up to the grid line above:
+            // its top lands 4 (its baseline) below a grid line, from 11 or from 2 below one.
+            dynamic moved = first.ItemPtr;
+            int earlier = StandIn.CallsOf(moved, "Move").Count;
+            moved.VisibleBounds = (Func<object>)(() =>
+            {
+                var by = StandIn.CallsOf((object)moved, "Move").Skip(earlier).Sum(c => ((double[])c[0])[1]);
+                return new object[] { 25.0 + by, 0.0, 40.0 + by, 50.0 };
+            });
+            Assert.True(items.AlignBottomChilds(new object[] { 0.0, 0.0, 60.0, 50.0 }));
+            Assert.Equal(new[] { 38.0, 53.0 }, new[] { first.Top, first.Bottom });
+            items.AlignBottomChilds(new object[] { 0.0, 0.0, 51.0, 50.0 });
+            Assert.Equal(new[] { 26.0, 41.0 }, new[] { first.Top, first.Bottom });
         }
     }
 }

@@ -225,9 +225,9 @@ namespace ObleRel.Client
                 // Up: the result is negative, so the item moves toward the grid line above its
                 // baseline.
                 if (baseLinePosition.ToDouble() >= itemBaseLine.ToDouble())
-                    extraSpace -= (itemBaseLine - baseLinePosition);
+                    extraSpace -= (baseLinePosition - itemBaseLine);
                 else
-                    extraSpace -= baseLineDivision - (baseLinePosition - itemBaseLine);
+                    extraSpace -= baseLineDivision - (itemBaseLine - baseLinePosition);
             }
 
             double newPosition = inddItem.Top + extraSpace;

@@ -45,7 +45,7 @@ namespace ObleRel.Client
                 // The scale is a percentage, so this turns the placed size back into the unscaled
                 // size. For example, 50 mm shown at 200% gives 25 mm.
                 imageInformation.WidthImageMm = imageInformation.WidthImageMm * 100d / imageInformation.HorizontalScale;
-                imageInformation.HeightImageMm = imageInformation.HeightImageMm * 100d / imageInformation.HorizontalScale;
+                imageInformation.HeightImageMm = imageInformation.HeightImageMm * 100d / imageInformation.VerticalScale;
                 imageInformation.WidthImage = ConvertUnit(imageInformation.WidthImageMm.ToString(), "px", imageInformation.HorizontalPpi);
                 imageInformation.HeightImage = ConvertUnit(imageInformation.HeightImageMm.ToString(), "px", imageInformation.VerticalPpi);
 
@@ -54,14 +54,14 @@ namespace ObleRel.Client
                 imageInformation.XCrop = (double)(textBounds[1] - geoBounds[1]);
                 imageInformation.YCrop = (double)(textBounds[0] - geoBounds[0]);
                 imageInformation.XCrop = imageInformation.XCrop * 100d / imageInformation.HorizontalScale;
-                imageInformation.YCrop = imageInformation.YCrop * 100d / imageInformation.HorizontalScale;
+                imageInformation.YCrop = imageInformation.YCrop * 100d / imageInformation.VerticalScale;
                 imageInformation.XCrop = ConvertUnit(imageInformation.XCrop.ToString(), "px", imageInformation.HorizontalPpi);
                 imageInformation.YCrop = ConvertUnit(imageInformation.YCrop.ToString(), "px", imageInformation.VerticalPpi);
 
                 imageInformation.WidthCrop = (double)(textBounds[3] - textBounds[1]);
                 imageInformation.HeightCrop = (double)(textBounds[2] - textBounds[0]);
                 imageInformation.WidthCrop = imageInformation.WidthCrop * 100d / imageInformation.HorizontalScale;
-                imageInformation.HeightCrop = imageInformation.HeightCrop * 100d / imageInformation.HorizontalScale;
+                imageInformation.HeightCrop = imageInformation.HeightCrop * 100d / imageInformation.VerticalScale;
                 imageInformation.WidthCrop = ConvertUnit(imageInformation.WidthCrop.ToDouble(6).ToString(), "px", imageInformation.HorizontalPpi);
                 imageInformation.HeightCrop = ConvertUnit(imageInformation.HeightCrop.ToDouble(6).ToString(), "px", imageInformation.VerticalPpi);
 

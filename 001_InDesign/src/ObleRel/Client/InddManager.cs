@@ -247,7 +247,7 @@ namespace ObleRel.Client
                         // Picas are written as picas, then "p", then points. For example, "1p6"
                         // gives 12 + 6 = 18 pt, which is about 6.35 mm.
                         value = Convert.ToDouble(System.Text.RegularExpressions.Regex.Replace(splitted[0], "[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12;
-                        if (splitted.Length > 1)
+                        if (splitted.Length > 1 && System.Text.RegularExpressions.Regex.IsMatch(splitted[1], "[0-9]"))
                             value += Convert.ToDouble(System.Text.RegularExpressions.Regex.Replace(splitted[1], "[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         value = value / 2.83464566929;
                     }
@@ -258,7 +258,7 @@ namespace ObleRel.Client
                         // The part before "c" counts in ciceros of 12.789921259842519 points each,
                         // and any part after it is added as points.
                         value = Convert.ToDouble(System.Text.RegularExpressions.Regex.Replace(splitted[0], "[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12.789921259842519;
-                        if (splitted.Length > 1)
+                        if (splitted.Length > 1 && System.Text.RegularExpressions.Regex.IsMatch(splitted[1], "[0-9]"))
                             value += Convert.ToDouble(System.Text.RegularExpressions.Regex.Replace(splitted[1], "[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         value = value / 2.83464566929;
                     }
