@@ -151,9 +151,8 @@ namespace ObleRel.Server
             if (ei.Fixed)
                 Fixed = ei.Fixed;
 
-            // Unlike every other field, InddId is always copied, so a zero in ei replaces a known
-            // id.
-            InddId = ei.InddId;
+            if (ei.InddId > 0)
+                InddId = ei.InddId;
         }
 
         #endregion

@@ -16,5 +16,6 @@ namespace ObleRel.Server
         public Double MarginRight { get; set; }
         public Double MoveFromLeft { get; set; }
         public Double MoveFromTop { get; set; }
+        public bool Grouped { get; set; }
     }
 }

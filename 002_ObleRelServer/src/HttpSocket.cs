@@ -27,10 +27,10 @@ namespace ObleRel.Server
                 return new byte[0];
 
             var parameters = new List<string>();
-            // Keys and values are joined as given, then encoded as UTF-8. For example, {a=1, b=2}
-            // becomes "a=1&b=2". A key with several values yields them comma-joined, as in
-            // "k=x,y".
-            Array.ForEach(postParameters.AllKeys, key => parameters.Add(string.Format("{0}={1}", key, postParameters[key])));
+            // Keys and values are form-encoded, then joined as UTF-8. For example, {a=1, b="2 3"}
+            // becomes "a=1&b=2+3". A key with several values yields them comma-joined, as in
+            // "k=x%2cy".
+            Array.ForEach(postParameters.AllKeys, key => parameters.Add(string.Format("{0}={1}", WebUtility.UrlEncode(key), WebUtility.UrlEncode(postParameters[key]))));
             var requestBytes = Encoding.UTF8.GetBytes(string.Join("&", parameters));
             return requestBytes;
         }

@@ -180,8 +180,7 @@ namespace ObleRel.Server
 
                 }
 
-                // Only paragraph and table styles are pruned. Character and cell names are
-                // collected but not used here.
+                // Styles whose names were not recorded before the merge are pruned.
                 if (removeUnused)
                 {
                     ParagraphStyles paragraphStyles = document.ParagraphStyles;
@@ -211,6 +210,27 @@ namespace ObleRel.Server
 
                     Marshal.FinalReleaseComObject(tableStyles);
 
+                    CharacterStyles charStyles = document.CharacterStyles;
+                    for (int i = charStyles.Count; i > 0; i--)
+                    {
+                        if (!charactersStyles.Contains(charStyles[i].Name))
+                        {
+                            charStyles[i].Delete();
+                        }
+                    }
+
+                    Marshal.FinalReleaseComObject(charStyles);
+
+                    CellStyles cellStyles = document.CellStyles;
+                    for (int i = cellStyles.Count; i > 0; i--)
+                    {
+                        if (!cellsStyles.Contains(cellStyles[i].Name))
+                        {
+                            cellStyles[i].Delete();
+                        }
+                    }
+
+                    Marshal.FinalReleaseComObject(cellStyles);
 
                 }
 

@@ -333,6 +333,7 @@ namespace ObleRel.Server
                     Log.Trace("ExportItem - Item is Unknow");
                     dynamic itemToCopy = null;
                     Boolean removeAfter;
+                    Boolean grouped = false;
 
                     if (item is PageItems)
                     {
@@ -350,6 +351,7 @@ namespace ObleRel.Server
                         else
                         {
                             itemToCopy = document.Groups.Add(item);
+                            grouped = true;
                         }
                         removeAfter = true;
                     }
@@ -384,8 +386,12 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToIdms(document, itemToCopy, fileName);
                     }
-                    // Only the COM reference is released here; the caller's document reference is
+                    // The group made above is taken apart again; the caller's document reference is
                     // never released by this method.
+                    if (grouped)
+                    {
+                        itemToCopy.Ungroup();
+                    }
                     if (removeAfter && (object)itemToCopy != (object)document)
                     {
                         Marshal.FinalReleaseComObject(itemToCopy);

@@ -84,6 +84,7 @@ namespace ObleRel.Server
                         if (pageItems.Count > 1)
                         {
                             tmpGroup = document.Groups.Add(pageItems);
+                            oldPage.Grouped = true;
                         }
                         else
                         {
@@ -217,9 +218,12 @@ namespace ObleRel.Server
                     pp.MarginPreferences.Bottom = temp.MarginBottom;
                     pp.MarginPreferences.Right = temp.MarginRight;
                     // The positional argument is an absolute destination, unlike the By offset
-                    // above. The group made earlier stays grouped, so item 1 carries all of the
-                    // page's content back to the recorded left and top.
-                    pp.PageItems[1].Move(new double[] { temp.MoveFromLeft, temp.MoveFromTop });
+                    // above. Item 1 is the group made earlier, so it carries all of the page's
+                    // content back to the recorded left and top, and is then taken apart again.
+                    dynamic moved = pp.PageItems[1];
+                    moved.Move(new double[] { temp.MoveFromLeft, temp.MoveFromTop });
+                    if (temp.Grouped)
+                        moved.Ungroup();
                     Marshal.FinalReleaseComObject(pp);
                 }
             }

@@ -77,13 +77,18 @@ namespace ObleRel.Tests
             dynamic application = connector.CurrentApplication;
             dynamic first = connector.LoadDocument("/tmp/a.indd");
             dynamic second = connector.LoadDocument("/tmp/b.indd");
-            connector.CloseApplication(true);
-            connector.CloseApplication();
-            Assert.Equal(new[] { "idYes", "idNo" }, StandIn.CallsOf((object)application, "Quit").ConvertAll(c => c[0].ToString()));
             connector.UnloadApplication(true);
             Assert.Equal("idNo", Application.LastCall(first, "Close")[0].ToString());
             Assert.Equal("idNo", Application.LastCall(second, "Close")[0].ToString());
             Assert.False(connector.IsApplicationSet);
+            foreach (var save in new[] { true, false })
+            {
+                var quitting = Application.Connector(library);
+                application = quitting.CurrentApplication;
+                quitting.CloseApplication(save);
+                Assert.Equal(save ? "idYes" : "idNo", Application.LastCall(application, "Quit")[0].ToString());
+                if (library == "client") Assert.False(quitting.IsApplicationSet);
+            }
         }
 
         [Fact]

@@ -221,9 +221,10 @@ namespace ObleRel.Tests
         {
             var client = new Client.EmbededInformation { PageId = "p1", ObjectId = 3, Locked = true, InddId = 5 };
             client.MergeInformation(new Client.EmbededInformation { PageName = "A1", ObjectId = 0, Locked = false, InddId = 0 });
-            Assert.Equal(new object[] { "p1", "A1", 3, true, 0 }, new object[] { client.PageId, client.PageName, client.ObjectId, client.Locked, client.InddId });
-            var server = new Server.EmbededInformation { ObjectName = "a" };
+            Assert.Equal(new object[] { "p1", "A1", 3, true, 5 }, new object[] { client.PageId, client.PageName, client.ObjectId, client.Locked, client.InddId });
+            var server = new Server.EmbededInformation { ObjectName = "a", InddId = 5 };
             server.MergeInformation(new Server.EmbededInformation { ObjectName = "b", Fixed = true });
+            Assert.Equal(5, server.InddId);
             server.MergeInformation(null);
             Assert.Equal("b", server.ObjectName);
             Assert.True(server.Fixed);

@@ -92,11 +92,11 @@ namespace ObleRel.Tests
         {
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "file body");
-            var form = new NameValueCollection { { "id", "7" }, { "name", "page" } };
+            var form = new NameValueCollection { { "id", "7" }, { "name", "page & co" } };
             var url = Listen(8);
 
-            Assert.Equal("application/x-www-form-urlencoded id=7&name=page", Client.HttpSocket.GetResponseText((MemoryStream)Client.HttpSocket.PostSync(url, form)));
-            Assert.Equal("application/x-www-form-urlencoded id=7&name=page", Server.HttpSocket.GetResponseText((MemoryStream)Server.HttpSocket.PostSync(url, form)));
+            Assert.Equal("application/x-www-form-urlencoded id=7&name=page+%26+co", Client.HttpSocket.GetResponseText((MemoryStream)Client.HttpSocket.PostSync(url, form)));
+            Assert.Equal("application/x-www-form-urlencoded id=7&name=page+%26+co", Server.HttpSocket.GetResponseText((MemoryStream)Server.HttpSocket.PostSync(url, form)));
             Assert.Equal("application/octet-stream file body", Client.HttpSocket.GetResponseText(Client.HttpSocket.PostSync(url, file)));
             Assert.Equal("application/octet-stream ", Server.HttpSocket.GetResponseText(Server.HttpSocket.PostSync(url, file + ".missing")));
 
@@ -108,7 +108,7 @@ namespace ObleRel.Tests
             Server.HttpSocket.PostAsync(url, form, s => keep(2, s.ResponseStream));
             Server.HttpSocket.PostAsync(url, file, s => keep(3, s.ResponseStream), null, "text/plain");
             Assert.True(done.Wait(20000));
-            Assert.Equal(new[] { "application/x-www-form-urlencoded id=7&name=page", "application/octet-stream file body", "application/x-www-form-urlencoded id=7&name=page", "text/plain file body" }, answers);
+            Assert.Equal(new[] { "application/x-www-form-urlencoded id=7&name=page+%26+co", "application/octet-stream file body", "application/x-www-form-urlencoded id=7&name=page+%26+co", "text/plain file body" }, answers);
 
             Exception failure = null;
             var failed = new ManualResetEvent(false);

@@ -55,13 +55,15 @@ namespace ObleRel.Tests
             Assert.Contains("paragraphs", File.ReadAllText(file));
         }
 
-        /// <summary>Importing paragraph styles into the document adds one named "Imported".</summary>
+        /// <summary>Importing paragraph or character styles into the document adds one named "Imported".</summary>
         private static void ImportAddsAStyle(dynamic document)
         {
             StandIn.Of(document).Answers["ImportStyles"] = (Func<object[], object>)(args =>
             {
                 if (args[0].ToString() == "idParagraphStylesFormat")
                     Style(document.ParagraphStyles, "ParagraphStyle", "Imported");
+                if (args[0].ToString() == "idCharacterStylesFormat")
+                    Style(document.CharacterStyles, "CharacterStyle", "Imported");
                 return null;
             });
         }
@@ -82,7 +84,7 @@ namespace ObleRel.Tests
             Assert.Equal(0, document.ParagraphStyleGroups.Count + document.CellStyleGroups.Count);
             Assert.Equal(new[] { "idLoadAllWithOverwrite" }, StandIn.CallsOf((object)document, "ImportStyles").Select(c => c[2].ToString()).Distinct());
             Assert.Equal(referent, Application.LastCall(document, "ImportStyles")[1]);
-            Assert.Equal(2, document.ParagraphStyles.Count);
+            Assert.Equal(new[] { 2, 1 }, new int[] { document.ParagraphStyles.Count, document.CharacterStyles.Count });
             Assert.Throws<Exception>(() => { if (library == "client") ClientManager.MergeStyle(document, referent + ".missing", application); else ServerManager.MergeStyle(document, referent + ".missing", application); });
         }
 

@@ -163,8 +163,10 @@ namespace ObleRel.Client
             {
                 this.Fixed = ei.Fixed;
             }
-            // Copied without a check, so a zero InddId in ei replaces the current one.
-            this.InddId = ei.InddId;
+            if(ei.InddId > 0)
+            {
+                this.InddId = ei.InddId;
+            }
         }
     }
 }

@@ -19,6 +19,7 @@ namespace ObleRel.Client
         public double   MarginRight { get; set; }
         public double   MoveFromLeft { get; set; }//The quantity that we need to shift from the left
         public double MoveFromTop { get; set; } //The quantity that we need to shift from the top
+        public bool     Grouped { get; set; } //The page's items were grouped for the export
         #endregion
     }
 }

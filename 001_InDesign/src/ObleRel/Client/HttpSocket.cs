@@ -23,8 +23,8 @@ namespace ObleRel.Client
         }
 
         /// <summary>
-        /// Builds a UTF-8 body like "a=1&amp;b=x" from {a:1, b:x}, with keys and values joined as
-        /// given. A key holding several values yields them comma-joined. A null or empty collection
+        /// Builds a UTF-8 body like "a=1&amp;b=x+y" from {a:1, b:"x y"}, with keys and values
+        /// form-encoded. A key holding several values yields them comma-joined. A null or empty collection
         /// gives an empty body.
         /// </summary>
         private static Byte[] GetRequestBytes(NameValueCollection postParameters)
@@ -37,7 +37,7 @@ namespace ObleRel.Client
             var parameters = new List<string>();
             Array.ForEach(
                 postParameters.AllKeys, 
-                k => parameters.Add(string.Format("{0}={1}", k, postParameters[k.ToString()])));
+                k => parameters.Add(string.Format("{0}={1}", WebUtility.UrlEncode(k), WebUtility.UrlEncode(postParameters[k.ToString()]))));
             var requestBytes = Encoding.UTF8.GetBytes(string.Join("&", parameters));
             return requestBytes;
         }

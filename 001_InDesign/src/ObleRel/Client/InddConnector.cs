@@ -165,10 +165,13 @@ namespace ObleRel.Client
 			{
 				_log.Trace("Close Application by saving");
 				((_Application)CurrentApplication).Quit(idSaveOptions.idYes);
+				CurrentApplication = null;
 				return;
 			}
 			_log.Trace("Close Application without saving");
 			((_Application)CurrentApplication).Quit(idSaveOptions.idNo);
+			// The application has quit, so neither a later call nor the finalizer may use it.
+			CurrentApplication = null;
 		}
 
 		/// <summary>

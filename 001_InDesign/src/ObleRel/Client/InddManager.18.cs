@@ -163,6 +163,24 @@ namespace ObleRel.Client
 						}
 					}
 					Marshal.FinalReleaseComObject(styles2);
+					var styles3 = document.CharacterStyles;
+					for (var i = styles3.Count; i > 0; i--)
+					{
+						if (!usedCharacters.Contains(styles3[i].Name))
+						{
+							styles3[i].Delete();
+						}
+					}
+					Marshal.FinalReleaseComObject(styles3);
+					var styles4 = document.CellStyles;
+					for (var i = styles4.Count; i > 0; i--)
+					{
+						if (!usedCells.Contains(styles4[i].Name))
+						{
+							styles4[i].Delete();
+						}
+					}
+					Marshal.FinalReleaseComObject(styles4);
 				}
 				usedParagraphs.Clear();
 				usedParagraphs = null;

@@ -293,6 +293,7 @@ namespace ObleRel.Client
                     Log.Trace("ExportItem - Item is Unknow");
                     dynamic toExport = null;
                     bool unGroup = false;
+                    bool grouped = false;
                     
                     // For a PageItems collection, an empty one exports the whole document, a
                     // single one exports that item, and several are grouped first so they export
@@ -311,6 +312,7 @@ namespace ObleRel.Client
                         {
                            
                             toExport = document.Groups.Add(item);
+                            grouped = true;
                         }
                         unGroup = true;
                     }
@@ -338,9 +340,10 @@ namespace ObleRel.Client
                     if ((export & idExport.idIDMS) == idExport.idIDMS)
                         ExportItemToIdms(document, toExport, fileName);
 
-                    // The group created above is not removed here. Only the COM reference is
-                    // released.
-                    if (unGroup) Marshal.FinalReleaseComObject(toExport);
+                    // The group created above is taken apart again, and the caller's document
+                    // reference is never released here.
+                    if (grouped) toExport.Ungroup();
+                    if (unGroup && (object)toExport != (object)document) Marshal.FinalReleaseComObject(toExport);
 
                     exportParameter.ExportRange = (Export.ExportRanges)oldRangeExport;
                     exportParameter.PngExportRange = (Export.PngExportRanges)oldPngRangeExport;

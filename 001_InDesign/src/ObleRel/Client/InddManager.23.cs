@@ -87,6 +87,7 @@ namespace ObleRel.Client
                         if (pageItems.Count > 1)
                         {
                             group = document.Groups.Add(pageItems);
+                            marginHolder.Grouped = true;
                         }
                         else
                         {
@@ -244,8 +245,9 @@ namespace ObleRel.Client
                     // recorded and are skipped.
                     dynamic group = page.PageItems[1];
                     // Move with an array is an absolute move to (left, top), unlike the relative
-                    // By moves above.
+                    // By moves above. A group made for the export is then taken apart again.
                     group.Move(new double[] { mh.MoveFromLeft, mh.MoveFromTop });
+                    if (mh.Grouped) group.Ungroup();
                     Marshal.FinalReleaseComObject(page);
                 }
             }
