@@ -40,7 +40,12 @@ namespace ObleRel.Server
                 {
                     if (item[itemIndex] is Group)
                     {
-                        a = GetGeometricBoundsImage(item[itemIndex].PageItems, imageItem, visibleBounds);
+                        // The group's box is joined to what the earlier items gathered.
+                        b = GetGeometricBoundsImage(item[itemIndex].PageItems, imageItem, visibleBounds);
+                        a[0] = System.Math.Min(a[0], b[0]);
+                        a[1] = System.Math.Min(a[1], b[1]);
+                        a[2] = System.Math.Max(a[2], b[2]);
+                        a[3] = System.Math.Max(a[3], b[3]);
                     }
                     else if (!((item[itemIndex] is TextFrame) && (item[itemIndex].RotationAngle == 90 || item[itemIndex].RotationAngle == -90)))
                     {

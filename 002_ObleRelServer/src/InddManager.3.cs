@@ -178,12 +178,8 @@ namespace ObleRel.Server
             {
                 Log.ErrorException("AddPageAsFirst - Unable to add a page", ex);
             }
-            // The returned page reference has already been released here, so callers get a
-            // released wrapper or null on failure.
-            if (page != null)
-            {
-                Marshal.FinalReleaseComObject(page);
-            }
+            // The caller gets the page's live wrapper, or null on failure, and releases it when
+            // done.
             return page;
         }
 

@@ -93,10 +93,15 @@ namespace ObleRel.Server
                                 // replacing the page's own master.
                                 while (page.AppliedMaster != null)
                                     page = page.AppliedMaster;
-                                page.AppliedMaster = masterEntranceSpreadTarget;
-                                // Releasing here also releases the shared wrapper for whatever
-                                // master ended the chain, which the next page may reach again.
-                                Marshal.FinalReleaseComObject(page);
+                                // A chain shared with an earlier page already ends with the
+                                // chosen master, which must not become its own parent.
+                                if ((object)page != (object)masterEntranceSpreadTarget)
+                                {
+                                    page.AppliedMaster = masterEntranceSpreadTarget;
+                                    // Releasing here also releases the shared wrapper for whatever
+                                    // master ended the chain, which the next page may reach again.
+                                    Marshal.FinalReleaseComObject(page);
+                                }
                                 continue;
                             }
 
@@ -114,8 +119,11 @@ namespace ObleRel.Server
                         {
                             while (page.AppliedMaster != null)
                                 page = page.AppliedMaster;
-                            page.AppliedMaster = masterEntranceSpreadTarget;
-                            Marshal.FinalReleaseComObject(page);
+                            if ((object)page != (object)masterEntranceSpreadTarget)
+                            {
+                                page.AppliedMaster = masterEntranceSpreadTarget;
+                                Marshal.FinalReleaseComObject(page);
+                            }
                         }
                         else
                             document.Pages[pageNumber].AppliedMaster = masterEntranceSpreadTarget;

@@ -65,7 +65,9 @@ namespace ObleRel.Server
 						{
 							_log.InfoException(string.Format("The master {0} is already applied", masterApplied != null ? masterApplied.Name : string.Empty),exception);
 						}
-						Marshal.FinalReleaseComObject(master);
+						// masterToApply itself is kept for the next pages.
+						if ((object)master != (object)masterToApply)
+							Marshal.FinalReleaseComObject(master);
 
 						if (masterApplied != null)
 							Marshal.FinalReleaseComObject(masterApplied);

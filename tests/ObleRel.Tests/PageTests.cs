@@ -167,6 +167,13 @@ namespace ObleRel.Tests
             if (client) ClientManager.ApplyMaster(document, "Z-Page");
             else ServerManager.ApplyMaster(document, "Z-Page");
             Assert.Same(a, document.Pages[2].AppliedMaster);
+
+            // Both pages share master C, so the second page finds B already under it.
+            document = Mastered(library);
+            if (client) ClientManager.ApplyMaster(document, "B-Page", 0, true);
+            else ServerManager.ApplyMaster(document, "B-Page", 0, true);
+            Assert.Same(document.MasterSpreads[2], document.MasterSpreads[3].AppliedMaster);
+            Assert.Null(document.MasterSpreads[2].AppliedMaster);
         }
 
         [Theory]

@@ -110,6 +110,10 @@ namespace ObleRel.Tests
             group.PageItems = items;
             Assert.Equal(new object[] { 10.0, 10.0, 50.0, 50.0 }, image.GeometricBounds);
             Assert.Equal(new object[] { 5.0, 10.0, 60.0, 60.0 }, bounds(group, image, false));
+            dynamic outer = StandIn.Of(document).New("PageItems");
+            Application.Put(outer, "Rectangle").GeometricBounds = new object[] { 10.0, 10.0, 80.0, 50.0 };
+            StandIn.Put(outer, group);
+            Assert.Equal(new object[] { 5.0, 10.0, 80.0, 60.0 }, bounds(outer, image, false));
             Assert.Equal(new object[] { 12.0, 12.0, 48.0, 48.0 }, bounds(image, image, true));
         }
 

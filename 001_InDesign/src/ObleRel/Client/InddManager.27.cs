@@ -30,7 +30,12 @@ namespace ObleRel.Client
                 {
                     if (item[i] is InDesign.Group)
                     {
-                        bounds = GetGeometricBoundsImage(item[i].PageItems, imageItem, visibleBounds);
+                        // The group's box is joined to what the earlier items gathered.
+                        imageBounds = GetGeometricBoundsImage(item[i].PageItems, imageItem, visibleBounds);
+                        bounds[0] = System.Math.Min(bounds[0], imageBounds[0]);
+                        bounds[1] = System.Math.Min(bounds[1], imageBounds[1]);
+                        bounds[2] = System.Math.Max(bounds[2], imageBounds[2]);
+                        bounds[3] = System.Math.Max(bounds[3], imageBounds[3]);
                     }
                     else if (!(item[i] is InDesign.TextFrame && (item[i].RotationAngle == 90 || item[i].RotationAngle == -90)))
                     {

@@ -204,11 +204,7 @@ namespace ObleRel.Client
                 Log.ErrorException("AddPageAsFirst - Unable to add a page", e);
             }
 
-            // The returned page has already had its COM wrapper fully released, so callers get a
-            // reference whose runtime wrapper is already released.
-            if (newPage != null)
-                Marshal.FinalReleaseComObject(newPage);
-
+            // The caller gets the page's live wrapper and releases it when done.
             return newPage;
         }
 

@@ -75,10 +75,14 @@ namespace ObleRel.Client
                             if ((appliedMaster = document.Pages[i].AppliedMaster) != null)
                             {
                                 // Walks to the last master in the chain so the new master is
-                                // attached beneath all masters already applied.
+                                // attached beneath all masters already applied, unless an earlier
+                                // page sharing this chain already ends it with the new master.
                                 while (appliedMaster.AppliedMaster != null) { appliedMaster = appliedMaster.AppliedMaster; }
-                                appliedMaster.AppliedMaster = master;
-                                Marshal.FinalReleaseComObject(appliedMaster);
+                                if ((object)appliedMaster != (object)master)
+                                {
+                                    appliedMaster.AppliedMaster = master;
+                                    Marshal.FinalReleaseComObject(appliedMaster);
+                                }
                                 // The page keeps its own master, so the direct assignment below is
                                 // skipped.
                                 continue;
@@ -95,8 +99,11 @@ namespace ObleRel.Client
                         if ((appliedMaster = document.Pages[pageNumber].AppliedMaster) != null)
                         {
                             while (appliedMaster.AppliedMaster != null) { appliedMaster = appliedMaster.AppliedMaster; }
-                            appliedMaster.AppliedMaster = master;
-                            Marshal.FinalReleaseComObject(appliedMaster);
+                            if ((object)appliedMaster != (object)master)
+                            {
+                                appliedMaster.AppliedMaster = master;
+                                Marshal.FinalReleaseComObject(appliedMaster);
+                            }
                             Marshal.FinalReleaseComObject(master);
                             return;
                         }

@@ -49,10 +49,10 @@ namespace ObleRel.Client
                             // only logged and the loop goes on.
                             _log.InfoException(string.Format("The master {0} is already applied", appliedMaster != null ? appliedMaster.Name : string.Empty), ex);
                         }
-                        // This also releases the master parent found by walking the chain, and in
-                        // the page loop that is masterToApply itself when it has no parent, so
-                        // later iterations reuse a released wrapper.
-                        Marshal.FinalReleaseComObject(master);
+                        // The master parent found by walking the chain is released, unless it is
+                        // masterToApply itself, which the next pages still apply.
+                        if ((object)master != (object)masterToApply)
+                            Marshal.FinalReleaseComObject(master);
                         if (appliedMaster!=null)
                             Marshal.FinalReleaseComObject(appliedMaster);
                     }
