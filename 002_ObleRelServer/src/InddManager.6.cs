@@ -100,7 +100,6 @@ namespace ObleRel.Server
                         if (String.IsNullOrEmpty(item.Label))
                         {
                             _log.Debug("Item does not has label");
-                            Marshal.FinalReleaseComObject(nextTextFrame);
                             continue;
                         }
                         else
@@ -116,7 +115,6 @@ namespace ObleRel.Server
                         if (string.IsNullOrEmpty(nextTextFrame.Label))
                         {
                             _log.Debug("Linked item does not has label");
-                            Marshal.FinalReleaseComObject(nextTextFrame);
                             continue;
                         }
                         else
@@ -125,12 +123,11 @@ namespace ObleRel.Server
                             textFrameInformation = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(nextTextFrame.Label));
                             textFrameInformation.PreviousTextFrame = nextFrameId;
                             nextTextFrame.Label = SetJsonString(JsonHelper.JsonSerializer(textFrameInformation));
-                            Marshal.FinalReleaseComObject(nextTextFrame);
                         }
                     }
                 }
                 // The collected frames are released only after the loop, because each one may
-                // still be read as another frame's next frame.
+                // still be read as another frame's next frame; such a next frame is released here.
                 hasTag.ForEach(t => {
                     Marshal.FinalReleaseComObject(t);
                 });

@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Linq;
 using System.Drawing.Imaging;
@@ -120,9 +121,9 @@ namespace ObleRel.Server {
                 var offset = 0.0;
                 var unit = "";
                 try {
-                    // Commas become dots, so "12,5mm" reads as 12.5. If parsing throws, unit stays
-                    // empty and the value is taken as 0 mm.
-                    offset = Convert.ToDouble(Regex.Replace(position, @"[^0-9.,E+-]", "").Replace(',', '.'));
+                    // Commas become dots, so "12,5mm" reads as 12.5 whatever the culture. If parsing
+                    // throws, unit stays empty and the value is taken as 0 mm.
+                    offset = Convert.ToDouble(Regex.Replace(position, @"[^0-9.,E+-]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                     unit = Regex.Replace(position, @"[0-9.,E+-]", "").Trim();
                 } catch { }
 
@@ -149,16 +150,16 @@ namespace ObleRel.Server {
                         // parsed again from each side of the 'p'. Example: "1p6" is 1 * 12 + 6 =
                         // 18 pt, about 6.35 mm.
                         String[] parts = position.Split('p');
-                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.')) * 12;
+                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12;
                         if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
-                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'));
+                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         }
                         offset /= 2.83464566929;
                     } else if (unit.Contains("c")) {
                         String[] parts = position.Split('c');
-                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.')) * 12.789921259842519;
+                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12.789921259842519;
                         if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
-                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'));
+                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         }
                         offset /= 2.83464566929;
                     }
@@ -179,7 +180,7 @@ namespace ObleRel.Server {
         public static Double ConvertUnit(String value, String unit, Double ppi = 96) {
             Double result;
             try {
-                var offset = ConvertUnit(value);
+                var offset = ConvertUnit(value, 0, 0, 0, ppi);
                 switch (unit) {
                     case ("mm"):
                         break;

@@ -80,10 +80,13 @@ namespace ObleRel.Server
             }
 
 
-            // Accents are stripped from both strings whatever the flags say, so "café" contains
-            // "cafe" even with ignoreDiacritics false.
-            source = source.ReplaceAccent();
-            value = value.ReplaceAccent();
+            // Accents are stripped only when diacritics are ignored, so "café" does not contain
+            // "cafe" with ignoreDiacritics false.
+            if (ignoreDiacritics)
+            {
+                source = source.ReplaceAccent();
+                value = value.ReplaceAccent();
+            }
 
             // IgnoreSymbols also skips punctuation and white space, e.g. "a-b" contains "ab" when
             // diacritics are ignored.
@@ -121,11 +124,14 @@ namespace ObleRel.Server
             }
 
 
-            source = source.ReplaceAccent();
-            value = value.ReplaceAccent();
+            if (ignoreDiacritics)
+            {
+                source = source.ReplaceAccent();
+                value = value.ReplaceAccent();
+            }
 
             // Lengths are compared after accents are stripped, then a match is searched, e.g.
-            // "Été" and "ete" with ignoreCase give "Ete" and "ete", length 3 each, so true.
+            // "Été" and "ete" with both flags give "Ete" and "ete", length 3 each, so true.
             if (ignoreCase || ignoreDiacritics)
             {
                 return source.Length.Equals(value.Length) && source.Contains(value, ignoreCase, ignoreDiacritics);
@@ -161,32 +167,33 @@ namespace ObleRel.Server
             {
                 return source;
             }
-            string sourceClean = source.ReplaceAccent();
-            oldValue = oldValue.ReplaceAccent();
-            // Only the first match is replaced.
-            int index = -1;
+            // Only the first match is replaced. The original is searched, the options skipping
+            // accents and symbols, so the index and the length of the match both fit it.
+            var options = CompareOptions.None;
             if ((ignoreCase && (ignoreDiacritics != false)))
             {
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceClean, oldValue, (CompareOptions.IgnoreCase | (CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols)));
+                options = (CompareOptions.IgnoreCase | (CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols));
             }
             else if (ignoreCase)
             {
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceClean, oldValue, CompareOptions.IgnoreCase);
+                options = CompareOptions.IgnoreCase;
             }
             else if (ignoreDiacritics)
             {
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceClean, oldValue, (CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols));
+                options = (CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols);
             }
-            else
-            {
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceClean, oldValue, CompareOptions.IgnoreCase);
-            }
+            int index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(source, oldValue, options);
 
             if ((index != -1))
             {
-                // The position found in the accent-free copy is used to cut the original source,
-                // with newValue inserted between the two pieces.
-                return string.Format("{0}{1}{2}", source.Substring(0, index), newValue, source.Substring((index + oldValue.Length)));
+                // The match ends where the original, from index, first equals oldValue, taking in
+                // any accent marks that follow. newValue is inserted in its place.
+                var length = 0;
+                while (index + length < source.Length && CultureInfo.InvariantCulture.CompareInfo.Compare(source, index, length, oldValue, 0, oldValue.Length, options) != 0)
+                    length++;
+                while (index + length < source.Length && CharUnicodeInfo.GetUnicodeCategory(source[index + length]) == UnicodeCategory.NonSpacingMark)
+                    length++;
+                return string.Format("{0}{1}{2}", source.Substring(0, index), newValue, source.Substring((index + length)));
             }
             else
             {

@@ -42,6 +42,8 @@ namespace ObleRel.Tests
             Assert.Equal(72, ServerManager.ConvertUnit("1in", "pt"), 6);
             Assert.Equal(300, ClientManager.ConvertUnit("1in", "px", 300), 6);
             Assert.Equal(300, ServerManager.ConvertUnit("1in", "px", 300), 6);
+            Assert.Equal(300, ClientManager.ConvertUnit("300px", "px", 300), 6);
+            Assert.Equal(300, ServerManager.ConvertUnit("300px", "px", 300), 6);
             Assert.Equal(25.4, ClientManager.ConvertUnit("1in", "cm"), 6);
             Assert.Equal("12 mm", ClientManager.ConvertUnitWithUnit("1.2cm", "mm"));
             Assert.Equal("12 mm", ServerManager.ConvertUnitWithUnit("1.2cm", "mm"));
@@ -49,13 +51,15 @@ namespace ObleRel.Tests
         }
 
         [Fact]
-        public void ClientConvertUnitReadsTheDecimalPointUnderAnyCulture()
+        public void ConvertUnitReadsTheDecimalPointUnderAnyCulture()
         {
             var culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 Assert.Equal(15, ClientManager.ConvertUnit("1.5cm"), 6);
+                Assert.Equal(15, ServerManager.ConvertUnit("1.5cm"), 6);
+                Assert.Equal(16.35, ServerManager.ConvertUnit("1p6.0", 0, 10), 3);
             }
             finally
             {
@@ -216,6 +220,17 @@ namespace ObleRel.Tests
             Assert.Equal("Story.USA.Cover1", Client.StringExtension.Replace("Story.cövèr1", "COVER1", "USA.Cover1", true, true));
             Assert.Equal("Story.USA.Cover1", Server.StringExtension.Replace("Story.cövèr1", "COVER1", "USA.Cover1", true, true));
             Assert.Equal("abc", Client.StringExtension.Replace("abc", "B", "x", false, false));
+            Assert.Equal("abc", Server.StringExtension.Replace("abc", "B", "x", false, false));
+            foreach (var replace in new Func<string, string, string, bool, bool, string>[] { Client.StringExtension.Replace, Server.StringExtension.Replace })
+            {
+                Assert.Equal("Le Café", replace("Le Café", "cafe", "x", true, false));
+                Assert.Equal("Le Thé noir", replace("Le Cafe\u0301 noir", "CAFE", "Thé", true, true));
+                Assert.Equal("Story.Y.x", replace("Story.co-vèr.x", "cover", "Y", true, true));
+            }
+            Assert.False(Client.StringExtension.Contains("Théâtre", "Theatre", false, false));
+            Assert.False(Server.StringExtension.Contains("Théâtre", "Theatre", true, false));
+            Assert.False(Client.StringExtension.Equals("Été", "Ete", false, false));
+            Assert.False(Server.StringExtension.Equals("Été", "ete", true, false));
             Assert.Equal("Ecole", Client.StringExtension.ReplaceAccent("École"));
             Assert.Equal("Ecole", Server.StringExtension.ReplaceAccent("École"));
         }

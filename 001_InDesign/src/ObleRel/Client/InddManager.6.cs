@@ -93,7 +93,6 @@ namespace ObleRel.Client
                     if(string.IsNullOrEmpty(textFrame.Label))
                     {
                         _log.Debug("Item does not has label");
-                        Marshal.FinalReleaseComObject(nextLinkedFrame);
                         continue;
                     }
                     _log.Debug(string.Format("Item has Label {0}",textFrame.Label));
@@ -107,17 +106,16 @@ namespace ObleRel.Client
                     if (string.IsNullOrEmpty(nextLinkedFrame.Label))
                     {
                         _log.Debug("Linked item does not has label");
-                        Marshal.FinalReleaseComObject(nextLinkedFrame);
                         continue;
                     }
                     _log.Debug(string.Format("Linked item has Label {0}", nextLinkedFrame.Label));
                     embededInfo = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(nextLinkedFrame.Label));
                     embededInfo.PreviousTextFrame = textId;
                     nextLinkedFrame.Label = SetJsonString(JsonHelper.JsonSerializer(embededInfo));
-                    Marshal.FinalReleaseComObject(nextLinkedFrame);
                 }
                 // The collected frames are released only after the loop, because the list still
-                // references them during it.
+                // references them during it. A next frame on a page is one of them, so it is
+                // released here too.
                 unlinkTextFrames.ForEach(t => { Marshal.FinalReleaseComObject(t); });
                 unlinkTextFrames.Clear();
                 if (nextLinkedFrame != null)

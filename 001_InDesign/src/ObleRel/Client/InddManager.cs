@@ -295,7 +295,7 @@ namespace ObleRel.Client
             try
             {
                 // Zero margins are passed so the result is plain millimetres with no offset.
-                double convertValue = ConvertUnit(value, 0, 0, 0);
+                double convertValue = ConvertUnit(value, 0, 0, 0, ppi);
                 switch (unit)
                 {
                     // Only pt and px are converted. Any other unit returns millimetres unchanged.

@@ -36,8 +36,11 @@ namespace ObleRel.Client
             if (string.IsNullOrEmpty(source) && string.IsNullOrEmpty(value)) return true;
             if (string.IsNullOrEmpty(value)) return true;
             if (string.IsNullOrEmpty(source)) return false;
-            source = ReplaceAccent(source);
-            value = ReplaceAccent(value);
+            if (ignoreDiacritics)
+            {
+                source = ReplaceAccent(source);
+                value = ReplaceAccent(value);
+            }
             // IgnoreSymbols also skips punctuation and whitespace, so "a-b" contains "ab" when
             // diacritics are ignored.
             if (ignoreCase && ignoreDiacritics) return (CultureInfo.InvariantCulture.CompareInfo.IndexOf(source, value, CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols) != -1);
@@ -59,8 +62,11 @@ namespace ObleRel.Client
             if (string.IsNullOrEmpty(source) && string.IsNullOrEmpty(value)) return true;
             if (string.IsNullOrEmpty(source) || string.IsNullOrEmpty(value)) return false;
 
-            source = ReplaceAccent(source);
-            value = ReplaceAccent(value);
+            if (ignoreDiacritics)
+            {
+                source = ReplaceAccent(source);
+                value = ReplaceAccent(value);
+            }
 
             if (ignoreCase || ignoreDiacritics)
                 return ((source.Length.Equals(value.Length)) && (Contains(source, value, ignoreCase, ignoreDiacritics)));
@@ -79,20 +85,22 @@ namespace ObleRel.Client
         public static String Replace(this String source, String oldValue, String newValue, bool ignoreCase, bool ignoreDiacritics)
         {
             if (string.IsNullOrEmpty(source) || string.IsNullOrEmpty(oldValue)) return source;
-            var sourceStripped = ReplaceAccent(source);
-            oldValue = ReplaceAccent(oldValue);
-            int index = -1;
-            // The index is found in the stripped copy but applied to the original. This relies on
-            // stripping keeping the same length, which does not hold for every composed character.
+            var options = CompareOptions.None;
+            // The original is searched, the options skipping accents and symbols, so the index and
+            // the length of the match found in it both fit it.
             if (ignoreCase && (ignoreDiacritics != false))
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceStripped, oldValue, CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols);
+                options = CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols;
             else if (ignoreCase)
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceStripped, oldValue, CompareOptions.IgnoreCase);
+                options = CompareOptions.IgnoreCase;
             else if (ignoreDiacritics)
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceStripped, oldValue, CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols);
-            else
-                index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(sourceStripped, oldValue, CompareOptions.None);
-            return index != -1 ? string.Format("{0}{1}{2}", source.Substring(0, index), newValue, source.Substring(index + oldValue.Length)) : source;
+                options = CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols;
+            int index = CultureInfo.InvariantCulture.CompareInfo.IndexOf(source, oldValue, options);
+            int length = 0;
+            while (index != -1 && index + length < source.Length && CultureInfo.InvariantCulture.CompareInfo.Compare(source, index, length, oldValue, 0, oldValue.Length, options) != 0)
+                length++;
+            while (index != -1 && index + length < source.Length && CharUnicodeInfo.GetUnicodeCategory(source[index + length]) == UnicodeCategory.NonSpacingMark)
+                length++;
+            return index != -1 ? string.Format("{0}{1}{2}", source.Substring(0, index), newValue, source.Substring(index + length)) : source;
         }
 
         /// <summary>
