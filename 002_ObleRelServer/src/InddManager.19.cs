@@ -382,21 +382,22 @@ namespace ObleRel.Server
               InddManager.ReplaceSwatch(tempDocument, color.Item1, color.Item2);
               InddManager.ReplaceParagraphStyle(tempDocument, color.Item1, color.Item2, null);
 
-              //Et on importe les nouveaux styles dans le document principal.
+              //Et on importe les nouveaux styles dans le document principal, depuis le fichier enregistré.
+              tempDocument.Save(tempFileName);
               document.ImportStyles(InDesign.idImportFormat.idParagraphStylesFormat, tempFileName, InDesign.idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
             }
           }
         }
-        catch
+        catch (Exception exception)
         {
-          //Exception dans la fonction liée à la manipulation de tempDocument = ne rien faire.
+          _log.ErrorException("Unable to instantiate the colors", exception);
         }
         finally
         {
           if (tempDocument != null)
           {
-            // Closed with idNo so the rename work stays out of the temp file on disk; the finally
-            // block runs even after the empty catch has swallowed an error.
+            // Closed with idNo, as the rename work was saved before each import; the finally block
+            // runs even after the catch has logged an error.
             tempDocument.Close(InDesign.idSaveOptions.idNo, Missing.Value, Missing.Value, false);
             Marshal.FinalReleaseComObject(tempDocument);
           }

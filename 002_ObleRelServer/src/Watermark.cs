@@ -34,6 +34,8 @@ namespace ObleRel.Server
                 {
                     WatermarkPreference wm = document.WatermarkPreferences;
                     wm.WatermarkVisibility = watermark.WatermarkVisibility;
+                    wm.WatermarkHorizontalOffset = watermark.WatermarkHorizontalOffset;
+                    wm.WatermarkVerticalOffset = watermark.WatermarkVerticalOffset;
                     wm.WatermarkVerticalPosition = watermark.WatermarkVerticalPosition;
                     wm.WatermarkHorizontalPosition = watermark.WatermarkHorizontalPosition;
                     wm.WatermarkOpacity = watermark.WatermarkOpacity;

@@ -29,6 +29,10 @@ namespace ObleRel.Tests
         {
             dynamic document = Paginated(library);
             Func<dynamic, Tuple<int, string>> folio = page => library == "client" ? ClientManager.GetFolio(page) : ServerManager.GetFolio(page);
+            // Items other than pages go to the untyped overload through a call site of their own:
+            // every stand-in object has the same runtime type, so a site bound for a page would
+            // cast them to Page.
+            Func<object, Tuple<int, string>> folioOfItem = item => library == "client" ? ClientManager.GetFolio(item) : ServerManager.GetFolio(item);
             Assert.Equal(Tuple.Create(3, (string)null), folio(document.Pages[3]));
             Assert.Equal(Tuple.Create(6, "A"), folio(document.Pages[5]));
             Assert.Equal(4, library == "client" ? ClientManager.GetPageIndex(document.Pages[5]) : ServerManager.GetPageIndex(document.Pages[5]));
@@ -37,12 +41,12 @@ namespace ObleRel.Tests
             Application.Put(frames, "TextFrame").ParentPage = document.Pages[4];
             dynamic paragraph = StandIn.Of(document).New("Paragraph");
             paragraph.ParentTextFrames = frames;
-            Assert.Equal(Tuple.Create(5, "A"), folio(paragraph));
+            Assert.Equal(Tuple.Create(5, "A"), folioOfItem(paragraph));
             dynamic destination = StandIn.Of(document).New("HyperlinkTextDestination");
             destination.DestinationText = StandIn.Of(document).New("Text");
             destination.DestinationText.Paragraphs = StandIn.Of(document).New("Paragraphs");
             Application.Put(destination.DestinationText.Paragraphs, "Paragraph").ParentTextFrames = frames;
-            Assert.Equal(Tuple.Create(5, "A"), folio(destination));
+            Assert.Equal(Tuple.Create(5, "A"), folioOfItem(destination));
         }
 
         [Theory]

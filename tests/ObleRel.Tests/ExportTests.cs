@@ -68,6 +68,8 @@ namespace ObleRel.Tests
             dynamic watermark = library == "client" ? (object)new Client.Watermark() : new Server.Watermark();
             watermark.WatermarkText = "Draft";
             watermark.WatermarkVisibility = true;
+            watermark.WatermarkHorizontalOffset = 5;
+            watermark.WatermarkVerticalOffset = 7;
             StandIn.Of(document).Answers["Export"] = (Func<object[], object>)(args =>
             {
                 log.Add(args[0] + " printable=" + hidden.Printable + " watermark=" + document.WatermarkPreferences.WatermarkVisibility);
@@ -77,6 +79,7 @@ namespace ObleRel.Tests
             Assert.Equal(new[] { "idPDFType", "idJPG", "idPNGFormat", "idInDesignSnippet" }.Select(f => f + " printable=True watermark=True"), log);
             Assert.False(hidden.Printable);
             Assert.False(document.WatermarkPreferences.WatermarkVisibility);
+            Assert.Equal(new[] { 5.0, 7.0 }, new double[] { document.WatermarkPreferences.WatermarkHorizontalOffset, document.WatermarkPreferences.WatermarkVerticalOffset });
 
             log = Record(document, application);
             Export(library, document, document, Path.Combine(Application.Temp(), "out"), 15, "Print");

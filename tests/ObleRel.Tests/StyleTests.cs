@@ -190,6 +190,7 @@ namespace ObleRel.Tests
             dynamic copy = application.Documents[2];
             Assert.Equal(temporary, copy.FullName);
             Assert.Equal(current, Application.LastCall(copy, "ImportStyles")[1]);
+            Assert.Equal(temporary, Application.LastCall(copy, "Save")[0]);
             Assert.Equal("idNo", Application.LastCall(copy, "Close")[0].ToString());
         }
 

@@ -184,5 +184,7 @@ namespace InDesign
 
         [DispId(1735550067)]
         Gradients Gradients { [MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        Document Save(object To);
     }
 }

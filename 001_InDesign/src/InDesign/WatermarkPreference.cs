@@ -119,5 +119,9 @@ namespace InDesign {
             [param: In()]
             set;
         }
+
+        double WatermarkHorizontalOffset { get; set; }
+
+        double WatermarkVerticalOffset { get; set; }
     }
 }

@@ -433,15 +433,20 @@ namespace ObleRel.Client
                             ReplaceParagraphStyle(temporaryDocument, color.Item1, color.Item2, null);
 
                             //Import the paragraph styles to make them available in the working document.
+                            //The copy is saved first, since the import reads the file.
+                            temporaryDocument.Save(temporaryFileName);
                             document.ImportStyles(idImportFormat.idParagraphStylesFormat, temporaryFileName, idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
                         }
                     }
                 }
-                catch { }
+                catch (Exception exception)
+                {
+                    _log.ErrorException("Unable to instantiate the colors", exception);
+                }
                 finally
                 {
-                    // The temporary document is closed without saving and then released, even when
-                    // a step above fails. The errors themselves are dropped without being logged.
+                    // The temporary document is closed without saving again and then released,
+                    // even when a step above fails.
                     if (temporaryDocument != null)
                     {
                         temporaryDocument.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);

@@ -38,9 +38,9 @@ namespace ObleRel.Client
                 {
                     WatermarkPreference watermarkPreferences = document.WatermarkPreferences;
 
-                    // Offsets are never copied, so the document keeps whatever offsets it already
-                    // had.
                     watermarkPreferences.WatermarkVisibility = watermark.WatermarkVisibility;
+                    watermarkPreferences.WatermarkHorizontalOffset = watermark.WatermarkHorizontalOffset;
+                    watermarkPreferences.WatermarkVerticalOffset = watermark.WatermarkVerticalOffset;
                     watermarkPreferences.WatermarkVerticalPosition = watermark.WatermarkVerticalPosition;
                     watermarkPreferences.WatermarkHorizontalPosition = watermark.WatermarkHorizontalPosition;
                     watermarkPreferences.WatermarkOpacity = watermark.WatermarkOpacity;
