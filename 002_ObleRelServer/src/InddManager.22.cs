@@ -68,8 +68,13 @@ namespace ObleRel.Server
                             var layer = LayerByName(document, layerName);
                             if (layer != null)
                             {
-                                layer.Printable = true;
-                                listLayerSetAsPrintable.Add(layer.Name);
+                                // Only a layer that was not printable is recorded, to be set back
+                                // after the export.
+                                if (!layer.Printable)
+                                {
+                                    layer.Printable = true;
+                                    listLayerSetAsPrintable.Add(layer.Name);
+                                }
                                 Marshal.FinalReleaseComObject(layer);
                             }
                         }
@@ -420,8 +425,8 @@ namespace ObleRel.Server
                     if (layer != null)
                     {
                         layer.Printable = false;
+                        Marshal.FinalReleaseComObject(layer);
                     }
-                    Marshal.FinalReleaseComObject(layer);
                 }
             }
         }

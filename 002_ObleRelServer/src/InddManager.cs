@@ -64,8 +64,10 @@ namespace ObleRel.Server {
             if (releaseItem) {
                 Marshal.FinalReleaseComObject(page);
             }
+            // A frame on the pasteboard has no page, and then no folio.
             Tuple<Int32, String> folio = GetFolio(page2);
-            Marshal.FinalReleaseComObject(page2);
+            if (page2 != null)
+                Marshal.FinalReleaseComObject(page2);
             return folio;
         }
 

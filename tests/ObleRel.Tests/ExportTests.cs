@@ -64,7 +64,8 @@ namespace ObleRel.Tests
             var log = Record(document, application);
             dynamic hidden = Application.Put(document.Layers, "Layer");
             hidden.Printable = false;
-            Application.Put(document.Layers, "Layer").Printable = true;
+            dynamic front = Application.Put(document.Layers, "Layer");
+            front.Printable = true;
             dynamic watermark = library == "client" ? (object)new Client.Watermark() : new Server.Watermark();
             watermark.WatermarkText = "Draft";
             watermark.WatermarkVisibility = true;
@@ -88,11 +89,13 @@ namespace ObleRel.Tests
             Assert.Equal(0, (int)application.PNGExportPreferences.PNGQuality);
 
             hidden.Name = "Back";
+            front.Name = "Front";
             bool? printable = null;
             StandIn.Of(document).Answers["Export"] = (Func<object[], object>)(args => printable = hidden.Printable);
-            Export(library, document, document, Path.Combine(Application.Temp(), "out"), 4, null, false, null, "Back,Other");
+            Export(library, document, document, Path.Combine(Application.Temp(), "out"), 4, null, false, null, "Back,Other,Front");
             Assert.True(printable);
             Assert.False(hidden.Printable);
+            Assert.True(front.Printable);
         }
 
         [Theory]

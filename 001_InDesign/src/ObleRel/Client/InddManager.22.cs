@@ -63,15 +63,17 @@ namespace ObleRel.Client
                     {
                         foreach (string currentLayer in layers)
                         {
-                            // Names with no matching layer are skipped. A name is recorded even if
-                            // its layer was already printable, so that layer ends up not printable
-                            // after the export.
+                            // Names with no matching layer are skipped. As above, only a layer that
+                            // was not printable is recorded, to be set back after the export.
                             dynamic layer = LayerByName(document, currentLayer);
 
                             if (layer != null)
                             {
-                                layer.Printable = true;
-                                layersChanged.Add(layer.Name);
+                                if (!layer.Printable)
+                                {
+                                    layer.Printable = true;
+                                    layersChanged.Add(layer.Name);
+                                }
                                 Marshal.FinalReleaseComObject(layer);
                             }
                         }
@@ -367,9 +369,11 @@ namespace ObleRel.Client
 
                     // The layer can be gone or renamed by now. The null check skips it in that
                     // case.
-                    if (layer != null) layer.Printable = false;
-
-                    Marshal.FinalReleaseComObject(layer);
+                    if (layer != null)
+                    {
+                        layer.Printable = false;
+                        Marshal.FinalReleaseComObject(layer);
+                    }
                 }
 
                 #endregion

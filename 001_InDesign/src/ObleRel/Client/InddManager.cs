@@ -92,8 +92,10 @@ namespace ObleRel.Client
             {
                 Marshal.FinalReleaseComObject(pageHolder);
             }
+            // A frame on the pasteboard has no page, and then no folio.
             var toReturn = GetFolio(xpage);
-            Marshal.FinalReleaseComObject(xpage);
+            if (xpage != null)
+                Marshal.FinalReleaseComObject(xpage);
 
             return toReturn;
         }
