@@ -52,6 +52,9 @@ namespace ObleRel.Server {
 					preflightProcess.WaitForProcess(Type.Missing);
 					processeResult = preflightProcess.ProcessResults;
 				} else {
+					// The existing process checks against the working profile set above; its
+					// results are read once it has finished.
+					preflightProcess.WaitForProcess(Type.Missing);
 					processeResult = preflightProcess.ProcessResults;
 				}
 
@@ -145,8 +148,7 @@ namespace ObleRel.Server {
 					IO.CreateDirectoryFromPathFile(profilePath);
 					preflightProfile.Save(profilePath);
 					Marshal.FinalReleaseComObject(preflightProfile);
-					// This early return leaves the collection unreleased; only the not-found path
-					// releases it.
+					Marshal.FinalReleaseComObject(preflightProfiles);
 					return;
 				}
 				Marshal.FinalReleaseComObject(preflightProfile);

@@ -104,9 +104,9 @@ namespace ObleRel.Tests
         [Fact]
         public void SortOfANodeListMovesTheirParents()
         {
-            var document = Items("<r><p k='1'><v>2</v></p><p k='2'><v>1</v></p></r>");
+            var document = Items("<r><h k='0'/><p k='1'><v>2</v></p><p k='2'><v>1</v></p></r>");
             document.Sort(document.SelectNodes("/r/p/v"), new XML.TAXmlDocument.TAXSInnerValue<int>());
-            Assert.Equal("2,1", Order(document.DocumentElement));
+            Assert.Equal("0,2,1", Order(document.DocumentElement));
         }
 
         [Fact]
@@ -159,10 +159,10 @@ namespace ObleRel.Tests
         [Fact]
         public void NodesAreClonedAndBuilt()
         {
-            var source = Items("<a x='1'><b y='2'>text</b><c/></a>");
+            var source = Items("<a x='1'><b y='2'>text</b><c/><![CDATA[1<2]]><!--n--></a>");
             var target = Items("<t z='0'/>");
             XML.CloneNode(source.DocumentElement, target.DocumentElement);
-            Assert.Equal("<t z=\"0\"><a x=\"1\"><b y=\"2\">text</b><c /></a></t>", target.OuterXml);
+            Assert.Equal("<t z=\"0\"><a x=\"1\"><b y=\"2\">text</b><c /><![CDATA[1<2]]><!--n--></a></t>", target.OuterXml);
             Assert.True(XML.CloneAttributes(source.DocumentElement, target.DocumentElement, false));
             Assert.Equal("0", XML.GetAttribute("z", target.DocumentElement));
             Assert.Equal("1", XML.GetAttribute("x", target.DocumentElement));

@@ -219,6 +219,7 @@ namespace ObleRel.Tests
             process.TargetObject = document;
             process.ProcessResults = "Missing font: Minion\r\n";
             Assert.Equal("Missing font: Minion\r\n", client ? ClientManager.CheckPreflight(application, document, "Print") : ServerManager.CheckPreflight(application, document, "Print"));
+            Assert.Equal(2, StandIn.CallsOf(process, "WaitForProcess").Count);
             process.ProcessResults = "None\r\n";
             Assert.Equal("", client ? ClientManager.CheckPreflight(application, document, "Print") : ServerManager.CheckPreflight(application, document, "Print"));
             document.PreflightOptions = null;

@@ -47,8 +47,8 @@ namespace ObleRel.Client
     // InDesign COM collections are 1-based, so the loop runs from 1 to Count inclusive.
     for (int i = 1; i <= iLength; i++)
     {
-     // An existing process for this document is reused and its results read directly, without
-     // waiting, so they may reflect an earlier check.
+     // An existing process for this document is reused; it checks against the working profile set
+     // above, and its results are read once it has finished.
      if (preflightProcesses[i].TargetObject.Index == document.Index)
      {
       preflightProcess = preflightProcesses[i];
@@ -72,6 +72,7 @@ namespace ObleRel.Client
     }
     else
     {
+     preflightProcess.WaitForProcess(Missing.Value);
      result = preflightProcess.ProcessResults;
     }
 
@@ -197,7 +198,7 @@ namespace ObleRel.Client
      IO.CreateDirectoryFromPathFile(profilePath);
      preflightProfile.Save(profilePath);
      Marshal.FinalReleaseComObject(preflightProfile);
-     // This early return leaves the collection itself unreleased, unlike the not-found path.
+     Marshal.FinalReleaseComObject(preflightProfiles);
      return;
     }
 

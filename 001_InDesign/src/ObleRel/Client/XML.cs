@@ -389,16 +389,15 @@ namespace ObleRel.Client
                     Array.Sort(tempArray, sorter);
                     // This step sorts by the listed nodes but moves their parents, under the
                     // grandparent of the first node. Every listed node is assumed to have a parent
-                    // element with a common grandparent. Any exception here is swallowed, which
-                    // can leave the grandparent already cleared.
+                    // element with a common grandparent. Appending a parent moves it to the end in
+                    // sorted order; the grandparent's other children stay before them.
                     XmlNode parentNode = nodelist[0].ParentNode.ParentNode;
-                    parentNode.InnerXml = "";
                     for (int i = 0; i < tempArray.Length; i++)
                         parentNode.AppendChild(tempArray[i].ParentNode);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    _log.ErrorException("Could not sort the node list", ex);
                 }
             }
         }
@@ -813,9 +812,9 @@ namespace ObleRel.Client
         }
 
         /// <summary>
-        /// This makes a deep copy into nodeOut's document. Only text nodes and elements are
-        /// rebuilt. Comments, CDATA and other node kinds are recreated as elements named after
-        /// their node name. Any failure is logged and the partial copy is left in place.
+        /// This makes a deep copy into nodeOut's document. Text nodes and elements are rebuilt;
+        /// comments, CDATA and white space are imported as they are. Any failure is logged and the
+        /// partial copy is left in place.
         /// </summary>
         public static void CloneNode(XmlNode nodeIn, XmlNode nodeOut)
         {
@@ -824,6 +823,11 @@ namespace ObleRel.Client
                 if (nodeIn.NodeType.Equals(XmlNodeType.Text))
                 {
                     AddNodeText(nodeOut, nodeIn.Value);
+                    return;
+                }
+                if (!(nodeIn is XmlElement))
+                {
+                    nodeOut.AppendChild((nodeOut.OwnerDocument ?? (XmlDocument)nodeOut).ImportNode(nodeIn, true));
                     return;
                 }
                 XmlElement element = XML.AddNodeElement(nodeOut, nodeIn.Name);
