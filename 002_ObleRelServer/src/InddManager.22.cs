@@ -253,7 +253,7 @@ namespace ObleRel.Server
                     preset2.PageWidth = width + margin * 2;
 
                     //Create new Document with preset
-                    var document2 = application.Documents.Add(true, preset);
+                    var document2 = application.Documents.Add(true, preset2);
 
                     //Define margin
                     MarginPreference marginPreference = document2.MarginPreferences;

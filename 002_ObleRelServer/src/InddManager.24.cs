@@ -83,9 +83,8 @@ namespace ObleRel.Server
             documentPreset.PageWidth = DesiredWidth;
 
 
-            // The new document is created from the preset by name, so the preset's Name must be
-            // set before this call and must match the preset argument.
-            Document document_Export = application.Documents.Add(true, preset);
+            // The new document is created from the preset just built, whatever its name.
+            Document document_Export = application.Documents.Add(true, documentPreset);
             // Units, ruler origin and zero point are copied from the source so bounds and page
             // sizes are read in the same units as the table measurements.
             document_Export.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;

@@ -242,6 +242,7 @@ namespace ObleRel.Tests
             if (library == "client") ClientManager.ExportTable(document, table, character, Path.Combine(Application.Temp(), "table"), ClientManager.idExport.idPDF);
             else ServerManager.ExportTable(document, table, character, Path.Combine(Application.Temp(), "table"), ServerManager.idExport.idPDF);
             Assert.Equal(new object[] { 302.0, 101.0, "idLandscape" }, new object[] { preset.PageWidth, preset.PageHeight, preset.PageOrientation.ToString() });
+            Assert.Same(preset, Application.LastCall(application.Documents, "Add")[1]);
             dynamic copy = application.Documents[2];
             Assert.Equal("idPDFType", Application.LastCall(copy, "Export")[0].ToString());
             Assert.Same(copy.TextFrames[1].Texts[1], Application.LastCall(character, "Duplicate")[1]);

@@ -224,7 +224,7 @@ namespace ObleRel.Client
                     preferenceMoved.PageHeight = height + bleed*2;
                     preferenceMoved.PageWidth = width + bleed*2;
 
-                    dynamic newDoc = app.Documents.Add(true, preset);
+                    dynamic newDoc = app.Documents.Add(true, preferenceMoved);
                     var marginPref = newDoc.MarginPreferences;
                     marginPref.Left = 0;
                     marginPref.Right = 0;

@@ -86,7 +86,7 @@ namespace ObleRel.Client
             dp.PageWidth = docWidth;
 
 
-            Document doc = app.Documents.Add(true, preset);
+            Document doc = app.Documents.Add(true, dp);
             // Units, ruler origin and zero point are taken from the source document so that bounds
             // given in its units mean the same here.
             doc.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;
