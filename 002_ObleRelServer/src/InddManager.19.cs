@@ -66,6 +66,9 @@ namespace ObleRel.Server
         foreach (var paragraphStyle in paragraphStyles)
         {
           var oldParagraphStyleName = paragraphStyle.Name;
+          // A style that already holds newName is a target of this rename, not a source.
+          if (oldParagraphStyleName.Contains(newName, true, false))
+            continue;
           // Replacement ignores case and touches every occurrence, for example "Title_Red" with
           // old "red" and new "Blue" gives "Title_Blue".
           var newParagraphStyleName = oldParagraphStyleName.Replace(oldName, newName, true, false);
@@ -98,8 +101,9 @@ namespace ObleRel.Server
           }
 
           // Styles found here are only read by name or passed to Delete, so each COM reference is
-          // released inside the loop rather than held until the end.
-          paragraphStylesNew.ForEach(p => Marshal.FinalReleaseComObject(p));
+          // released inside the loop rather than held until the end, unless it is also one of
+          // paragraphStyles, released with them below.
+          paragraphStylesNew.ForEach(p => { if (!paragraphStyles.Contains(p)) Marshal.FinalReleaseComObject(p); });
           paragraphStylesNew.Clear();
           paragraphStylesNew = null;
         }

@@ -127,6 +127,14 @@ namespace ObleRel.Tests
             Assert.Equal("Body.USA.Cover1", cover.Name);
             Assert.Same(head, Application.LastCall(title, "Delete")[0]);
             Assert.Equal("Body.USA.Cover1,Head,Other", string.Join(",", xml.SelectNodes("//p/@style").Cast<XmlNode>().Select(n => n.Value)));
+
+            document = Styled(library);
+            cover = document.ParagraphStyles[1];
+            dynamic target = Style(document.ParagraphStyles, "ParagraphStyle", "Body.USA.Cover1");
+            if (library == "client") ClientManager.ReplaceParagraphStyle(document, "cover1", "USA.Cover1", null);
+            else ServerManager.ReplaceParagraphStyle(document, "cover1", "USA.Cover1", null);
+            Assert.Equal("Body.USA.Cover1", target.Name);
+            Assert.Same(target, Application.LastCall(cover, "Delete")[0]);
         }
 
         [Fact]

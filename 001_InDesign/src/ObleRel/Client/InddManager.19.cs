@@ -85,6 +85,12 @@ namespace ObleRel.Client
                 {
                     string styleName = style.Name;
 
+                    // A style that already holds newName is a target of this rename, not a source.
+                    if (styleName.Contains(newName, true, false))
+                    {
+                        continue;
+                    }
+
                     // The third argument to this Replace overload comes from a helper outside the
                     // framework. The match is a substring one, so an oldName of "Cover1" turns
                     // "StoryContent.Cover1" into "StoryContent.USA.Cover1" when newName is
@@ -123,9 +129,9 @@ namespace ObleRel.Client
                     }
 
                     // Each style in the list comes back from GetParagraphStyles still holding its
-                    // COM reference, so every one must be released here once it is no longer
-                    // needed.
-                    answerStyles.ForEach(p => Marshal.FinalReleaseComObject(p));
+                    // COM reference, so every one is released here once it is no longer needed,
+                    // except a target that is also in styles, released with them below.
+                    answerStyles.ForEach(p => { if (!styles.Contains(p)) Marshal.FinalReleaseComObject(p); });
                     answerStyles.Clear();
                     answerStyles = null;
                 }
