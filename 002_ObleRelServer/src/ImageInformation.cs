@@ -41,8 +41,8 @@ namespace ObleRel.Server
                 $"YCrop: {YCrop}px\n " +
                 $"WidthCrop: {WidthCrop}px\n " +
                 $"HeightCrop: {HeightCrop}px\n " +
-                $"WidthImage: {WidthImageMm}px\n " +
-                $"HeightImage: {HeightImageMm}px";
+                $"WidthImage: {WidthImage}px\n " +
+                $"HeightImage: {HeightImage}px";
         }
         #endregion override functions
     }

@@ -217,8 +217,9 @@ namespace ObleRel.Server
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         var folderPath = System.IO.Path.GetDirectoryName(fileName);
-                        // Saving under a new name needs the folder to exist.
-                        if (!Directory.Exists(folderPath))
+                        // Saving under a new name needs the folder to exist; a bare file name has
+                        // none to create.
+                        if (!string.IsNullOrEmpty(folderPath) && !Directory.Exists(folderPath))
                             Directory.CreateDirectory(folderPath);
                         document.Close(idSaveOptions.idYes, fileName);
                     }

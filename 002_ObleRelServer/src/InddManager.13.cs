@@ -179,8 +179,8 @@ namespace ObleRel.Server
                             color.Space = idColorSpace.idCMYK;
                         }
                         color.ColorValue = value;
+                        Marshal.FinalReleaseComObject(color);
                     }
-                    Marshal.FinalReleaseComObject(color);
                     Marshal.FinalReleaseComObject(colors);
                 }
             }

@@ -107,6 +107,7 @@ namespace ObleRel.Server
                     Marshal.FinalReleaseComObject(swatch);
                 }
             }
+            Marshal.FinalReleaseComObject(docSwatches);
 
             //Unable to retrieve from the doc, so we are searching in the CMYK or RGB annonymous palette.
             if (swatches.Count == 0)
@@ -137,7 +138,11 @@ namespace ObleRel.Server
         /// <returns>the swatch if found or null</returns>
         public static object GetSwatch(Document document, string swatchName, bool matchExact = true)
         {
-            return GetSwatches(document, swatchName, matchExact).FirstOrDefault();
+            var swatches = GetSwatches(document, swatchName, matchExact);
+            // Only the first match is handed back; the others are released here.
+            for (var i = 1; i < swatches.Count; i++)
+                Marshal.FinalReleaseComObject(swatches[i]);
+            return swatches.FirstOrDefault();
         }
 
 

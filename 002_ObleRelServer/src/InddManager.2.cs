@@ -126,6 +126,7 @@ namespace ObleRel.Server
                 Marshal.FinalReleaseComObject(guides);
 
                 Marshal.FinalReleaseComObject(page);
+                document.GuidePreferences.GuidesLocked = guidesAreLocked;
 
                 // Index 0 holds horizontal guide locations and index 1 holds vertical ones.
                 return new double[][] { horizontalPosition.ToArray(), verticalPosition.ToArray() };

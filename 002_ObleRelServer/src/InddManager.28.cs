@@ -114,18 +114,20 @@ namespace ObleRel.Server
             return max;
         }
 
+        private static readonly Random _random = new Random();
+
         /// <summary>
         /// Gets a random character (A-Z a-z)
         /// </summary>
         public static char GetRandomCharacter()
         {
-            int asciiValue = new Random().Next(65, 123);
+            int asciiValue = _random.Next(65, 123);
 
             // Next(65, 123) yields 65 to 122; values 91 to 96 fall between the two letter ranges
-            // and are redrawn.
+            // and are redrawn from the same generator, so each draw is new.
             while (asciiValue > 90 && asciiValue < 97)
             {
-                asciiValue = new Random().Next(65, 123);
+                asciiValue = _random.Next(65, 123);
             }
 
             return (char) asciiValue;

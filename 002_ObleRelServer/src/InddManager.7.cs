@@ -42,11 +42,16 @@ namespace ObleRel.Server
                         EmbededInformation ei = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label));
                         if (ei == null)
                         {
+                            Marshal.FinalReleaseComObject(item);
                             continue;
                         }
                         if (!String.IsNullOrEmpty(ei.PreviousTextFrame) || !String.IsNullOrEmpty(ei.NextTextFrame))
                         {
                             previousTextFrame.Add((InDesign.TextFrame)item);
+                        }
+                        else
+                        {
+                            Marshal.FinalReleaseComObject(item);
                         }
                     }
                     Marshal.FinalReleaseComObject(pageItems);

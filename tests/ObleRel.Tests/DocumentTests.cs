@@ -136,7 +136,7 @@ namespace ObleRel.Tests
             var client = library == "client";
             Assert.Equal(new[] { 15.0, 280.0 }, client ? ClientManager.GetHorizontalGuides(document, 2) : ServerManager.GetHorizontalGuides(document, 2));
             Assert.Equal(new[] { 195.0 }, client ? ClientManager.GetVerticalGuides(document, 2) : ServerManager.GetVerticalGuides(document, 2));
-            Assert.False(document.GuidePreferences.GuidesLocked);
+            Assert.True(document.GuidePreferences.GuidesLocked);
             Assert.Equal(new[] { 15.0, 75.0 }, client ? ClientManager.GetColumnPosition(document, 2, 5) : ServerManager.GetColumnPosition(document, 2, 5));
         }
 

@@ -24,14 +24,14 @@ namespace ObleRel.Client
 
         /// <summary>
         /// The format indices are not in argument order: indices 8 and 9 are the scales, and
-        /// indices 6 and 7 receive the millimetre sizes.
+        /// indices 6 and 7 receive the pixel sizes.
         /// </summary>
         public override string ToString()
         {
             return String.Format("HorizontalPpi: {0}\n VerticalPpi: {1}\n HorizontalScale: {8}\n VerticalScale: {9}\n XCrop: {2}px\n YCrop: {3}px\n WidthCrop: {4}px\n HeightCrop: {5}px\n WidthImage: {6}px\n HeightImage: {7}px",
                                         this.HorizontalPpi, this.VerticalPpi
                                         , this.XCrop, this.YCrop, this.WidthCrop, this.HeightCrop
-                                        , this.WidthImageMm, this.HeightImageMm,
+                                        , this.WidthImage, this.HeightImage,
                                         this.HorizontalScale, this.VerticalScale);
         }
     }

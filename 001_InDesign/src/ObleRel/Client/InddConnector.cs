@@ -214,7 +214,7 @@ namespace ObleRel.Client
 					if (!string.IsNullOrEmpty(fileName))
 					{
 						string path = Path.GetDirectoryName(fileName);
-						if (!Directory.Exists(path))
+						if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
 						{
 							Directory.CreateDirectory(path);
 						}

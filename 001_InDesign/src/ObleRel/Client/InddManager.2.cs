@@ -141,8 +141,7 @@ namespace ObleRel.Client
             try
             {
                 var locked = document.GuidePreferences.GuidesLocked;
-                // Guides are unlocked here and never set back in this method; the old state stays
-                // only in locked.
+                // Guides are unlocked while they are read, then set back to their old state.
                 document.GuidePreferences.GuidesLocked = false;
                 var horizontalGuides = new List<double>();
                 var verticalGuides = new List<double>();
@@ -168,6 +167,7 @@ namespace ObleRel.Client
                 }
                 Marshal.FinalReleaseComObject(guides);
                 Marshal.FinalReleaseComObject(page);
+                document.GuidePreferences.GuidesLocked = locked;
                 return new[]
                 {
                     horizontalGuides.ToArray(),

@@ -137,19 +137,20 @@ namespace ObleRel.Client
             return maximumCharacters;
         }
 
+        private static readonly Random _random = new Random();
+
         /// <summary>
         /// Return a random letter
         /// </summary>
         public static char GetRandomCharacter()
         {
-            // Next's upper bound is exclusive, so 122 ('z') is never returned; codes 91 to 96 lie
+            // Next's upper bound is exclusive, so 123 lets 'z' be drawn; codes 91 to 96 lie
             // between 'Z' and 'a' and are redrawn.
-            int occurence = new Random().Next(65, 122);
+            int occurence = _random.Next(65, 123);
             while ((occurence > 90) && (occurence < 97))
             {
-                // A new Random per call is seeded from the clock, so calls made close together may
-                // yield the same letter.
-                occurence = new Random().Next(65, 122);
+                // One generator serves every call, so calls made close together draw anew.
+                occurence = _random.Next(65, 123);
             }
             char letter = (char)occurence;
             return letter;
