@@ -27,8 +27,9 @@ namespace ObleRel.Server
                 var pagesOld = new string[pagesCount];
                 for (int i = 1; i <= pagesCount; i++)
                 {
-                    // Two-digit suffixes keep the page file names in order, as in name_01.jpg.
-                    string newFileName = string.Format("{0}_{1}.jpg", fileName, i.ToString("00"));
+                    // Two-digit suffixes keep the page file names in order, as in name_01.jpg. Only
+                    // the file's own name is used, so the pages stay in the random folder.
+                    string newFileName = string.Format("{0}_{1}.jpg", Path.GetFileName(fileName), i.ToString("00"));
                     pagesOld[i - 1] = Path.Combine(randomFolder, newFileName);
                     ExportItem(document, pages[(object)i], pagesOld[i - 1], idExport.idJPG, exportParameter: exportParameter);
                 }

@@ -55,14 +55,15 @@ namespace ObleRel.Client
                             try { obj.FontStyle = font.FontStyleName; }
                             catch (Exception e) { Log.WarnException(String.Format("Unable to get the font style from the Family '{0}'", obj.FontFamily), e); }
                             obj.FontName = font.Name;
+                            Marshal.FinalReleaseComObject(font);
+                            font = null;
 
                             _inddFonts.Add(obj);
 
                             obj = null;
                         }
 
-                        // Only the last font reference is released here; the earlier ones were
-                        // overwritten in the loop.
+                        // Each font is released in the loop, so none is left here.
                         if (font != null)
                         {
                             Marshal.FinalReleaseComObject(font);
@@ -71,7 +72,11 @@ namespace ObleRel.Client
                         Marshal.FinalReleaseComObject(iLinks);
                         iLinks = null;
                     }
-                    catch (Exception e) { Log.ErrorException("Could not load all the styles", e); }
+                    catch (Exception e)
+                    {
+                        Log.ErrorException("Could not load all the styles", e);
+                        _inddFonts.Clear();
+                    }
 
                     Log.Info("Fonts loaded from Application");
                 }

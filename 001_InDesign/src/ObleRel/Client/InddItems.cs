@@ -12,16 +12,20 @@ namespace ObleRel.Client
     {
         public List<InddItem> ListItems { get; private set; }
         private double _baseLinePos, _baseLineDivision;
+        // A list handed in stays the caller's, so only a list made here is emptied at the end.
+        private readonly bool _ownsList;
 
         public InddItems(InDesign.Document document)
         {
             ListItems = new List<InddItem>();
+            _ownsList = true;
             Init(document);
         }
 
         public InddItems(InDesign.Document document, List<InddItem> list)
         {
             ListItems = list ?? new List<InddItem>();
+            _ownsList = list == null;
             Init(document);
         }
 
@@ -40,7 +44,8 @@ namespace ObleRel.Client
         {
             if (ListItems != null)
             {
-                ListItems.Clear();
+                if (_ownsList)
+                    ListItems.Clear();
                 ListItems = null;
             }
         }

@@ -27,8 +27,10 @@ namespace ObleRel.Client
                 string[] files = new string[count];
                 for (int pageIndex = 1; pageIndex <= count; pageIndex++)
                 {
-                    // Two-digit page suffix keeps per-page files in page order, e.g. "name_03.jpg".
-                    string filename = string.Format("{0}_{1}.jpg", fileName, pageIndex.ToString("00"));
+                    // Two-digit page suffix keeps per-page files in page order, e.g. "name_03.jpg";
+                    // only the file's own name is used, so the page files stay in the temporary
+                    // folder.
+                    string filename = string.Format("{0}_{1}.jpg", Path.GetFileName(fileName), pageIndex.ToString("00"));
                     files[pageIndex - 1] = Path.Combine(tempPath, filename);
                     ExportItem(document, pages[pageIndex], files[pageIndex - 1], idExport.idJPG, exportParameter: exportParameter);
                 }
