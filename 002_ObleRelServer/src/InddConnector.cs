@@ -115,6 +115,12 @@ namespace ObleRel.Server
 					{
 						CurrentApplication = (InDesign.Application)Activator.CreateInstance(t);
 					}
+					else
+					{
+						// An unregistered ProgID is a failed connection too; left unset, the
+						// getter below would load again without end.
+						throw new COMException(string.Format("'{0}' is not registered", nameProg));
+					}
                 }
                 else
                 {                
