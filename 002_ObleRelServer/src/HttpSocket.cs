@@ -29,7 +29,7 @@ namespace ObleRel.Server
             var parameters = new List<string>();
             // Keys and values are form-encoded, then joined as UTF-8. For example, {a=1, b="2 3"}
             // becomes "a=1&b=2+3". A key with several values yields them comma-joined, as in
-            // "k=x%2cy".
+            // "k=x%2Cy".
             Array.ForEach(postParameters.AllKeys, key => parameters.Add(string.Format("{0}={1}", WebUtility.UrlEncode(key), WebUtility.UrlEncode(postParameters[key]))));
             var requestBytes = Encoding.UTF8.GetBytes(string.Join("&", parameters));
             return requestBytes;
