@@ -1,4 +1,5 @@
 namespace ObleRel.Client.Styles {
+    using System.Diagnostics.CodeAnalysis;
     using NLog;
 
     public static partial class InddStyles {
