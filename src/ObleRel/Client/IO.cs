@@ -62,7 +62,6 @@ namespace ObleRel.Client
         /// </summary>
         public static void CopyFile(string filePathIn, string filePathOut, int nbRetry = 10)
         {
-            var nbRetryConst = nbRetry;
             do
             {
                 try

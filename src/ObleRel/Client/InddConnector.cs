@@ -164,12 +164,12 @@ namespace ObleRel.Client
 			if (saveOnQuit)
 			{
 				_log.Trace("Close Application by saving");
-				((_Application)CurrentApplication).Quit(idSaveOptions.idYes);
+				CurrentApplication.Quit(idSaveOptions.idYes);
 				CurrentApplication = null;
 				return;
 			}
 			_log.Trace("Close Application without saving");
-			((_Application)CurrentApplication).Quit(idSaveOptions.idNo);
+			CurrentApplication.Quit(idSaveOptions.idNo);
 			// The application has quit, so neither a later call nor the finalizer may use it.
 			CurrentApplication = null;
 		}
@@ -185,11 +185,11 @@ namespace ObleRel.Client
 			Document doc;
 			if (openCopy)
 			{
-				doc = ((_Application)CurrentApplication).Open(fileName, true, idOpenOptions.idOpenCopy);
+				doc = CurrentApplication.Open(fileName, true, idOpenOptions.idOpenCopy);
 			}
 			else
 			{
-				doc = ((_Application)CurrentApplication).Open(fileName, true, idOpenOptions.idOpenOriginal);
+				doc = CurrentApplication.Open(fileName, true, idOpenOptions.idOpenOriginal);
 			}
 
 			return doc;

@@ -33,34 +33,34 @@ namespace ObleRel.Client
 
                     _inddFonts = new List<InddFont>();
 
-                    InddFont obj = null;
+                    InddFont inddFont = null;
 
                     try
                     {
-                        var iLinks = application.Fonts;
+                        var fonts = application.Fonts;
                         InDesign.Font font = null;
-                        int count = iLinks.Count;
+                        int count = fonts.Count;
                         _inddFonts.Capacity = count;
                         // InDesign collections are 1-based, so the loop runs from 1 to Count
                         // inclusive.
                         for (int index = 1; index <= count; index++)
                         {
-                            font = iLinks[index];
+                            font = fonts[index];
 
-                            obj = new InddFont();
-                            obj.FontFamily = font.FontFamily;
+                            inddFont = new InddFont();
+                            inddFont.FontFamily = font.FontFamily;
 
                             // A missing style name only logs a warning; the font is still added
                             // with a null style.
-                            try { obj.FontStyle = font.FontStyleName; }
-                            catch (Exception e) { Log.WarnException(String.Format("Unable to get the font style from the Family '{0}'", obj.FontFamily), e); }
-                            obj.FontName = font.Name;
+                            try { inddFont.FontStyle = font.FontStyleName; }
+                            catch (Exception e) { Log.WarnException(String.Format("Unable to get the font style from the Family '{0}'", inddFont.FontFamily), e); }
+                            inddFont.FontName = font.Name;
                             Marshal.FinalReleaseComObject(font);
                             font = null;
 
-                            _inddFonts.Add(obj);
+                            _inddFonts.Add(inddFont);
 
-                            obj = null;
+                            inddFont = null;
                         }
 
                         // Each font is released in the loop, so none is left here.
@@ -69,8 +69,8 @@ namespace ObleRel.Client
                             Marshal.FinalReleaseComObject(font);
                             font = null;
                         }
-                        Marshal.FinalReleaseComObject(iLinks);
-                        iLinks = null;
+                        Marshal.FinalReleaseComObject(fonts);
+                        fonts = null;
                     }
                     catch (Exception e)
                     {

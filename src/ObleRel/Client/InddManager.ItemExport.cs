@@ -93,8 +93,8 @@ namespace ObleRel.Client
                     // The caller's range settings are saved and forced to All for this export,
                     // then put back afterwards. A shared Export instance is therefore left
                     // unchanged, but only when the export does not throw.
-                    var oldRangeExport = (idExportRangeOrAllPages) exportParameter.ExportRange;
-                    var oldPngRangeExport = (idPNGExportRangeEnum) exportParameter.PngExportRange;
+                    var oldRangeExport = exportParameter.ExportRange;
+                    var oldPngRangeExport = exportParameter.PngExportRange;
 
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
@@ -108,8 +108,8 @@ namespace ObleRel.Client
                     if ((export & idExport.idIDMS) == idExport.idIDMS)
                         ExportItemToIdms(document, item, fileName);
 
-                    exportParameter.ExportRange = (Export.ExportRanges) oldRangeExport;
-                    exportParameter.PngExportRange = (Export.PngExportRanges) oldPngRangeExport;
+                    exportParameter.ExportRange = oldRangeExport;
+                    exportParameter.PngExportRange = oldPngRangeExport;
 
                     if (watermark != null)
                         watermark.UnsetWatermark(document);
@@ -185,10 +185,10 @@ namespace ObleRel.Client
                     // For example, a 100 x 50 item gets a 120 x 70 page.
                     double bleed = 10;
 
-                    dynamic preferenceMoved = null;
+                    dynamic documentPreset = null;
                     try
                     {
-                        preferenceMoved = app.DocumentPresets[preset];
+                        documentPreset = app.DocumentPresets[preset];
                     }
                     catch
                     {
@@ -198,33 +198,33 @@ namespace ObleRel.Client
                     // Any existing preset with this name is deleted and rebuilt, so the new
                     // document always uses the item's own size. The preset is deleted again after
                     // export.
-                    if (preferenceMoved != null)
-                        preferenceMoved.Delete();
+                    if (documentPreset != null)
+                        documentPreset.Delete();
 
-                    preferenceMoved = app.DocumentPresets.Add();
-                    preferenceMoved.ColumnCount = 1;
-                    preferenceMoved.Name = preset;
-                    preferenceMoved.ColumnGutter = 0;
-                    preferenceMoved.DocumentBleedBottomOffset = 0;
-                    preferenceMoved.DocumentBleedInsideOrLeftOffset = 0;
-                    preferenceMoved.DocumentBleedOutsideOrRightOffset = 0;
-                    preferenceMoved.DocumentBleedTopOffset = 0;
-                    preferenceMoved.Left = 0;
+                    documentPreset = app.DocumentPresets.Add();
+                    documentPreset.ColumnCount = 1;
+                    documentPreset.Name = preset;
+                    documentPreset.ColumnGutter = 0;
+                    documentPreset.DocumentBleedBottomOffset = 0;
+                    documentPreset.DocumentBleedInsideOrLeftOffset = 0;
+                    documentPreset.DocumentBleedOutsideOrRightOffset = 0;
+                    documentPreset.DocumentBleedTopOffset = 0;
+                    documentPreset.Left = 0;
                     if (height > width)
-                        preferenceMoved.PageOrientation = idPageOrientation.idPortrait;
+                        documentPreset.PageOrientation = idPageOrientation.idPortrait;
                     else
-                        preferenceMoved.PageOrientation = idPageOrientation.idLandscape;
-                    preferenceMoved.Right = 0;
-                    preferenceMoved.SlugBottomOffset = 0;
-                    preferenceMoved.SlugInsideOrLeftOffset = 0;
-                    preferenceMoved.SlugRightOrOutsideOffset = 0;
-                    preferenceMoved.SlugTopOffset = 0;
-                    preferenceMoved.Top = 0;
-                    preferenceMoved.Bottom = 0;
-                    preferenceMoved.PageHeight = height + bleed*2;
-                    preferenceMoved.PageWidth = width + bleed*2;
+                        documentPreset.PageOrientation = idPageOrientation.idLandscape;
+                    documentPreset.Right = 0;
+                    documentPreset.SlugBottomOffset = 0;
+                    documentPreset.SlugInsideOrLeftOffset = 0;
+                    documentPreset.SlugRightOrOutsideOffset = 0;
+                    documentPreset.SlugTopOffset = 0;
+                    documentPreset.Top = 0;
+                    documentPreset.Bottom = 0;
+                    documentPreset.PageHeight = height + bleed*2;
+                    documentPreset.PageWidth = width + bleed*2;
 
-                    dynamic newDoc = app.Documents.Add(true, preferenceMoved);
+                    dynamic newDoc = app.Documents.Add(true, documentPreset);
                     var marginPref = newDoc.MarginPreferences;
                     marginPref.Left = 0;
                     marginPref.Right = 0;
@@ -233,11 +233,11 @@ namespace ObleRel.Client
                     marginPref.ColumnCount = 1;
                     Marshal.FinalReleaseComObject(marginPref);
                     var baselineInterval = (double) document.GridPreferences.BaselineDivision;
-                    var itemLasPosition = itemBound[0] - document.GridPreferences.BaselineStart;
+                    var itemBaselineOffset = itemBound[0] - document.GridPreferences.BaselineStart;
                     // This shifts the item's top so the new document's baseline grid lines up with
                     // the source grid. For example, with bleed 10, item top minus baseline start
                     // 25 and division 12: 10 - 25 % 12 = 9, so the grid starts at 9.
-                    var itemTopPosition = (double) (bleed - itemLasPosition%baselineInterval);
+                    var itemTopPosition = (double) (bleed - itemBaselineOffset%baselineInterval);
                     double itemTop;
                     // A negative value means the offset is more than the bleed. The bleed grows by
                     // that amount and the page is resized so the item still fits, and the grid
@@ -266,8 +266,8 @@ namespace ObleRel.Client
                     if (watermark != null)
                         watermark.SetWatermark(newDoc, watermark);
 
-                    var oldRangeExport = (idExportRangeOrAllPages) exportParameter.ExportRange;
-                    var oldPngRangeExport = (idPNGExportRangeEnum) exportParameter.PngExportRange;
+                    var oldRangeExport = exportParameter.ExportRange;
+                    var oldPngRangeExport = exportParameter.PngExportRange;
 
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
@@ -281,14 +281,14 @@ namespace ObleRel.Client
                     if ((export & idExport.idIDMS) == idExport.idIDMS)
                         ExportItemToIdms(newDoc, newDoc, fileName);
 
-                    exportParameter.ExportRange = (Export.ExportRanges) oldRangeExport;
-                    exportParameter.PngExportRange = (Export.PngExportRanges) oldPngRangeExport;
+                    exportParameter.ExportRange = oldRangeExport;
+                    exportParameter.PngExportRange = oldPngRangeExport;
 
                     newDoc.Close(idSaveOptions.idNo);
                     Marshal.FinalReleaseComObject(newDoc);
 
-                    preferenceMoved.Delete();
-                    Marshal.FinalReleaseComObject(preferenceMoved);
+                    documentPreset.Delete();
+                    Marshal.FinalReleaseComObject(documentPreset);
                 }
                 else
                 {
@@ -327,8 +327,8 @@ namespace ObleRel.Client
                     if (watermark != null)
                         watermark.SetWatermark(document, watermark);
 
-                    var oldRangeExport = (idExportRangeOrAllPages)exportParameter.ExportRange;
-                    var oldPngRangeExport = (idPNGExportRangeEnum)exportParameter.PngExportRange;
+                    var oldRangeExport = exportParameter.ExportRange;
+                    var oldPngRangeExport = exportParameter.PngExportRange;
 
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
@@ -347,8 +347,8 @@ namespace ObleRel.Client
                     if (grouped) toExport.Ungroup();
                     if (unGroup && (object)toExport != (object)document) Marshal.FinalReleaseComObject(toExport);
 
-                    exportParameter.ExportRange = (Export.ExportRanges)oldRangeExport;
-                    exportParameter.PngExportRange = (Export.PngExportRanges)oldPngRangeExport;
+                    exportParameter.ExportRange = oldRangeExport;
+                    exportParameter.PngExportRange = oldPngRangeExport;
 
                     if (watermark != null)
                         watermark.UnsetWatermark(document);

@@ -307,14 +307,14 @@ namespace ObleRel.Client
             preferences.PageRange = idPageRange.idAllPages;
 
             var presets = application.PDFExportPresets;
-            PDFExportPreset p = null;
+            PDFExportPreset pdfPreset = null;
 
             // Get preset
             if (presets.Count > 0)
             {
                 try
                 {
-                    p = presets[preset];
+                    pdfPreset = presets[preset];
                 }
                 catch
                 {
@@ -323,11 +323,11 @@ namespace ObleRel.Client
             }
 
             // fallback on the first preset
-            if (p == null)
+            if (pdfPreset == null)
             {
                 try
                 {
-                    p = presets.FirstItem();
+                    pdfPreset = presets.FirstItem();
                 }
                 catch (Exception ex)
                 {
@@ -340,7 +340,7 @@ namespace ObleRel.Client
                 }
             }
 
-            Log.Info(string.Format("Using preset : {0}", p.Name));
+            Log.Info(string.Format("Using preset : {0}", pdfPreset.Name));
 
             // Add .pdf to filename
             var file = new FileInfo(fileName);
@@ -361,7 +361,7 @@ namespace ObleRel.Client
 
                 IO.CreateDirectoryFromPathFile(fileName);
 
-                item.Export(idExportFormat.idPDFType, fileName, Using: p, ForceSave: true, ShowingOptions: false);
+                item.Export(idExportFormat.idPDFType, fileName, Using: pdfPreset, ForceSave: true, ShowingOptions: false);
             }
             catch (Exception ex)
             {
@@ -372,7 +372,7 @@ namespace ObleRel.Client
 
             // The preset, the collection and the preferences are released after the export,
             // whether it succeeded or not.
-            Marshal.FinalReleaseComObject(p);
+            Marshal.FinalReleaseComObject(pdfPreset);
             Marshal.FinalReleaseComObject(presets);
             Marshal.FinalReleaseComObject(preferences);
         }

@@ -38,35 +38,35 @@ namespace ObleRel.Client
                     Story story = stories[numStory];
                     if (story.Overflows)
                     {
-                        TextFrame tf = story.TextContainers.LastItem();
+                        TextFrame lastFrame = story.TextContainers.LastItem();
                         // A last frame on the pasteboard has no parent page, so no rectangle is
                         // drawn for it.
-                        if (tf.ParentPage != null)
+                        if (lastFrame.ParentPage != null)
                         {
                             //Create and add rectangle to the page
-                            object rectBounds = tf.GeometricBounds;
+                            object rectBounds = lastFrame.GeometricBounds;
                             // Bounds are copied before the move, and applied again afterwards so
                             // the rectangle covers the frame exactly on its page.
-                            Rectangle rec = document.Rectangles.Add();
-                            rec.ContentType = idContentType.idUnassigned;
-                            rec.FillColor = GetSwatch(document, "None", true);
-                            rec.Move(tf.ParentPage);
-                            rec.GeometricBounds = rectBounds;
+                            Rectangle rectangle = document.Rectangles.Add();
+                            rectangle.ContentType = idContentType.idUnassigned;
+                            rectangle.FillColor = GetSwatch(document, "None", true);
+                            rectangle.Move(lastFrame.ParentPage);
+                            rectangle.GeometricBounds = rectBounds;
                             // Without this, a wrap setting on the new rectangle could push the
                             // text further and change the layout.
-                            rec.TextWrapPreferences.TextWrapMode = idTextWrapModes.idNone;
+                            rectangle.TextWrapPreferences.TextWrapMode = idTextWrapModes.idNone;
                             //Create stroke parameters
-                            rec.StrokeColor = color;
+                            rectangle.StrokeColor = color;
                             var strokeStyle = GetStrokeStyle(document, "Continu");
                             // Falls back to the document's first stroke style when "Continu" is
                             // not found.
-                            rec.StrokeType = strokeStyle ?? document.StrokeStyles[1];
-                            rec.StrokeWeight = 5;
+                            rectangle.StrokeType = strokeStyle ?? document.StrokeStyles[1];
+                            rectangle.StrokeWeight = 5;
                             // Each COM reference is released inside the loop so proxies do not
                             // pile up across many stories.
-                            Marshal.FinalReleaseComObject(rec);
+                            Marshal.FinalReleaseComObject(rectangle);
                         }
-                        Marshal.FinalReleaseComObject(tf);
+                        Marshal.FinalReleaseComObject(lastFrame);
                     }
                     Marshal.FinalReleaseComObject(story);
                 }
@@ -146,14 +146,13 @@ namespace ObleRel.Client
         {
             // Next's upper bound is exclusive, so 123 lets 'z' be drawn; codes 91 to 96 lie
             // between 'Z' and 'a' and are redrawn.
-            int occurence = _random.Next(65, 123);
-            while ((occurence > 90) && (occurence < 97))
+            int characterCode = _random.Next(65, 123);
+            while ((characterCode > 90) && (characterCode < 97))
             {
                 // One generator serves every call, so calls made close together draw anew.
-                occurence = _random.Next(65, 123);
+                characterCode = _random.Next(65, 123);
             }
-            char letter = (char)occurence;
-            return letter;
+            return (char)characterCode;
         }
 
         /// <summary>
@@ -169,7 +168,7 @@ namespace ObleRel.Client
             double ow,
              double oh)
         {
-            int num;
+            int relativePosition;
             double distance;
 
             if (cx + cw <= ox)
@@ -177,20 +176,20 @@ namespace ObleRel.Client
                 // Cases number the position of the first rectangle relative to the second: 0/7/6
                 // left (above, beside, below), 1/8/5 same columns, 2/3/4 right; 8 means the
                 // rectangles overlap.
-                num = (cy + ch <= oy ? 0 : cy >= oy + oh ? 6 : 7);
+                relativePosition = (cy + ch <= oy ? 0 : cy >= oy + oh ? 6 : 7);
             }
             else
             {
                 if (cx < ox + ow)
                 {
-                    num = (cy + ch <= oy ? 1 : (cy >= oy + oh ? 5 : 8));
+                    relativePosition = (cy + ch <= oy ? 1 : (cy >= oy + oh ? 5 : 8));
                 }
                 else
                 {
-                    num = (cy + ch <= oy ? 2 : (cy >= oy + oh ? 4 : 3));
+                    relativePosition = (cy + ch <= oy ? 2 : (cy >= oy + oh ? 4 : 3));
                 }
             }
-            switch (num)
+            switch (relativePosition)
             {
                 case 0:
                     // Corner cases return the sum of horizontal and vertical gaps, not the
@@ -227,14 +226,14 @@ namespace ObleRel.Client
                     distance = ox - (cx + cw);
                     break;
                 default:
-                    double tmp1 = (cx > ox ? cx : ox);
-                    double tmp2 = (cy > oy ? cy : oy);
-                    double tmp3 = ((cx + cw < ox + ow) ? cx + cw : ox + ow);
-                    double tmp4 = ((cy + ch < oy + oh) ? cy + ch : oy + oh);
+                    double overlapLeft = (cx > ox ? cx : ox);
+                    double overlapTop = (cy > oy ? cy : oy);
+                    double overlapRight = ((cx + cw < ox + ow) ? cx + cw : ox + ow);
+                    double overlapBottom = ((cy + ch < oy + oh) ? cy + ch : oy + oh);
                     // Negative overlap area: when the rectangles intersect the result is below
                     // zero, e.g. overlap 2 by 3 gives -6; touching edges fall into the gap cases
                     // and give 0.
-                    distance = -(tmp3 - tmp1) * (tmp4 - tmp2);
+                    distance = -(overlapRight - overlapLeft) * (overlapBottom - overlapTop);
                     break;
             }
             return distance;

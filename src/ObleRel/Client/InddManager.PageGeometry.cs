@@ -114,7 +114,7 @@ namespace ObleRel.Client
             else
                 margin[3] = document.DocumentPreferences.PageWidth - Convert.ToDouble(possibleMargins[3]);
 
-            var startPageNumber = (int)document.DocumentPreferences.StartPageNumber;
+            var startPageNumber = document.DocumentPreferences.StartPageNumber;
             // Parity of (startPageNumber - 1 + pageNumber) decides the side. Example: start page
             // 1, pageNumber 2 gives 2, so left and right are swapped; pageNumber 1 gives 1, so
             // they are kept.
@@ -245,24 +245,23 @@ namespace ObleRel.Client
                 return position;
 
             var articleX = position;
-            double? fwrs = null;
-            double counter = 0;
+            double? nearestSquaredDistance = null;
+            double squaredDistance = 0;
 
             // The search relies on columnPositions being sorted ascending. The squared distance
             // falls until the nearest column and then rises, so the first non-decrease ends the
             // loop. Ties keep the earlier column.
-            foreach (double x in columnPositions)
+            foreach (double columnX in columnPositions)
             {
-                var columnX = x;
-                counter = (position - columnX) * (position - columnX);
-                if (fwrs == null)
+                squaredDistance = (position - columnX) * (position - columnX);
+                if (nearestSquaredDistance == null)
                 {
-                    fwrs = counter;
+                    nearestSquaredDistance = squaredDistance;
                     articleX = columnX;
                 }
-                else if (fwrs > counter)
+                else if (nearestSquaredDistance > squaredDistance)
                 {
-                    fwrs = counter;
+                    nearestSquaredDistance = squaredDistance;
                     articleX = columnX;
                 }
                 else
@@ -285,23 +284,22 @@ namespace ObleRel.Client
                 return position;
 
             var articleY = position;
-            double? fwrs = null;
-            double counter = 0;
+            double? nearestSquaredDistance = null;
+            double squaredDistance = 0;
 
             // Same sorted-ascending early exit as the column snap. Example: rows [0, 50, 100] and
             // position 60 give distances 3600, 100, 1600, so 50 is returned.
-            foreach (double y in rowPositions)
+            foreach (double rowY in rowPositions)
             {
-                var rowY = y;
-                counter = (position - rowY) * (position - rowY);
-                if (fwrs == null)
+                squaredDistance = (position - rowY) * (position - rowY);
+                if (nearestSquaredDistance == null)
                 {
-                    fwrs = counter;
+                    nearestSquaredDistance = squaredDistance;
                     articleY = rowY;
                 }
-                else if (fwrs > counter)
+                else if (nearestSquaredDistance > squaredDistance)
                 {
-                    fwrs = counter;
+                    nearestSquaredDistance = squaredDistance;
                     articleY = rowY;
                 }
                 else

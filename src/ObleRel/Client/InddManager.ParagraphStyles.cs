@@ -221,28 +221,28 @@ namespace ObleRel.Client
 
             for (int i = 1; i <= count; ++i)
             {
-                ParagraphStyle ps = document.ParagraphStyles[i];
+                ParagraphStyle paragraphStyle = document.ParagraphStyles[i];
 
                 bool enabled = false;
 
                 if (matchExact)
                 {
-                    enabled = ps.Name.Equals(styleName);
+                    enabled = paragraphStyle.Name.Equals(styleName);
                 }
                 else
                 {
-                    enabled = ps.Name.Contains(styleName, true);
+                    enabled = paragraphStyle.Name.Contains(styleName, true);
                 }
 
                 if (enabled)
                 {
-                    _log.Trace(string.Format("ParagraphStyle '{0}' found.", ps.Name));
+                    _log.Trace(string.Format("ParagraphStyle '{0}' found.", paragraphStyle.Name));
 
-                    list.Add(ps);
+                    list.Add(paragraphStyle);
                 }
                 else
                 {
-                    Marshal.FinalReleaseComObject(ps);
+                    Marshal.FinalReleaseComObject(paragraphStyle);
                 }
             }
 
@@ -326,16 +326,16 @@ namespace ObleRel.Client
 
             for (int i = 1; i <= count; ++i)
             {
-                object obj = styleContainer[i];
+                object strokeStyle = styleContainer[i];
 
                 string name = null;
 
                 // Items in the collection that are not StrokeStyle get an empty name, so they can
                 // only ever match an empty target, and an empty target has already returned null
                 // above.
-                if (obj is StrokeStyle)
+                if (strokeStyle is StrokeStyle)
                 {
-                    name = (obj as StrokeStyle).Name;
+                    name = (strokeStyle as StrokeStyle).Name;
                 }
                 else
                 {
@@ -344,12 +344,12 @@ namespace ObleRel.Client
 
                 if (string.Equals(name, strokeStyleName))
                 {
-                    return obj;
+                    return strokeStyle;
                 }
                 else
                 {
-                    Marshal.FinalReleaseComObject(obj);
-                    obj = null;
+                    Marshal.FinalReleaseComObject(strokeStyle);
+                    strokeStyle = null;
                 }
             }
             Marshal.FinalReleaseComObject(styleContainer);

@@ -45,12 +45,12 @@ namespace ObleRel.Client
 					tableStyleGroups[i].Delete();
 				}
 				Marshal.FinalReleaseComObject(tableStyleGroups);
-				var CellStyleGroups = document.CellStyleGroups;
-				for (int i = CellStyleGroups.Count; i > 0; i--)
+				var cellStyleGroups = document.CellStyleGroups;
+				for (int i = cellStyleGroups.Count; i > 0; i--)
 				{
-					CellStyleGroups[i].Delete();
+					cellStyleGroups[i].Delete();
 				}
-				Marshal.FinalReleaseComObject(CellStyleGroups);
+				Marshal.FinalReleaseComObject(cellStyleGroups);
 				List<string> usedParagraphs = new List<string>();
 				List<string> usedCharacters = new List<string>();
 				List<string> usedTables = new List<string>();
@@ -60,34 +60,34 @@ namespace ObleRel.Client
 				{
 					// These names must be taken before UpdateStyles runs, because the import adds
 					// the referent's styles to the same collections.
-					var styles = document.ParagraphStyles;
-					var count = styles.Count;
-					for (var i = 1; i <= count; i++)
+					var paragraphStyles = document.ParagraphStyles;
+					var paragraphCount = paragraphStyles.Count;
+					for (var i = 1; i <= paragraphCount; i++)
 					{
-						usedParagraphs.Add(styles[i].Name);
+						usedParagraphs.Add(paragraphStyles[i].Name);
 					}
-					Marshal.FinalReleaseComObject(styles);
-					var styles2 = document.CharacterStyles;
-					var count2 = styles2.Count;
-					for (var i = 1; i <= count2; i++)
+					Marshal.FinalReleaseComObject(paragraphStyles);
+					var characterStyles = document.CharacterStyles;
+					var characterCount = characterStyles.Count;
+					for (var i = 1; i <= characterCount; i++)
 					{
-						usedCharacters.Add(styles2[i].Name);
+						usedCharacters.Add(characterStyles[i].Name);
 					}
-					Marshal.FinalReleaseComObject(styles2);
-					var styles3 = document.TableStyles;
-					var count3 = styles3.Count;
-					for (var i = 1; i <= count3; i++)
+					Marshal.FinalReleaseComObject(characterStyles);
+					var tableStyles = document.TableStyles;
+					var tableCount = tableStyles.Count;
+					for (var i = 1; i <= tableCount; i++)
 					{
-						usedTables.Add(styles3[i].Name);
+						usedTables.Add(tableStyles[i].Name);
 					}
-					Marshal.FinalReleaseComObject(styles3);
-					var styles4 = document.CellStyles;
-					var count4 = styles4.Count;
-					for (var i = 1; i <= count4; i++)
+					Marshal.FinalReleaseComObject(tableStyles);
+					var cellStyles = document.CellStyles;
+					var cellCount = cellStyles.Count;
+					for (var i = 1; i <= cellCount; i++)
 					{
-						usedCells.Add(styles4[i].Name);
+						usedCells.Add(cellStyles[i].Name);
 					}
-					Marshal.FinalReleaseComObject(styles4);
+					Marshal.FinalReleaseComObject(cellStyles);
 				}
 				//Import all styles
 				UpdateStyles(application, document, referentFileName, true);
@@ -141,46 +141,46 @@ namespace ObleRel.Client
 				// keep only used styles
 				if (removeUnused)
 				{
-					var styles = document.ParagraphStyles;
-					var count = styles.Count;
+					var paragraphStyles = document.ParagraphStyles;
+					var paragraphCount = paragraphStyles.Count;
 					// Counting down keeps the 1-based COM indices of the styles not yet visited
 					// valid while earlier ones are deleted.
-					for (var i = count; i > 0; i--)
+					for (var i = paragraphCount; i > 0; i--)
 					{
-						if (!usedParagraphs.Contains(styles[i].Name))
+						if (!usedParagraphs.Contains(paragraphStyles[i].Name))
 						{
-							styles[i].Delete();
+							paragraphStyles[i].Delete();
 						}
 					}
-					Marshal.FinalReleaseComObject(styles);
-					var styles2 = document.TableStyles;
-					var count2 = styles2.Count;
-					for (var i = count2; i > 0; i--)
+					Marshal.FinalReleaseComObject(paragraphStyles);
+					var tableStyles = document.TableStyles;
+					var tableCount = tableStyles.Count;
+					for (var i = tableCount; i > 0; i--)
 					{
-						if (!usedTables.Contains(styles2[i].Name))
+						if (!usedTables.Contains(tableStyles[i].Name))
 						{
-							styles2[i].Delete();
+							tableStyles[i].Delete();
 						}
 					}
-					Marshal.FinalReleaseComObject(styles2);
-					var styles3 = document.CharacterStyles;
-					for (var i = styles3.Count; i > 0; i--)
+					Marshal.FinalReleaseComObject(tableStyles);
+					var characterStyles = document.CharacterStyles;
+					for (var i = characterStyles.Count; i > 0; i--)
 					{
-						if (!usedCharacters.Contains(styles3[i].Name))
+						if (!usedCharacters.Contains(characterStyles[i].Name))
 						{
-							styles3[i].Delete();
+							characterStyles[i].Delete();
 						}
 					}
-					Marshal.FinalReleaseComObject(styles3);
-					var styles4 = document.CellStyles;
-					for (var i = styles4.Count; i > 0; i--)
+					Marshal.FinalReleaseComObject(characterStyles);
+					var cellStyles = document.CellStyles;
+					for (var i = cellStyles.Count; i > 0; i--)
 					{
-						if (!usedCells.Contains(styles4[i].Name))
+						if (!usedCells.Contains(cellStyles[i].Name))
 						{
-							styles4[i].Delete();
+							cellStyles[i].Delete();
 						}
 					}
-					Marshal.FinalReleaseComObject(styles4);
+					Marshal.FinalReleaseComObject(cellStyles);
 				}
 				usedParagraphs.Clear();
 				usedParagraphs = null;

@@ -29,23 +29,22 @@ namespace ObleRel.Client
             }
             else if (swatch is InDesign.Gradient)
             {
-                InDesign.GradientStops gradientstops = swatch.GradientStops;
-                var _with13 = gradientstops;
+                InDesign.GradientStops gradientStops = swatch.GradientStops;
                 // InDesign collections are 1-based, so stops run from 1 to Count. A gradient with
                 // no stops leaves the result empty.
-                for (int i = 1, loopTo = _with13.Count; i <= loopTo; i++)
+                for (int i = 1, loopTo = gradientStops.Count; i <= loopTo; i++)
                 {
                     if (i == 1)
                     {
-                        resultat = InddManager.GetHexaColorFromCMYKorRGB(_with13[i].StopColor.ColorValue);
+                        resultat = InddManager.GetHexaColorFromCMYKorRGB(gradientStops[i].StopColor.ColorValue);
                     }
                     else
                     {
-                        resultat = string.Concat(resultat, "; ", InddManager.GetHexaColorFromCMYKorRGB(_with13[i].StopColor.ColorValue));
+                        resultat = string.Concat(resultat, "; ", InddManager.GetHexaColorFromCMYKorRGB(gradientStops[i].StopColor.ColorValue));
                     }
                 }
                 // Releases the stops collection only after every stop has been read.
-                Marshal.FinalReleaseComObject(_with13);
+                Marshal.FinalReleaseComObject(gradientStops);
             }
             else
             {

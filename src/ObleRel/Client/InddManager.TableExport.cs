@@ -32,10 +32,10 @@ namespace ObleRel.Client
             double docHeight = table.Height
                              + (table.TopBorderStrokeWeight + table.BottomBorderStrokeWeight) / 2;
 
-            DocumentPreset dp = null;
+            DocumentPreset documentPreset = null;
             try
             {
-                dp = app.DocumentPresets[preset];
+                documentPreset = app.DocumentPresets[preset];
             }
             catch
             {
@@ -44,49 +44,49 @@ namespace ObleRel.Client
 
             // Any preset already stored under this name is removed and rebuilt, so its settings
             // always come from this table.
-            if (dp != null)
-                dp.Delete();
+            if (documentPreset != null)
+                documentPreset.Delete();
 
-            dp = app.DocumentPresets.Add();
+            documentPreset = app.DocumentPresets.Add();
 
-            dp.ColumnCount = 1;
-            dp.Name = preset;
+            documentPreset.ColumnCount = 1;
+            documentPreset.Name = preset;
 
-            dp.ColumnGutter = 0;
+            documentPreset.ColumnGutter = 0;
 
-            dp.DocumentBleedBottomOffset = 0;
-            dp.DocumentBleedInsideOrLeftOffset = 0;
-            dp.DocumentBleedOutsideOrRightOffset = 0;
-            dp.DocumentBleedTopOffset = 0;
+            documentPreset.DocumentBleedBottomOffset = 0;
+            documentPreset.DocumentBleedInsideOrLeftOffset = 0;
+            documentPreset.DocumentBleedOutsideOrRightOffset = 0;
+            documentPreset.DocumentBleedTopOffset = 0;
 
-            dp.Left = 0;
+            documentPreset.Left = 0;
 
             // Orientation follows the table's shape and is set before the page size, so the width
             // and height values stay as computed.
             if (docHeight > docWidth)
             {
-                dp.PageOrientation = idPageOrientation.idPortrait;
+                documentPreset.PageOrientation = idPageOrientation.idPortrait;
             
             }
             else
             {
-                dp.PageOrientation = idPageOrientation.idLandscape;
+                documentPreset.PageOrientation = idPageOrientation.idLandscape;
             }
-            dp.Right = 0;
+            documentPreset.Right = 0;
 
-            dp.SlugBottomOffset = 0;
-            dp.SlugInsideOrLeftOffset = 0;
-            dp.SlugRightOrOutsideOffset = 0;
-            dp.SlugTopOffset = 0;
+            documentPreset.SlugBottomOffset = 0;
+            documentPreset.SlugInsideOrLeftOffset = 0;
+            documentPreset.SlugRightOrOutsideOffset = 0;
+            documentPreset.SlugTopOffset = 0;
 
-            dp.Top = 0;
+            documentPreset.Top = 0;
 
-            dp.Bottom = 0;
-            dp.PageHeight = docHeight;
-            dp.PageWidth = docWidth;
+            documentPreset.Bottom = 0;
+            documentPreset.PageHeight = docHeight;
+            documentPreset.PageWidth = docWidth;
 
 
-            Document doc = app.Documents.Add(true, dp);
+            Document doc = app.Documents.Add(true, documentPreset);
             // Units, ruler origin and zero point are taken from the source document so that bounds
             // given in its units mean the same here.
             doc.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;
@@ -96,17 +96,17 @@ namespace ObleRel.Client
             doc.ZeroPoint = document.ZeroPoint;
             doc.GuidePreferences.GuidesLocked = document.GuidePreferences.GuidesLocked;
 
-            MarginPreference mp = doc.MarginPreferences;
-            mp.Left = 0;
-            mp.Right = 0;
-            mp.Top = 0;
-            mp.Bottom = 0;
-            mp.ColumnCount = 1;
-            Marshal.FinalReleaseComObject(mp);
+            MarginPreference marginPreferences = doc.MarginPreferences;
+            marginPreferences.Left = 0;
+            marginPreferences.Right = 0;
+            marginPreferences.Top = 0;
+            marginPreferences.Bottom = 0;
+            marginPreferences.ColumnCount = 1;
+            Marshal.FinalReleaseComObject(marginPreferences);
 
-            TextFrame f = doc.TextFrames.Add(Missing.Value, idLocationOptions.idAtBeginning, doc);
+            TextFrame textFrame = doc.TextFrames.Add(Missing.Value, idLocationOptions.idAtBeginning, doc);
 
-            dynamic position = f.VisibleBounds;
+            dynamic position = textFrame.VisibleBounds;
 
             // Bounds run top, left, bottom, right, so the frame fills the whole page.
             position[0] = 0;
@@ -114,24 +114,24 @@ namespace ObleRel.Client
             position[2] = docHeight;
             position[3] = docWidth;
 
-            f.VisibleBounds = position;
+            textFrame.VisibleBounds = position;
 
-            Texts texts = f.Texts;
+            Texts texts = textFrame.Texts;
 
             character.Duplicate(idLocationOptions.idAtBeginning, texts[1]);
 
             Marshal.FinalReleaseComObject(texts);
             // Text that overflows would be cut off in the export; the frame is grown, the page
             // height is set to the new frame height and the frame is moved back to the origin.
-            if (f.Overflows)
+            if (textFrame.Overflows)
             {
-                FitTextFrameVerticlallyForTable(f);
+                FitTextFrameVerticallyForTable(textFrame);
 
-                position = f.GeometricBounds;
-                DocumentPreference dpres = doc.DocumentPreferences;
-                dpres.PageHeight = position[2] - position[0];
+                position = textFrame.GeometricBounds;
+                DocumentPreference documentPreferences = doc.DocumentPreferences;
+                documentPreferences.PageHeight = position[2] - position[0];
 
-                f.Move(new[] {0.0, 0.0}, Missing.Value);
+                textFrame.Move(new[] {0.0, 0.0}, Missing.Value);
             }
 
             if ((export & idExport.idPDF) ==idExport.idPDF)
@@ -144,27 +144,27 @@ namespace ObleRel.Client
             {               
                 // The image and snippet exports take the source document together with the frame,
                 // while the PDF export takes the temporary document.
-                ExportItemToJpg(document, f, fileName,null,exportParameter);
+                ExportItemToJpg(document, textFrame, fileName,null,exportParameter);
             }
 
             if ((export & idExport.idPNG) == idExport.idPNG)
             {
-                ExportItemToPng(document, f, fileName, null, exportParameter);
+                ExportItemToPng(document, textFrame, fileName, null, exportParameter);
             }
 
             if ((export & idExport.idIDMS) == idExport.idIDMS)
             {
-                ExportItemToIdms(document, f, fileName);
+                ExportItemToIdms(document, textFrame, fileName);
             }
 
-            Marshal.FinalReleaseComObject(f);
+            Marshal.FinalReleaseComObject(textFrame);
 
             // The temporary document is closed without saving before its preset is deleted.
             doc.Close(idSaveOptions.idNo);
             Marshal.FinalReleaseComObject(doc);
 
-            dp.Delete();
-            Marshal.FinalReleaseComObject(dp);
+            documentPreset.Delete();
+            Marshal.FinalReleaseComObject(documentPreset);
         }
 
         #endregion

@@ -10,7 +10,7 @@ namespace ObleRel.Client
 {
 	public static partial class InddManager
 	{
-		private static void FitTextFrameVerticlallyForTable(TextFrame textFrame)
+		private static void FitTextFrameVerticallyForTable(TextFrame textFrame)
 		{
 			// Get the position of the text frame.
 			dynamic bounds = textFrame.GeometricBounds;

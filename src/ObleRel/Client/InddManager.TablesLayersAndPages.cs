@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 namespace ObleRel.Client
 {
     /// <summary>
-    /// This static class contains helper methecode to work with InDesign
+    /// This static class contains helper methods to work with InDesign
     /// </summary>
     public static partial class InddManager
     {
@@ -25,24 +25,24 @@ namespace ObleRel.Client
                 // InDesign collections are 1-based, so the loop runs from 1 to Count inclusive.
                 for (int i = 1; i <= count; i++)
                 {
-                    Table numbered = story.Tables[i];
-                    if (numbered.Id.Equals(tableId))
+                    Table table = story.Tables[i];
+                    if (table.Id.Equals(tableId))
                     {
                         // Only the story is released here; the returned table stays live for the
                         // caller, and tables that did not match are not released.
                         Marshal.FinalReleaseComObject(story);
-                        return numbered;
+                        return table;
                     }
                     else
                     {
                         //Check all the cells is nested table
-                        numbered = TableFromCell(numbered, tableId);
+                        table = TableFromCell(table, tableId);
 
                         //If not null is the found table
-                        if (numbered != null)
+                        if (table != null)
                         {
                             Marshal.FinalReleaseComObject(story);
-                            return numbered;
+                            return table;
                         }
                     }
                 }
@@ -58,29 +58,29 @@ namespace ObleRel.Client
             int count = parentTable.Cells.Count;
             for (int cell = 1; cell <= count; cell++)
             {
-                Cell numbered = parentTable.Cells[cell];
-                int countCellTable = numbered.Tables.Count;
+                Cell currentCell = parentTable.Cells[cell];
+                int countCellTable = currentCell.Tables.Count;
                 for (int i = 1; i <= countCellTable; i++)
                 {
-                    Table numberedCell = numbered.Tables[i];
+                    Table nestedTable = currentCell.Tables[i];
 
-                    if (numberedCell.Id.Equals(tableId))
+                    if (nestedTable.Id.Equals(tableId))
                     {
                         // Releases the cell that held the match; the returned table itself is left
                         // for the caller.
-                        Marshal.FinalReleaseComObject(numbered);
-                        return numberedCell;
+                        Marshal.FinalReleaseComObject(currentCell);
+                        return nestedTable;
                     }
                     else
                     {
                         // Recurses into each nested table, so tables at any depth inside cells are
                         // searched, depth first in cell order.
-                        numberedCell = TableFromCell(numberedCell, tableId);
+                        nestedTable = TableFromCell(nestedTable, tableId);
 
-                        if (numberedCell != null)
+                        if (nestedTable != null)
                         {
-                            Marshal.FinalReleaseComObject(numbered);
-                            return numberedCell;
+                            Marshal.FinalReleaseComObject(currentCell);
+                            return nestedTable;
                         }
                     }
                 }

@@ -86,16 +86,16 @@ namespace ObleRel.Client
 
             // ParentPage must be read before pageHolder is released, because the page is reached
             // through it.
-            Page xpage = pageHolder.ParentPage;
+            Page page = pageHolder.ParentPage;
             // release com object if needed
             if (releasePageHolderComObject)
             {
                 Marshal.FinalReleaseComObject(pageHolder);
             }
             // A frame on the pasteboard has no page, and then no folio.
-            var toReturn = GetFolio(xpage);
-            if (xpage != null)
-                Marshal.FinalReleaseComObject(xpage);
+            var toReturn = GetFolio(page);
+            if (page != null)
+                Marshal.FinalReleaseComObject(page);
 
             return toReturn;
         }

@@ -19,11 +19,11 @@ namespace ObleRel.Client
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
             int i = 0;
             sb.AppendLine("Nb assemblies: {0}");
-            foreach (Assembly ass in assemblies.OrderBy(l => l.ManifestModule.Name))
+            foreach (Assembly assembly in assemblies.OrderBy(l => l.ManifestModule.Name))
             {
-                if (ass.IsDynamic == false)
+                if (assembly.IsDynamic == false)
                 {
-                    sb.AppendLine(String.Format("{0} ==> {1} ==> {2}", ass.ManifestModule.Name, FileVersionInfo.GetVersionInfo(ass.Location).FileVersion, ass.GetName().Version));
+                    sb.AppendLine(String.Format("{0} ==> {1} ==> {2}", assembly.ManifestModule.Name, FileVersionInfo.GetVersionInfo(assembly.Location).FileVersion, assembly.GetName().Version));
                     i++;
                 }
             }
