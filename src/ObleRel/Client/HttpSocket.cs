@@ -37,7 +37,7 @@ namespace ObleRel.Client
             var parameters = new List<string>();
             Array.ForEach(
                 postParameters.AllKeys, 
-                k => parameters.Add(string.Format("{0}={1}", WebUtility.UrlEncode(k), WebUtility.UrlEncode(postParameters[k.ToString()]))));
+                k => parameters.Add(string.Format("{0}={1}", WebUtility.UrlEncode(k), WebUtility.UrlEncode(postParameters[k]))));
             var requestBytes = Encoding.UTF8.GetBytes(string.Join("&", parameters));
             return requestBytes;
         }

@@ -52,7 +52,7 @@ namespace ObleRel.Client
 
         public void AddItem(object item, System.Xml.XmlNode xmlNode)
         {
-            ListItems.AddOrUpdate(new InddItem((dynamic)item, xmlNode));
+            ListItems.AddOrUpdate(new InddItem(item, xmlNode));
         }
 
         /// <summary>

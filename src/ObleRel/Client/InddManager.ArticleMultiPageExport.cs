@@ -235,21 +235,21 @@ namespace ObleRel.Client
                 document.DocumentPreferences.PageWidth = pageWidthOrg;
                 document.DocumentPreferences.PageHeight = pageHeightOrg;
 
-                foreach (ExportMultiPage mh in marginHolders)
+                foreach (ExportMultiPage marginHolder in marginHolders)
                 {
-                    Page page = pages[mh.PageNumber];
-                    page.MarginPreferences.Top = mh.MarginTop;
-                    page.MarginPreferences.Left = mh.MarginLeft;
-                    page.MarginPreferences.Bottom = mh.MarginBottom;
-                    page.MarginPreferences.Right = mh.MarginRight;
+                    Page page = pages[marginHolder.PageNumber];
+                    page.MarginPreferences.Top = marginHolder.MarginTop;
+                    page.MarginPreferences.Left = marginHolder.MarginLeft;
+                    page.MarginPreferences.Bottom = marginHolder.MarginBottom;
+                    page.MarginPreferences.Right = marginHolder.MarginRight;
 
                     // Item 1 is taken as the group moved earlier; pages without items were never
                     // recorded and are skipped.
                     dynamic group = page.PageItems[1];
                     // Move with an array is an absolute move to (left, top), unlike the relative
                     // By moves above. A group made for the export is then taken apart again.
-                    group.Move(new double[] { mh.MoveFromLeft, mh.MoveFromTop });
-                    if (mh.Grouped) group.Ungroup();
+                    group.Move(new double[] { marginHolder.MoveFromLeft, marginHolder.MoveFromTop });
+                    if (marginHolder.Grouped) group.Ungroup();
                     Marshal.FinalReleaseComObject(page);
                 }
             }

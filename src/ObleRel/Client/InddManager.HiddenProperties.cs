@@ -18,7 +18,7 @@ namespace ObleRel.Client
                 if (item is PageItems)
                     for (int ii = 1, count = item.Count; ii <= count; ii++)
                         SetHiddenProperties(
-                            (dynamic)item[ii],
+                            item[ii],
                             objectId,
                             objectName,
                             isFixed);
@@ -31,7 +31,7 @@ namespace ObleRel.Client
                     {
                         var subItem = subItems[ii];
                         SetHiddenProperties(
-                            (dynamic)subItem,
+                            subItem,
                             objectId,
                             objectName,
                             isFixed);

@@ -38,10 +38,10 @@ namespace ObleRel.Client
 
                 // Bounds are read as [top, left, bottom, right]; widths use 3 minus 1 and heights
                 // use 2 minus 0.
-                dynamic geoBounds = graphic.GeometricBounds;
-                dynamic textBounds = container.GeometricBounds;
-                imageInformation.WidthImageMm = (double)(geoBounds[3] - geoBounds[1]);
-                imageInformation.HeightImageMm = (double)(geoBounds[2] - geoBounds[0]);
+                dynamic graphicBounds = graphic.GeometricBounds;
+                dynamic containerBounds = container.GeometricBounds;
+                imageInformation.WidthImageMm = (double)(graphicBounds[3] - graphicBounds[1]);
+                imageInformation.HeightImageMm = (double)(graphicBounds[2] - graphicBounds[0]);
                 // The scale is a percentage, so this turns the placed size back into the unscaled
                 // size. For example, 50 mm shown at 200% gives 25 mm.
                 imageInformation.WidthImageMm = imageInformation.WidthImageMm * 100d / imageInformation.HorizontalScale;
@@ -51,15 +51,15 @@ namespace ObleRel.Client
 
                 // The offset is positive when the graphic starts above or left of its frame, which
                 // is the part to cut away.
-                imageInformation.XCrop = (double)(textBounds[1] - geoBounds[1]);
-                imageInformation.YCrop = (double)(textBounds[0] - geoBounds[0]);
+                imageInformation.XCrop = (double)(containerBounds[1] - graphicBounds[1]);
+                imageInformation.YCrop = (double)(containerBounds[0] - graphicBounds[0]);
                 imageInformation.XCrop = imageInformation.XCrop * 100d / imageInformation.HorizontalScale;
                 imageInformation.YCrop = imageInformation.YCrop * 100d / imageInformation.VerticalScale;
                 imageInformation.XCrop = ConvertUnit(imageInformation.XCrop.ToString(), "px", imageInformation.HorizontalPpi);
                 imageInformation.YCrop = ConvertUnit(imageInformation.YCrop.ToString(), "px", imageInformation.VerticalPpi);
 
-                imageInformation.WidthCrop = (double)(textBounds[3] - textBounds[1]);
-                imageInformation.HeightCrop = (double)(textBounds[2] - textBounds[0]);
+                imageInformation.WidthCrop = (double)(containerBounds[3] - containerBounds[1]);
+                imageInformation.HeightCrop = (double)(containerBounds[2] - containerBounds[0]);
                 imageInformation.WidthCrop = imageInformation.WidthCrop * 100d / imageInformation.HorizontalScale;
                 imageInformation.HeightCrop = imageInformation.HeightCrop * 100d / imageInformation.VerticalScale;
                 imageInformation.WidthCrop = ConvertUnit(imageInformation.WidthCrop.ToDouble(6).ToString(), "px", imageInformation.HorizontalPpi);

@@ -48,18 +48,18 @@ namespace ObleRel.Client
             }
             else if (item is IDGroup group)
             {
-                bool childIsSmart = false;
-                bool allIsSmart = true;
+                bool anyChildMarked = false;
+                bool allChildrenMarked = true;
                 dynamic pageItems = group.PageItems;
                 int itemCount = pageItems.Count;
                 for (int i = 1; i <= itemCount; i++)
                 {
                     // Passing true only reports whether the child qualifies; nothing is locked
                     // while the group is still being assessed.
-                    bool newIsSmart = LockItem(pageItems[i], true);
-                    childIsSmart = childIsSmart ? true : newIsSmart;
-                    allIsSmart = !allIsSmart ? false : newIsSmart;
-                    if (!allIsSmart && childIsSmart)
+                    bool childMarked = LockItem(pageItems[i], true);
+                    anyChildMarked = anyChildMarked ? true : childMarked;
+                    allChildrenMarked = !allChildrenMarked ? false : childMarked;
+                    if (!allChildrenMarked && anyChildMarked)
                     {
                         // Once one child qualifies and another does not, both outcomes are
                         // settled, so the rest are not checked.
@@ -73,20 +73,20 @@ namespace ObleRel.Client
 
                     // A nested group counts as qualifying when any of its members qualify, which
                     // makes the outer group split down to it.
-                    return childIsSmart;
+                    return anyChildMarked;
                 }
 
                 // An empty group keeps allIsSmart true and so gets locked.
-                if (allIsSmart) // Les enfants sont tous verouillés
+                if (allChildrenMarked) // Les enfants sont tous verouillés
                 {
                     item.Locked = true;
                 }
-                else if (childIsSmart)
+                else if (anyChildMarked)
                 {
-                    var arr = new object[itemCount];
+                    var groupItems = new object[itemCount];
                     for (int i = 1; i <= itemCount; i++)
                     {
-                        arr[i - 1] = pageItems[i];
+                        groupItems[i - 1] = pageItems[i];
                     }
 
                     // Children are copied out before ungrouping, because the group's collection
@@ -95,7 +95,7 @@ namespace ObleRel.Client
                     item.Ungroup();
                     for (int i = 0; i < itemCount; i++)
                     {
-                        LockItem(arr[i], false);
+                        LockItem(groupItems[i], false);
                     }
                 }
 

@@ -17,8 +17,7 @@ namespace ObleRel.Client
         {
             // Matches only when the value's text equals this number's digits; a null property
             // throws instead of returning false.
-            return property.ToString() == 
-                1851876449.ToString();
+            return property.ToString() == Styles.NameTable.Default;
         }
 
     }

@@ -171,13 +171,13 @@ namespace ObleRel.Client
                         Marshal.FinalReleaseComObject(page);
                     }
                     // Ajoute la premiere page dans une nouvelle section
-                    var lastPage = document.Sections.Add();
-                    lastPage.ContinueNumbering = false;
+                    var section = document.Sections.Add();
+                    section.ContinueNumbering = false;
                     // Numbering restarts at 1 with the prefix, so three pages with prefix "A" are
                     // numbered A1 to A3.
-                    lastPage.PageNumberStart = 1;
-                    lastPage.SectionPrefix = prefix;
-                    Marshal.FinalReleaseComObject(lastPage);
+                    section.PageNumberStart = 1;
+                    section.SectionPrefix = prefix;
+                    Marshal.FinalReleaseComObject(section);
                 }
                 else
                 {

@@ -95,24 +95,24 @@ namespace ObleRel.Client
                     // framework. The match is a substring one, so an oldName of "Cover1" turns
                     // "StoryContent.Cover1" into "StoryContent.USA.Cover1" when newName is
                     // "USA.Cover1".
-                    string answerStyleName = styleName.Replace(oldName, newName, true, false);
+                    string targetStyleName = styleName.Replace(oldName, newName, true, false);
 
-                    List<ParagraphStyle> answerStyles = GetParagraphStyles(document, answerStyleName, true);
+                    List<ParagraphStyle> targetStyles = GetParagraphStyles(document, targetStyleName, true);
 
-                    if (answerStyles.Count == 0)
+                    if (targetStyles.Count == 0)
                     {
-                        style.Name = answerStyleName;
+                        style.Name = targetStyleName;
 
-                        _log.Trace("ParagraphStyle '{0}' has been renamed to '{1}'", styleName, answerStyleName);
+                        _log.Trace("ParagraphStyle '{0}' has been renamed to '{1}'", styleName, targetStyleName);
                     }
                     else
                     {
                         // The target name is already taken, so the source style is deleted and its
                         // text is moved to the existing target style. Renaming it instead would
                         // clash with the existing name.
-                        style.Delete(answerStyles[0]);
+                        style.Delete(targetStyles[0]);
 
-                        _log.Trace("ParagraphStyle '{0}' has been replaced by '{1}'", styleName, answerStyleName);
+                        _log.Trace("ParagraphStyle '{0}' has been replaced by '{1}'", styleName, targetStyleName);
                     }
 
                     // The XML p elements are updated even on the delete path, so they point to the
@@ -123,7 +123,7 @@ namespace ObleRel.Client
                         {
                             if (node.Attributes["style"].Value == styleName)
                             {
-                                node.Attributes["style"].Value = answerStyleName;
+                                node.Attributes["style"].Value = targetStyleName;
                             }
                         }
                     }
@@ -131,9 +131,9 @@ namespace ObleRel.Client
                     // Each style in the list comes back from GetParagraphStyles still holding its
                     // COM reference, so every one is released here once it is no longer needed,
                     // except a target that is also in styles, released with them below.
-                    answerStyles.ForEach(p => { if (!styles.Contains(p)) Marshal.FinalReleaseComObject(p); });
-                    answerStyles.Clear();
-                    answerStyles = null;
+                    targetStyles.ForEach(p => { if (!styles.Contains(p)) Marshal.FinalReleaseComObject(p); });
+                    targetStyles.Clear();
+                    targetStyles = null;
                 }
 
                 styles.ForEach(p => Marshal.FinalReleaseComObject(p));
@@ -168,16 +168,16 @@ namespace ObleRel.Client
 
                 foreach (string styleName in styles)
                 {
-                    string answerStyleName = styleName.Replace(oldName, newName, true, false);
+                    string targetStyleName = styleName.Replace(oldName, newName, true, false);
 
                     // A rename in the XML only happens if the target style already exists on some
                     // node of this type. When it is missing, the style is only logged and left as
                     // it is.
-                    List<string> answerStyles = GetParagraphStyles(xmlNode, answerStyleName, "paragraph", true);
+                    List<string> targetStyles = GetParagraphStyles(xmlNode, targetStyleName, "paragraph", true);
 
-                    if (answerStyles.Count == 0)
+                    if (targetStyles.Count == 0)
                     {
-                        _log.Warn("Unable to rename the paragraphStyle '{0}' in XML as '{1}' is not found", styleName, answerStyleName);
+                        _log.Warn("Unable to rename the paragraphStyle '{0}' in XML as '{1}' is not found", styleName, targetStyleName);
                     }
                     else
                     {
@@ -185,15 +185,15 @@ namespace ObleRel.Client
                         {
                             if (node.Attributes["style"].Value == styleName)
                             {
-                                node.Attributes["style"].Value = answerStyleName;
+                                node.Attributes["style"].Value = targetStyleName;
                             }
                         }
 
-                        _log.Trace("ParagraphStyle '{0}' has been reanamed by '{1}'", styleName, answerStyleName);
+                        _log.Trace("ParagraphStyle '{0}' has been reanamed by '{1}'", styleName, targetStyleName);
                     }
 
-                    answerStyles.Clear();
-                    answerStyles = null;
+                    targetStyles.Clear();
+                    targetStyles = null;
                 }
 
                 styles.Clear();
@@ -223,18 +223,18 @@ namespace ObleRel.Client
             {
                 ParagraphStyle paragraphStyle = document.ParagraphStyles[i];
 
-                bool enabled = false;
+                bool matches = false;
 
                 if (matchExact)
                 {
-                    enabled = paragraphStyle.Name.Equals(styleName);
+                    matches = paragraphStyle.Name.Equals(styleName);
                 }
                 else
                 {
-                    enabled = paragraphStyle.Name.Contains(styleName, true);
+                    matches = paragraphStyle.Name.Contains(styleName, true);
                 }
 
-                if (enabled)
+                if (matches)
                 {
                     _log.Trace(string.Format("ParagraphStyle '{0}' found.", paragraphStyle.Name));
 
@@ -278,7 +278,7 @@ namespace ObleRel.Client
 
             foreach (XmlNode node in xmlNodeList)
             {
-                bool enabled = false;
+                bool matches = false;
 
                 // The match is made on the value of the style attribute. Every node of type
                 // nodeName is checked, not only those that carry the attribute.
@@ -286,14 +286,14 @@ namespace ObleRel.Client
 
                 if (matchExact)
                 {
-                    enabled = nodeStyleName.Equals(styleName);
+                    matches = nodeStyleName.Equals(styleName);
                 }
                 else
                 {
-                    enabled = nodeStyleName.Contains(styleName, true);
+                    matches = nodeStyleName.Contains(styleName, true);
                 }
 
-                if (enabled && !list.Contains(nodeStyleName))
+                if (matches && !list.Contains(nodeStyleName))
                 {
                     _log.Trace(string.Format("ParagraphStyle '{0}' found.", nodeStyleName));
 

@@ -43,9 +43,9 @@ namespace ObleRel.Client
     PreflightProcesses preflightProcesses = application.PreflightProcesses;
     PreflightProcess preflightProcess = null;
 
-    int iLength = preflightProcesses.Count;
+    int count = preflightProcesses.Count;
     // InDesign COM collections are 1-based, so the loop runs from 1 to Count inclusive.
-    for (int i = 1; i <= iLength; i++)
+    for (int i = 1; i <= count; i++)
     {
      // An existing process for this document is reused; it checks against the working profile set
      // above, and its results are read once it has finished.
@@ -110,8 +110,8 @@ namespace ObleRel.Client
    try
    {
     PreflightProfiles preflightProfiles = application.PreflightProfiles;
-    int iLength = preflightProfiles.Count;
-    for (int i = 1; i <= iLength; i++)
+    int count = preflightProfiles.Count;
+    for (int i = 1; i <= count; i++)
     {
      if (preflightProfiles[i].Name.Equals(profileName))
      {
@@ -145,8 +145,8 @@ namespace ObleRel.Client
    PreflightProfiles preflightProfiles = application.PreflightProfiles;
 
    PreflightProfile copyProfile = null;
-   int iLength = preflightProfiles.Count;
-   for (int i = 1; i <= iLength; i++)
+   int count = preflightProfiles.Count;
+   for (int i = 1; i <= count; i++)
    {
     if (preflightProfiles[i].Name.Equals(profileName))
     {
@@ -188,8 +188,8 @@ namespace ObleRel.Client
   {
    PreflightProfiles preflightProfiles = application.PreflightProfiles;
 
-   int iLength = preflightProfiles.Count;
-   for (int i = 1; i <= iLength; i++)
+   int count = preflightProfiles.Count;
+   for (int i = 1; i <= count; i++)
    {
     PreflightProfile preflightProfile = preflightProfiles[i];
     if (preflightProfile.Name.Equals(profileName))

@@ -74,12 +74,12 @@ namespace ObleRel.Client
             if (string.IsNullOrWhiteSpace(swatchName))
                 return foundSwatches;
 
-            var ss = document.Swatches;
-            int length = ss.Count;
+            var swatches = document.Swatches;
+            int length = swatches.Count;
             // InDesign collections are indexed from 1 to Count, not from 0.
             for (int i = 1; i <= length; i++)
             {
-                dynamic swatch = ss[i];
+                dynamic swatch = swatches[i];
                 bool match;
                 if (matchExact)
                 {
@@ -129,8 +129,7 @@ namespace ObleRel.Client
         /// </summary>
         public static object GetSwatch(InDesign.Document document, string swatchName, bool matchExact = true)
         {
-            var first = GetSwatches(document, swatchName, matchExact).FirstOrDefault();
-            return first;
+            return GetSwatches(document, swatchName, matchExact).FirstOrDefault();
         }
 
         public static string GetHexaColorFromCMYKorRGB(object[] color)

@@ -26,20 +26,20 @@ namespace ObleRel.Client
 			}
 
 			// Now we need to narrow it down
-			double denominator = Math.Abs(position[2] - bounds[2]);
+			double step = Math.Abs(position[2] - bounds[2]);
 			// Binary search on the bottom edge. Each pass halves the step, moving the bottom down
 			// on overflow and up otherwise, until the step is at most 1. A growth of 100 gives
 			// steps 50, 25, 12.5, … 0.78125.
-			while (denominator > 1)
+			while (step > 1)
 			{
-				denominator /= 2;
+				step /= 2;
 				if (textFrame.Overflows)
 				{
-					position[2] = position[2] + denominator;
+					position[2] = position[2] + step;
 				}
 				else
 				{
-					position[2] = position[2] - denominator;
+					position[2] = position[2] - step;
 				}
 				textFrame.GeometricBounds = position;
 			}
@@ -50,7 +50,7 @@ namespace ObleRel.Client
 			{
 				// The last pass may leave the frame just too short, so one last step down ensures
 				// it never stays overflowing.
-				position[2] = position[2] + denominator;
+				position[2] = position[2] + step;
 				textFrame.GeometricBounds = position;
 			}
 		}

@@ -183,14 +183,14 @@ namespace ObleRel.Client
         ///     Dots Per Inch
         /// </param>
         /// <returns></returns>
-        public static double ConvertUnit(string position, double pageWidthOrHeight = 00, double marginTopOrLeft = 00, double marginBottomOrRight = 00,
+        public static double ConvertUnit(string position, double pageWidthOrHeight = 0, double marginTopOrLeft = 0, double marginBottomOrRight = 0,
             double ppi = 96)
         {
             try
             {
                 if (string.IsNullOrEmpty(position))
                 {
-                    return 00;
+                    return 0;
                 }
                 double value = 0;
                 string unit = "";
@@ -273,7 +273,7 @@ namespace ObleRel.Client
             catch (Exception e)
             {
                 Log.ErrorException("Could not convert the unit", e);
-                return 00;
+                return 0;
             }
         }
 

@@ -88,7 +88,7 @@ namespace ObleRel.Client
             var options = CompareOptions.None;
             // The original is searched, the options skipping accents and symbols, so the index and
             // the length of the match found in it both fit it.
-            if (ignoreCase && (ignoreDiacritics != false))
+            if (ignoreCase && ignoreDiacritics)
                 options = CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols;
             else if (ignoreCase)
                 options = CompareOptions.IgnoreCase;

@@ -625,8 +625,8 @@ namespace ObleRel.Client
         }
         public static Export.ExportColors GetExportColor(XmlNode node, string attributeName = "jpgExportColor", Export.ExportColors defaultValue = Export.ExportColors.RGB)
         {
-            string exportQuality = GetAttribute(attributeName, node);
-            switch (exportQuality.ToLower())
+            string exportColor = GetAttribute(attributeName, node);
+            switch (exportColor.ToLower())
             {
                 case "rgb":
                     return Export.ExportColors.RGB;
@@ -657,8 +657,8 @@ namespace ObleRel.Client
         }
         public static Export.PngExportColors GetPngExportColor(XmlNode node, string attributeName = "pngExportColor", Export.PngExportColors defaultValue = Export.PngExportColors.RGB)
         {
-            string exportQuality = GetAttribute(attributeName, node);
-            switch (exportQuality.ToLower())
+            string exportColor = GetAttribute(attributeName, node);
+            switch (exportColor.ToLower())
             {
                 case "rgb":
                     return Export.PngExportColors.RGB;
@@ -785,7 +785,7 @@ namespace ObleRel.Client
                     }
                     #endregion
                     // Si on à un élement à None, on sort de la boucle
-                    if (((int)element & (int)RemoveEmptyElement.None) == (int)RemoveEmptyElement.None)
+                    if ((element & RemoveEmptyElement.None) == RemoveEmptyElement.None)
                     {
                         element = RemoveEmptyElement.None;
                         break;

@@ -152,13 +152,13 @@ namespace ObleRel.Client.Structure
         /// <param name="y2">Attached.Y</param>
         private Tuple<double, double, double> Distance(double x1, double y1, double x2, double y2)
         {
-            double displayX = Math.Abs(x1 - x2);
-            double displayY = Math.Abs(y1 - y2);
+            double deltaX = Math.Abs(x1 - x2);
+            double deltaY = Math.Abs(y1 - y2);
             // The squared distance is kept unrooted because it is only compared, e.g. offsets 3
             // and 4 give 25.
-            double eucliDistance = Math.Pow(displayX, 2) + Math.Pow(displayY, 2);
+            double eucliDistance = Math.Pow(deltaX, 2) + Math.Pow(deltaY, 2);
 
-            return new Tuple<double, double, double>(displayX, displayY, eucliDistance);
+            return new Tuple<double, double, double>(deltaX, deltaY, eucliDistance);
         }
 
         private void Binarize(double threshold)

@@ -80,15 +80,15 @@ namespace ObleRel.Client.Structure
         /// </summary>
         public int GetIndex(int pos)
         {
-            var tmp = -1;
+            var previous = -1;
             var i = 0;
-            while (i != tmp)
+            while (i != previous)
             {
-                tmp = i;
+                previous = i;
                 i = 0;
                 foreach (int position in _tagPosition)
                 {
-                    if (position > pos+tmp)
+                    if (position > pos+previous)
                     {
                         break;
                     }
@@ -100,23 +100,23 @@ namespace ObleRel.Client.Structure
 
         public int GetIndexOld(int pos)
         {
-            var tmp = -1;
+            var previous = -1;
             var i = 0;
-            while (i != tmp)
+            while (i != previous)
             {
-                tmp = i;
+                previous = i;
                 // Takes the story text up to pos plus the markers counted so far, so each pass
                 // looks further along.
-                InDesign.Text t = Story.Texts.ItemByRange(Story.Characters[1], Story.Characters[pos + i])[1];
-                System.Text.RegularExpressions.MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(t.Contents, @"[\uFEFF]");
+                InDesign.Text text = Story.Texts.ItemByRange(Story.Characters[1], Story.Characters[pos + i])[1];
+                System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(text.Contents, @"[\uFEFF]");
                 i = 0;
 
                 List<int> tablesPos = new List<int>();
-                int mcCount = mc.Count;
-                for (int j = 0; j < mcCount; j++)
+                int matchCount = matches.Count;
+                for (int j = 0; j < matchCount; j++)
                 {
-                    int matchIndex = mc[j].Captures[0].Index + 1;
-                    InDesign.Objects associatedXMLElements = t.Characters[matchIndex].AssociatedXMLElements;
+                    int matchIndex = matches[j].Captures[0].Index + 1;
+                    InDesign.Objects associatedXMLElements = text.Characters[matchIndex].AssociatedXMLElements;
                     if (associatedXMLElements.Count > 0)
                     {
                         if (associatedXMLElements[1].XMLItems.Count > 0)

@@ -83,23 +83,21 @@ namespace ObleRel.Client.Structure
             }
 
             // Obtenir coordonnées par rapport au début du magazine
-            double shift = System.Convert.ToDouble(nbPagesBefore - (pageIndex - 1)) * _pageWidth;
+            double shift = (nbPagesBefore - (pageIndex - 1)) * _pageWidth;
             // Example: pageWidth 600, nbPagesBefore 4, pageIndex 2, spreadIndex 3 gives (4 - 1) *
             // 600 + 2 * 150 = 2100. Each spread after the first adds a quarter page width.
             shift += ((spreadIndex - 1) * (_pageWidth/4));
-            double _left = left + shift;
-            double _top = top;
-            double _right = right + shift;
-            double _bottom = bottom;
+            double shiftedLeft = left + shift;
+            double shiftedRight = right + shift;
 
-            if (_left < MinLeft)
-                MinLeft = _left;
-            if (_top < MinTop)
-                MinTop = _top;
-            if (_right > MaxRight)
-                MaxRight = _right;
-            if (_bottom > MaxBottom)
-                MaxBottom = _bottom;
+            if (shiftedLeft < MinLeft)
+                MinLeft = shiftedLeft;
+            if (top < MinTop)
+                MinTop = top;
+            if (shiftedRight > MaxRight)
+                MaxRight = shiftedRight;
+            if (bottom > MaxBottom)
+                MaxBottom = bottom;
         }
 
         #endregion
