@@ -24,18 +24,18 @@ namespace ObleRel.Server
         {
             // An empty or unreadable label yields default information, which is neither locked nor
             // fixed.
-            var label = ((EmbededInformation) JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label))) ??
+            var information = ((EmbededInformation) JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label))) ??
                              new EmbededInformation();
 
-            if (label.Locked || label.Fixed) item.Locked = true;
+            if (information.Locked || information.Fixed) item.Locked = true;
         }
 
         public static bool LockItem(dynamic item, bool fromGroup)
         {
-            var label = ((EmbededInformation) JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label))) ??
+            var information = ((EmbededInformation) JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label))) ??
                              new EmbededInformation();
 
-            if (label.Locked || label.Fixed)
+            if (information.Locked || information.Fixed)
             {
                 // Inside a group, a marked item is only reported; the outermost group decides
                 // whether to lock it whole or split.
@@ -50,17 +50,17 @@ namespace ObleRel.Server
                     PageItems pageItems = item.PageItems;
                     var count = pageItems.Count;
 
-                    var all = true;
-                    var onlyonee = false;
+                    var allChildrenMarked = true;
+                    var anyChildMarked = false;
 
                     for (var i = 1; i <= count; i++)
                     {
-                        bool b = LockItem(pageItems[(object) i], true);
-                        onlyonee |= b;
-                        all &= b;
+                        bool childMarked = LockItem(pageItems[i], true);
+                        anyChildMarked |= childMarked;
+                        allChildrenMarked &= childMarked;
                         // Once both a marked and an unmarked member are seen, the outcome is
                         // fixed.
-                        if (!all && onlyonee)
+                        if (!allChildrenMarked && anyChildMarked)
                             break;
                     }
 
@@ -69,26 +69,26 @@ namespace ObleRel.Server
                     if (fromGroup)
                     {
                         Marshal.FinalReleaseComObject(pageItems);
-                        return onlyonee;
+                        return anyChildMarked;
                     }
                     
 
-                    if (all)
+                    if (allChildrenMarked)
                         item.Locked = true;
-                    else if (onlyonee)
+                    else if (anyChildMarked)
                     {
                         // Members are copied out before Ungroup, since afterwards they can no
                         // longer be reached through this group.
-                        var tmp = new object[count];
+                        var groupItems = new object[count];
                         for (var i = 1; i <= count; i++)
                         {
-                            tmp[i-1] = pageItems[(object) i];
+                            groupItems[i-1] = pageItems[i];
                         }
 
                         item.Ungroup();
                         for (var x = 0; x < count; x++)
                         {
-                            LockItem(tmp[x], false);
+                            LockItem(groupItems[x], false);
                         }
                     }
                         

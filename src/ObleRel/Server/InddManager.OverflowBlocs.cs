@@ -41,20 +41,20 @@ namespace ObleRel.Server
                         if (aTextFrame.ParentPage != null)
                         {
                             dynamic geoBound = aTextFrame.GeometricBounds;
-                            dynamic rect = document.Rectangles.Add();
-                            rect.ContentType = idContentType.idUnassigned;
-                            rect.FillColor = GetSwatch(document, "None", true);
-                            rect.Move(aTextFrame.ParentPage);
-                            rect.GeometricBounds = geoBound;
-                            rect.TextWrapPreferences.TextWrapMode = idTextWrapModes.idNone;
-                            rect.StrokeColor = colorSwatch;
+                            dynamic rectangle = document.Rectangles.Add();
+                            rectangle.ContentType = idContentType.idUnassigned;
+                            rectangle.FillColor = GetSwatch(document, "None", true);
+                            rectangle.Move(aTextFrame.ParentPage);
+                            rectangle.GeometricBounds = geoBound;
+                            rectangle.TextWrapPreferences.TextWrapMode = idTextWrapModes.idNone;
+                            rectangle.StrokeColor = colorSwatch;
 
                             dynamic strokeStyle = GetStrokeStyle(document, "Continu");
                             // Falls back to the first stroke style when the named one is not
                             // found.
-                            rect.StrokeType = strokeStyle ?? document.StrokeStyles[1];
-                            rect.StrokeWeight = 5;
-                            Marshal.FinalReleaseComObject(rect);
+                            rectangle.StrokeType = strokeStyle ?? document.StrokeStyles[1];
+                            rectangle.StrokeWeight = 5;
+                            Marshal.FinalReleaseComObject(rectangle);
                         }
                         Marshal.FinalReleaseComObject(aTextFrame);
                     }
@@ -135,27 +135,27 @@ namespace ObleRel.Server
 
         public static double ComputeRectDistance(double cx, double cy, double cw, double ch, double ox, double oy, double ow, double oh)
         {
-            double dx;
-            double dy;
-            int x;
+            double overlapLeft;
+            double overlapTop;
+            int relativePosition;
 
             if ((cx + cw) <= ox)
             {
                 // Region codes: 0, 7 and 6 mean the current rectangle ends before the other in x
                 // (0 when it also ends before in y, 6 when it starts after in y); 2, 3, 4 mirror
                 // this past the other's right edge; 1, 5 and 8 mean the x ranges overlap.
-                x = (cy + ch <= oy) ? (0) : ((cy >= oy + oh) ? (6) : (7));
+                relativePosition = (cy + ch <= oy) ? (0) : ((cy >= oy + oh) ? (6) : (7));
             }
             else if (cx >= ox + ow)
             {
-                x = (cy + ch <= oy) ? (2) : ((cy >= oy + oh) ? (4) : (3));
+                relativePosition = (cy + ch <= oy) ? (2) : ((cy >= oy + oh) ? (4) : (3));
             }
             else
             {
-                x = (cy + ch <= oy) ? (1) : ((cy >= oy + oh) ? (5) : (8));
+                relativePosition = (cy + ch <= oy) ? (1) : ((cy >= oy + oh) ? (5) : (8));
             }
 
-            switch (x)
+            switch (relativePosition)
             {
                 case 0:
                     cx = ox - (cx + cw);
@@ -186,11 +186,11 @@ namespace ObleRel.Server
                 // Overlapping rectangles return the negated overlap area, e.g. (0,0,10,10) and
                 // (5,5,10,10) give -(5*5) = -25.
                 default:
-                    dx = cx > ox ? cx : ox;
-                    dy = cy > oy ? cy : oy;
-                    double width = cx + cw < ox + ow ? cx + cw : ox + ow;
-                    double height = cy + ch < oy + oh ? cy + ch : oy + oh;
-                    return -(width - dx)*(height - dy);
+                    overlapLeft = cx > ox ? cx : ox;
+                    overlapTop = cy > oy ? cy : oy;
+                    double overlapRight = cx + cw < ox + ow ? cx + cw : ox + ow;
+                    double overlapBottom = cy + ch < oy + oh ? cy + ch : oy + oh;
+                    return -(overlapRight - overlapLeft)*(overlapBottom - overlapTop);
             }
         }
     }

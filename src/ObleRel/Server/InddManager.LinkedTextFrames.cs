@@ -13,18 +13,18 @@ namespace ObleRel.Server
         {
             try
             {
-                dynamic PageItems = page.MasterPageItems;
-                int p_count = PageItems.Count;
+                dynamic pageItems = page.MasterPageItems;
+                int pageCount = pageItems.Count;
                 // COM collections here are indexed from 1 through Count.
-                for (int p_items = 1; p_items <= p_count; p_items++)
+                for (int i = 1; i <= pageCount; i++)
                 {
                     // Items that do not allow overrides are left on the master and are not copied.
-                    if (PageItems[p_items].AllowOverrides)
+                    if (pageItems[i].AllowOverrides)
                     {
-                        PageItems[p_items].Override(page);
+                        pageItems[i].Override(page);
                     }
                 }
-                Marshal.FinalReleaseComObject(PageItems);
+                Marshal.FinalReleaseComObject(pageItems);
             }
             catch (Exception e)
             {
@@ -39,43 +39,43 @@ namespace ObleRel.Server
             try
             {
                 _log.Info("Unlinking TextFrame");
-                List<TextFrame> hasTag = new List<TextFrame>();
+                List<TextFrame> textFrames = new List<TextFrame>();
                 Pages pages = document.Pages;
-                int p_count = pages.Count;
+                int pageCount = pages.Count;
                 // A single-page document cannot have links across pages, so it returns before
                 // walking any items.
-                if (p_count.Equals(1))
+                if (pageCount.Equals(1))
                 {
                     _log.Info("Only one page - nothing to unlink");
                     Marshal.FinalReleaseComObject(pages);
                     return;
                 }
-                for (int p = 1; p <= p_count; p++)
+                for (int p = 1; p <= pageCount; p++)
                 {
-                    dynamic p_items = pages[p].AllPageItems;
-                    int p_items_count = p_items.Count;
-                    for (int p_item = 1; p_item <= p_items_count; p_item++)
+                    dynamic pageItems = pages[p].AllPageItems;
+                    int pageItemCount = pageItems.Count;
+                    for (int j = 1; j <= pageItemCount; j++)
                     {
-                        dynamic obj = p_items[p_item];
+                        dynamic pageItem = pageItems[j];
                         // Non-frame items are released at once, while text frames stay alive in
                         // the list until the labels have been written.
-                        if (!(obj is TextFrame))
+                        if (!(pageItem is TextFrame))
                         {
-                            Marshal.FinalReleaseComObject(obj);
+                            Marshal.FinalReleaseComObject(pageItem);
                             continue;
                         }
                         // Only frames that lie on a page are collected; frames without a parent
                         // page cannot take part in a cross-page link.
-                        if (obj.ParentPage != null)
+                        if (pageItem.ParentPage != null)
                         {
-                            hasTag.Add(obj);
+                            textFrames.Add(pageItem);
                         }
                     }
-                    Marshal.FinalReleaseComObject(p_items);
+                    Marshal.FinalReleaseComObject(pageItems);
                 }
 
                 TextFrame nextTextFrame = null;
-                foreach (TextFrame item in hasTag)
+                foreach (TextFrame item in textFrames)
                 {
                     nextTextFrame = item.NextTextFrame;
                     if (nextTextFrame == null)
@@ -128,19 +128,19 @@ namespace ObleRel.Server
                 }
                 // The collected frames are released only after the loop, because each one may
                 // still be read as another frame's next frame; such a next frame is released here.
-                hasTag.ForEach(t => {
+                textFrames.ForEach(t => {
                     Marshal.FinalReleaseComObject(t);
                 });
-                hasTag.Clear();
+                textFrames.Clear();
                 if (nextTextFrame != null)
                 {
                     Marshal.FinalReleaseComObject(nextTextFrame);
                 }
                 Marshal.FinalReleaseComObject(pages);
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                _log.ErrorException("Could not unlink TextFrame",x);
+                _log.ErrorException("Could not unlink TextFrame",ex);
             }
         }
     }

@@ -18,8 +18,8 @@ namespace ObleRel.Server
             var pageMargin = new double?[4];
             dynamic page = document.Pages[pageNumber];
 
-            double width = document.DocumentPreferences.PageWidth / 2;
-            double height = document.DocumentPreferences.PageHeight / 2;
+            double halfWidth = document.DocumentPreferences.PageWidth / 2;
+            double halfHeight = document.DocumentPreferences.PageHeight / 2;
 
             if (useGuid)
             {
@@ -36,7 +36,7 @@ namespace ObleRel.Server
                         // where the smallest location wins. Those at or below the midpoint compete
                         // for the bottom, where the largest wins. Vertical guides split the same
                         // way at half the width.
-                        if (guideLocation < height)
+                        if (guideLocation < halfHeight)
                         {
                             if (!pageMargin[0].HasValue) pageMargin[0] = guideLocation;
                             else if (pageMargin[0] > guideLocation && pageMargin[0] is double) pageMargin[0] = guideLocation;
@@ -49,7 +49,7 @@ namespace ObleRel.Server
                     }
                     else
                     {
-                        if (guideLocation < width)
+                        if (guideLocation < halfWidth)
                         {
                             if (!pageMargin[1].HasValue) pageMargin[1] = guideLocation;
                             else if (pageMargin[1] > guideLocation && pageMargin[1] is double) pageMargin[1] = guideLocation;
@@ -151,23 +151,23 @@ namespace ObleRel.Server
 
         public static double[] GetPageWidthHeight(Document document, int pageNumber)
         {
-            var margins = new double[2];
+            var size = new double[2];
 
-            margins[0] = document.DocumentPreferences.PageWidth;
-            margins[1] = document.DocumentPreferences.PageHeight;
+            size[0] = document.DocumentPreferences.PageWidth;
+            size[1] = document.DocumentPreferences.PageHeight;
 
-            return margins;
+            return size;
         }
 
         public static double[] GetUsablePageWidthHeight(Document document, int pageNumber)
         {
             var size = new double[2];
-            var page = GetMargin(document, pageNumber);
+            var margin = GetMargin(document, pageNumber);
 
             // Usable width is PageWidth minus left and right margins. With 600, 36 and 48 it is
             // 516.
-            size[0] = document.DocumentPreferences.PageWidth - (page[3] + page[1]);
-            size[1] = document.DocumentPreferences.PageHeight - (page[2] + page[0]);
+            size[0] = document.DocumentPreferences.PageWidth - (margin[3] + margin[1]);
+            size[1] = document.DocumentPreferences.PageHeight - (margin[2] + margin[0]);
 
             return size;
         }
@@ -207,19 +207,18 @@ namespace ObleRel.Server
                 return position;
             }
             
-            var closer = position;
+            var closest = position;
             double? distance = null;
             var newDistance = 0.0;
-            foreach (var d in columnPositions)
+            foreach (var columnPosition in columnPositions)
             {
-                var columnPosition = d;
                 // Squaring the difference makes distances on either side of a position compare the
                 // same way.
                 newDistance = (position - columnPosition) * (position - columnPosition);  // Even negative number will be big
                 if (!distance.HasValue)
                 {
                     distance = newDistance;
-                    closer = columnPosition;
+                    closest = columnPosition;
                 }
                 else
                 {
@@ -229,11 +228,11 @@ namespace ObleRel.Server
                     // returns position unchanged.
                     if (!(distance > newDistance)) break;
                     distance = newDistance;
-                    closer = columnPosition;
+                    closest = columnPosition;
                 }
             }
 
-            return closer;
+            return closest;
         }
 
         public static double MagnetArticleToRow(double position, double[] rowPositions, XML.VerticalAlignment verticalAlignment)
@@ -249,27 +248,26 @@ namespace ObleRel.Server
                 return position;
             }
 
-            var closer = position;
+            var closest = position;
             double? distance = null;
             var newDistance = 0.0;
-            foreach (var d in rowPositions)
+            foreach (var rowPosition in rowPositions)
             {
-                var columnPosition = d;
-                newDistance = (position - columnPosition) * (position - columnPosition); // Even negative number will be big
+                newDistance = (position - rowPosition) * (position - rowPosition); // Even negative number will be big
                 if (!distance.HasValue)
                 {
                     distance = newDistance;
-                    closer = columnPosition;
+                    closest = rowPosition;
                 }
                 else
                 {
                     if (!(distance > newDistance)) break;
                     distance = newDistance;
-                    closer = columnPosition;
+                    closest = rowPosition;
                 }
             }
 
-            return closer;
+            return closest;
         }
 
         public static Story StoryFromId(Document document, int storyId)

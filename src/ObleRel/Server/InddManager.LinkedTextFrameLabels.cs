@@ -12,19 +12,19 @@ namespace ObleRel.Server
             try
             {
                 _log.Info("Linking TextFrame");
-                var previousTextFrame = new List<InDesign.TextFrame>();
+                var linkedTextFrames = new List<InDesign.TextFrame>();
                 var pages = document.Pages;
-                var pagesNo = pages.Count;
+                var pageCount = pages.Count;
                 // A single page returns early, while a zero-page document runs the loop zero
                 // times.
-                if (pagesNo.Equals(1))
+                if (pageCount.Equals(1))
                 {
                     _log.Info("Only one page - nothing to link");
                     Marshal.FinalReleaseComObject(pages);
                     return;
                 }
                 // InDesign COM collections are 1-based, so the indexes run from 1 to Count.
-                for (int i = 1; i <= pagesNo; ++i)
+                for (int i = 1; i <= pageCount; ++i)
                 {
                     InDesign.Objects pageItems = pages[i].AllPageItems;
                     var count = pageItems.Count;
@@ -39,15 +39,15 @@ namespace ObleRel.Server
 
                         // A label without the tag yields an empty JSON string, and a null result
                         // means the frame is skipped.
-                        EmbededInformation ei = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label));
-                        if (ei == null)
+                        EmbededInformation information = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label));
+                        if (information == null)
                         {
                             Marshal.FinalReleaseComObject(item);
                             continue;
                         }
-                        if (!String.IsNullOrEmpty(ei.PreviousTextFrame) || !String.IsNullOrEmpty(ei.NextTextFrame))
+                        if (!String.IsNullOrEmpty(information.PreviousTextFrame) || !String.IsNullOrEmpty(information.NextTextFrame))
                         {
-                            previousTextFrame.Add((InDesign.TextFrame)item);
+                            linkedTextFrames.Add((InDesign.TextFrame)item);
                         }
                         else
                         {
@@ -56,28 +56,28 @@ namespace ObleRel.Server
                     }
                     Marshal.FinalReleaseComObject(pageItems);
                 }
-                foreach (var item in previousTextFrame)
+                foreach (var item in linkedTextFrames)
                 {
-                    EmbededInformation eiCurrent = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label));
-                    if (String.IsNullOrEmpty(eiCurrent.NextTextFrame))
+                    EmbededInformation currentInformation = JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(item.Label));
+                    if (String.IsNullOrEmpty(currentInformation.NextTextFrame))
                     {
                         continue;
                     }
                     // The successor is the first collected frame whose PreviousTextFrame equals
                     // this frame's NextTextFrame. For example, NextTextFrame "B" chains to the
                     // frame whose PreviousTextFrame is "B".
-                    var prevTextFrame = previousTextFrame
-                                            .Where(o => { return JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(o.Label)).PreviousTextFrame == eiCurrent.NextTextFrame; })
+                    var nextTextFrame = linkedTextFrames
+                                            .Where(o => { return JsonHelper.JsonDeserialize<EmbededInformation>(GetJsonString(o.Label)).PreviousTextFrame == currentInformation.NextTextFrame; })
                                             .FirstOrDefault();
-                    if (prevTextFrame != null)
+                    if (nextTextFrame != null)
                     {
-                        item.NextTextFrame = prevTextFrame;
+                        item.NextTextFrame = nextTextFrame;
                     }
                 }
                 // Frames are released only after the linking pass, because that pass still reads
                 // their labels and sets NextTextFrame on them.
-                previousTextFrame.ForEach(t => { Marshal.FinalReleaseComObject(t); });
-                previousTextFrame.Clear();
+                linkedTextFrames.ForEach(t => { Marshal.FinalReleaseComObject(t); });
+                linkedTextFrames.Clear();
                 Marshal.FinalReleaseComObject(pages);
             }
             catch (Exception e)
