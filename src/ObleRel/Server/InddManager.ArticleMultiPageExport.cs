@@ -24,23 +24,23 @@ namespace ObleRel.Server
                 string randomFolder = Path.GetRandomFileName();
                 Directory.CreateDirectory(randomFolder);
                 int pagesCount = pages.Count;
-                var pagesOld = new string[pagesCount];
+                var pageFiles = new string[pagesCount];
                 for (int i = 1; i <= pagesCount; i++)
                 {
                     // Two-digit suffixes keep the page file names in order, as in name_01.jpg. Only
                     // the file's own name is used, so the pages stay in the random folder.
                     string newFileName = string.Format("{0}_{1}.jpg", Path.GetFileName(fileName), i.ToString("00"));
-                    pagesOld[i - 1] = Path.Combine(randomFolder, newFileName);
-                    ExportItem(document, pages[(object)i], pagesOld[i - 1], idExport.idJPG, exportParameter: exportParameter);
+                    pageFiles[i - 1] = Path.Combine(randomFolder, newFileName);
+                    ExportItem(document, pages[i], pageFiles[i - 1], idExport.idJPG, exportParameter: exportParameter);
                 }
                 Log.Debug("ExportArticleMultiPage - Merging JPG");
                 // The extension is added only after the page names are built from the bare name.
                 if (!Path.HasExtension(fileName)) fileName += ".jpg";
-                if (pagesOld.Length > 1)
+                if (pageFiles.Length > 1)
                 {
-                    var bitmap = CombineBitmap(pagesOld, false, true);
+                    var bitmap = CombineBitmap(pageFiles, false, true);
                     bitmap.Save(fileName, ImageFormat.Jpeg);
-                    foreach (string s in pagesOld)
+                    foreach (string s in pageFiles)
                     {
                         File.Delete(s);
                     }
@@ -51,14 +51,14 @@ namespace ObleRel.Server
                 {
                     // A single page is copied rather than merged; its temporary file goes with the
                     // folder.
-                    File.Copy(pagesOld[0], fileName, true);
+                    File.Copy(pageFiles[0], fileName, true);
                 }
                 // Recursive delete also removes any page files that are left over.
                 Directory.Delete(randomFolder, true);
             }
             else
             {
-                double artcleMargin = 10;
+                double articleMargin = 10;
                 int pagesCount = pages.Count;
                 var oldPageSetting = new List<ExportMultiPage>();
                 double[] oldDocMargin = GetMargin(document, 1, false);
@@ -66,7 +66,7 @@ namespace ObleRel.Server
                 for (int i = 1; i <= pagesCount; i++)
                 {
                     double[] oldPageMargin = GetMargin(document, i, false);
-                    InDesign.Page page = pages[(object)i];
+                    InDesign.Page page = pages[i];
                     dynamic pageItems = page.PageItems;
                     if (pageItems.Count > 0)
                     {
@@ -77,51 +77,48 @@ namespace ObleRel.Server
                         oldPage.MarginBottom = page.MarginPreferences.Bottom;
                         oldPage.MarginRight = page.MarginPreferences.Right;
                         //Move Page Item 
-                        ExportMultiPage temp = oldPage;
-                        dynamic tmpGroup;
+                        dynamic group;
 
 
 
                         if (pageItems.Count > 1)
                         {
-                            tmpGroup = document.Groups.Add(pageItems);
+                            group = document.Groups.Add(pageItems);
                             oldPage.Grouped = true;
                         }
                         else
                         {
-                            tmpGroup = pageItems[1];
+                            group = pageItems[1];
                         }
 
                         // Only the collection is released here; the group or single item is still
                         // held through tmpGroup.
                         Marshal.FinalReleaseComObject(pageItems);
-                        dynamic visibleBounds = tmpGroup.VisibleBounds;
+                        dynamic visibleBounds = group.VisibleBounds;
                         // yTop, xLeft, yBottom, xRight -> top, left, bottom, right
                         oldPage.MoveFromTop = visibleBounds[0];
                         oldPage.MoveFromLeft = visibleBounds[1];
-                        int sPage = document.DocumentPreferences.StartPageNumber;
+                        int startPageNumber = document.DocumentPreferences.StartPageNumber;
                         // Parity of the printed page number, which depends on the start page
                         // number, picks the horizontal shift. For example, with right margin 15,
                         // top 12 and bottom 18, an even page moves By {5, 3}, as x then y.
-                        if ((sPage - 1 + i) % 2 == 0)
+                        if ((startPageNumber - 1 + i) % 2 == 0)
                         {
-                            tmpGroup.Move(By: new double[2] { oldPageMargin[3] - artcleMargin, (oldPageMargin[2] - oldPageMargin[0]) / 2 });
+                            group.Move(By: new double[2] { oldPageMargin[3] - articleMargin, (oldPageMargin[2] - oldPageMargin[0]) / 2 });
                         }
                         else
                         {
-                            tmpGroup.Move(By: new double[2] { -oldPageMargin[1] + artcleMargin, (oldPageMargin[2] - oldPageMargin[0]) / 2 });
+                            group.Move(By: new double[2] { -oldPageMargin[1] + articleMargin, (oldPageMargin[2] - oldPageMargin[0]) / 2 });
                         }
-                        Marshal.FinalReleaseComObject(tmpGroup);
+                        Marshal.FinalReleaseComObject(group);
                         // Margins are zeroed only after the move, which used the original values.
                         page.MarginPreferences.Top = 0;
                         page.MarginPreferences.Left = 0;
                         page.MarginPreferences.Bottom = 0;
                         page.MarginPreferences.Right = 0;
                         Marshal.FinalReleaseComObject(page);
-                        // temp is the same object as oldPage, so the offsets set after its
-                        // assignment are recorded too. Only pages that had items are listed, so
-                        // only those are restored.
-                        oldPageSetting.Add(temp);
+                        // Only pages that had items are listed, so only those are restored.
+                        oldPageSetting.Add(oldPage);
                     }
                 }
                 // Read after the loop and before resizing, so the restore below returns the
@@ -131,22 +128,22 @@ namespace ObleRel.Server
                 
                 // Shrinks the page to the margin area plus 10 on each side. For example, width 210
                 // with left 20 and right 15 gives 210 - 35 + 20 = 195.
-                document.DocumentPreferences.PageWidth = oldPageWidth - oldDocMargin[1] - oldDocMargin[3] + artcleMargin * 2;
-                document.DocumentPreferences.PageHeight = oldPageHeight - oldDocMargin[0] - oldDocMargin[2] + artcleMargin * 2;
+                document.DocumentPreferences.PageWidth = oldPageWidth - oldDocMargin[1] - oldDocMargin[3] + articleMargin * 2;
+                document.DocumentPreferences.PageHeight = oldPageHeight - oldDocMargin[0] - oldDocMargin[2] + articleMargin * 2;
                 // Bit 1 selects PDF and bit 2 selects JPG; both are set by default.
-                if ((1 & (int)export) == 1)
+                if ((export & idExport.idPDF) == idExport.idPDF)
                 {
                     ExportItemToPdf(document, document, fileName,preset);
                 }
-                if ((2 & (int)export) == 2)
+                if ((export & idExport.idJPG) == idExport.idJPG)
                 {
-                    var newPages = new string[pagesCount];
+                    var pageFiles = new string[pagesCount];
                     for (int i = 1; i <= pagesCount; i++)
                     {
                         //Export Article Separate Page 
-                        InDesign.Page page = pages[(object)i];
+                        InDesign.Page page = pages[i];
                         dynamic pageItems = page.PageItems;
-                        string outputFileName = string.Empty;
+                        string extension = string.Empty;
                         string pageFileName = fileName;
                         // With several pages, each page is written as name_N plus the extension,
                         // defaulting to .jpg, before merging. A single page is written straight to
@@ -158,13 +155,13 @@ namespace ObleRel.Server
                             pageFileName = Path.Combine(directory, pageFileName);
                             if (Path.HasExtension(fileName))
                             {
-                                outputFileName = Path.GetExtension(fileName);
+                                extension = Path.GetExtension(fileName);
                             }
                             else
                             {
-                                outputFileName = ".jpg";
+                                extension = ".jpg";
                             }
-                            pageFileName = string.Format("{0}_{1}{2}", pageFileName, i, outputFileName);
+                            pageFileName = string.Format("{0}_{1}{2}", pageFileName, i, extension);
                         }
                         if (pagesCount == 1)
                         {
@@ -174,14 +171,14 @@ namespace ObleRel.Server
                             }
                             else if (pageItems.Count == 1)
                             {
-                                ExportItem(document, pageItems[(object)1], pageFileName, idExport.idJPG, preset, exportParameter: exportParameter);
+                                ExportItem(document, pageItems[1], pageFileName, idExport.idJPG, preset, exportParameter: exportParameter);
                             }
                             else
                             {
                                 // The temporary group is only for export and is ungrouped again
                                 // afterwards.
-                                InDesign.Group tmpGroup = document.Groups.Add(pageItems);
-                                ExportItem(document, tmpGroup, pageFileName, idExport.idJPG, preset, exportParameter: exportParameter); tmpGroup.Ungroup(); Marshal.FinalReleaseComObject(tmpGroup);
+                                InDesign.Group group = document.Groups.Add(pageItems);
+                                ExportItem(document, group, pageFileName, idExport.idJPG, preset, exportParameter: exportParameter); group.Ungroup(); Marshal.FinalReleaseComObject(group);
                             }
                         }
                         else
@@ -190,42 +187,42 @@ namespace ObleRel.Server
                         }
                         Marshal.FinalReleaseComObject(pageItems);
                         Marshal.FinalReleaseComObject(page);
-                        newPages[i - 1] = pageFileName;
+                        pageFiles[i - 1] = pageFileName;
                     }
                     Log.Debug("ExportArticleMultiPage - Merging JPG");
                     // With one page there is no merge and no cleanup, because that page file is
                     // already the output.
-                    if (newPages.Length > 1)
+                    if (pageFiles.Length > 1)
                     {
-                        var bitmap = CombineBitmap(newPages, false);
+                        var bitmap = CombineBitmap(pageFiles, false);
                         if (!Path.HasExtension(fileName)) fileName += ".jpg";
                         bitmap.Save(fileName, ImageFormat.Jpeg);
-                        foreach (string s in newPages)
+                        foreach (string s in pageFiles)
                         {
                             File.Delete(s);
                         }
                         bitmap.Dispose();
                         bitmap = null;
                     }
-                    newPages = null;
+                    pageFiles = null;
                 }
                 document.DocumentPreferences.PageWidth = oldPageWidth;
                 document.DocumentPreferences.PageHeight = oldPageHeight;
-                foreach (ExportMultiPage temp in oldPageSetting)
+                foreach (ExportMultiPage oldPage in oldPageSetting)
                 {
-                    InDesign.Page pp = pages[(object)temp.PageNumber];
-                    pp.MarginPreferences.Top = temp.MarginTop;
-                    pp.MarginPreferences.Left = temp.MarginLeft;
-                    pp.MarginPreferences.Bottom = temp.MarginBottom;
-                    pp.MarginPreferences.Right = temp.MarginRight;
+                    InDesign.Page page = pages[oldPage.PageNumber];
+                    page.MarginPreferences.Top = oldPage.MarginTop;
+                    page.MarginPreferences.Left = oldPage.MarginLeft;
+                    page.MarginPreferences.Bottom = oldPage.MarginBottom;
+                    page.MarginPreferences.Right = oldPage.MarginRight;
                     // The positional argument is an absolute destination, unlike the By offset
                     // above. Item 1 is the group made earlier, so it carries all of the page's
                     // content back to the recorded left and top, and is then taken apart again.
-                    dynamic moved = pp.PageItems[1];
-                    moved.Move(new double[] { temp.MoveFromLeft, temp.MoveFromTop });
-                    if (temp.Grouped)
+                    dynamic moved = page.PageItems[1];
+                    moved.Move(new double[] { oldPage.MoveFromLeft, oldPage.MoveFromTop });
+                    if (oldPage.Grouped)
                         moved.Ungroup();
-                    Marshal.FinalReleaseComObject(pp);
+                    Marshal.FinalReleaseComObject(page);
                 }
             }
             Marshal.FinalReleaseComObject(pages);

@@ -39,11 +39,11 @@ namespace ObleRel.Server
                 #region Layer not printable
                 if (!String.IsNullOrEmpty(layerNotPrintable))
                 {
-                    var aLstLayersNames = layerNotPrintable.Split(',');
+                    var layerNames = layerNotPrintable.Split(',');
 
                     // A "*" anywhere in the comma list means every layer, and any other names in
                     // the list are then ignored.
-                    if (aLstLayersNames.Any(l => l == "*"))
+                    if (layerNames.Any(l => l == "*"))
                     {
                         var allLayers = document.Layers;
                         // COM collections are 1-based, so the loop runs from 1 to Count inclusive.
@@ -63,7 +63,7 @@ namespace ObleRel.Server
                     }
                     else
                     {
-                        foreach (var layerName in aLstLayersNames)
+                        foreach (var layerName in layerNames)
                         {
                             var layer = LayerByName(document, layerName);
                             if (layer != null)
@@ -82,7 +82,7 @@ namespace ObleRel.Server
                 }
                 #endregion
 
-                #region Export paramater
+                #region Export parameter
                 if (exportParameter == null)
                 {
                     exportParameter = new Export();
@@ -99,8 +99,8 @@ namespace ObleRel.Server
                     // The caller's ranges are saved, forced to All for this export, and written
                     // back after the exports, so the caller's Export object ends as it started
                     // when no exception occurs.
-                    var exportRange = (idExportRangeOrAllPages)exportParameter.ExportRange;
-                    var pngExportRange = (idPNGExportRangeEnum)exportParameter.PngExportRange;
+                    var exportRange = exportParameter.ExportRange;
+                    var pngExportRange = exportParameter.PngExportRange;
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
                     if ((export & idExport.idPDF) == idExport.idPDF)
@@ -119,8 +119,8 @@ namespace ObleRel.Server
                     {
                         InddManager.ExportItemToIdms(document, item, fileName);
                     }
-                    exportParameter.ExportRange = (Export.ExportRanges)exportRange;
-                    exportParameter.PngExportRange = (Export.PngExportRanges)pngExportRange;
+                    exportParameter.ExportRange = exportRange;
+                    exportParameter.PngExportRange = pngExportRange;
                     if (watermark != null)
                     {
                         watermark.UnsetWatermark(document);
@@ -130,7 +130,7 @@ namespace ObleRel.Server
                 {
                     Log.Trace("ExportItem - Item is Spread");
                     var pages = item.Pages;
-                    var aLstImages = new string[pages.Count];
+                    var imageFiles = new string[pages.Count];
                     for (var i = 1; i <= pages.Count; i++)
                     {
                         string tempPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -139,11 +139,11 @@ namespace ObleRel.Server
                         // this outer call stay printable for every page and are restored once by
                         // this call's finally.
                         ExportItem(document, pages[i], tempPath, export, preset, onlyItem, watermark, exportParameter);
-                        aLstImages[i - 1] = tempPath;
+                        imageFiles[i - 1] = tempPath;
                     }
                     Marshal.FinalReleaseComObject(pages);
 
-                    var combinedImage = CombineBitmap(aLstImages, true);
+                    var combinedImage = CombineBitmap(imageFiles, true);
                     // A name that already has an extension keeps it; the file content is JPEG
                     // either way.
                     if (!Path.HasExtension(fileName))
@@ -153,7 +153,7 @@ namespace ObleRel.Server
                     combinedImage.Save(fileName, ImageFormat.Jpeg);
                     // Temporary page images are deleted only after the combined image has been
                     // saved.
-                    foreach (var tempPath in aLstImages)
+                    foreach (var tempPath in imageFiles)
                     {
                         File.Delete(tempPath);
                     }
@@ -171,21 +171,21 @@ namespace ObleRel.Server
                     // Builds a page range from the page's name, with the section prefix added only
                     // when the section includes it: prefix "A-" and name "3" give "A-3". The whole
                     // document is exported, limited to that range.
-                    string preset2 = String.Format("{0}{1}", (!item.AppliedSection.IncludeSectionPrefix)
+                    string pageName = String.Format("{0}{1}", (!item.AppliedSection.IncludeSectionPrefix)
                                                      ? "" : item.AppliedSection.SectionPrefix,
                                                      item.Name);
 
                     if ((export & idExport.idPDF) == idExport.idPDF)
                     {
-                        InddManager.ExportItemToPdf(document, document, fileName, preset, preset2);
+                        InddManager.ExportItemToPdf(document, document, fileName, preset, pageName);
                     }
                     if ((export & idExport.idJPG) == idExport.idJPG)
                     {
-                        InddManager.ExportItemToJpg(document, document, fileName, preset2, exportParameter: exportParameter);
+                        InddManager.ExportItemToJpg(document, document, fileName, pageName, exportParameter: exportParameter);
                     }
                     if ((export & idExport.idPNG) == idExport.idPNG)
                     {
-                        InddManager.ExportItemToPng(document, document, fileName, preset2, exportParameter: exportParameter);
+                        InddManager.ExportItemToPng(document, document, fileName, pageName, exportParameter: exportParameter);
                     }
                     if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
@@ -207,56 +207,56 @@ namespace ObleRel.Server
                     double width = bound[3] - bound[1];
                     double margin = 10;
                     //Create new Preset
-                    DocumentPreset preset2 = null;
+                    DocumentPreset documentPreset = null;
                     try
                     {
                         // Indexing a preset that does not exist throws; that case is logged and a
                         // new preset is created anyway.
-                        preset2 = application.DocumentPresets[preset];
+                        documentPreset = application.DocumentPresets[preset];
                     }
                     catch
                     {
                         Log.Info(String.Format("Preset {0} not found", preset));
                     }
-                    if (preset2 != null)
+                    if (documentPreset != null)
                     {
                         // A preset with the same name is removed first so the new preset can take
                         // that name.
-                        preset2.Delete();
+                        documentPreset.Delete();
                     }
-                    preset2 = application.DocumentPresets.Add();
-                    preset2.ColumnCount = 1;
-                    preset2.Name = preset;
-                    preset2.ColumnGutter = 0;
-                    preset2.DocumentBleedBottomOffset = 0;
-                    preset2.DocumentBleedInsideOrLeftOffset = 0;
-                    preset2.DocumentBleedOutsideOrRightOffset = 0;
-                    preset2.DocumentBleedTopOffset = 0;
-                    preset2.Left = 0;
+                    documentPreset = application.DocumentPresets.Add();
+                    documentPreset.ColumnCount = 1;
+                    documentPreset.Name = preset;
+                    documentPreset.ColumnGutter = 0;
+                    documentPreset.DocumentBleedBottomOffset = 0;
+                    documentPreset.DocumentBleedInsideOrLeftOffset = 0;
+                    documentPreset.DocumentBleedOutsideOrRightOffset = 0;
+                    documentPreset.DocumentBleedTopOffset = 0;
+                    documentPreset.Left = 0;
                     // Equal height and width fall through to landscape.
                     if (height > width)
                     {
-                        preset2.PageOrientation = idPageOrientation.idPortrait;
+                        documentPreset.PageOrientation = idPageOrientation.idPortrait;
                     }
                     else
                     {
-                        preset2.PageOrientation = idPageOrientation.idLandscape;
+                        documentPreset.PageOrientation = idPageOrientation.idLandscape;
                     }
-                    preset2.Right = 0;
-                    preset2.SlugBottomOffset = 0;
-                    preset2.SlugInsideOrLeftOffset = 0;
-                    preset2.SlugRightOrOutsideOffset = 0;
-                    preset2.SlugTopOffset = 0;
-                    preset2.Top = 0;
-                    preset2.Bottom = 0;
-                    preset2.PageHeight = height + margin * 2;
-                    preset2.PageWidth = width + margin * 2;
+                    documentPreset.Right = 0;
+                    documentPreset.SlugBottomOffset = 0;
+                    documentPreset.SlugInsideOrLeftOffset = 0;
+                    documentPreset.SlugRightOrOutsideOffset = 0;
+                    documentPreset.SlugTopOffset = 0;
+                    documentPreset.Top = 0;
+                    documentPreset.Bottom = 0;
+                    documentPreset.PageHeight = height + margin * 2;
+                    documentPreset.PageWidth = width + margin * 2;
 
                     //Create new Document with preset
-                    var document2 = application.Documents.Add(true, preset2);
+                    var newDocument = application.Documents.Add(true, documentPreset);
 
                     //Define margin
-                    MarginPreference marginPreference = document2.MarginPreferences;
+                    MarginPreference marginPreference = newDocument.MarginPreferences;
                     marginPreference.Left = 0;
                     marginPreference.Right = 0;
                     marginPreference.Top = 0;
@@ -282,14 +282,14 @@ namespace ObleRel.Server
                     {
                         margin -= newY;
                         newY = 0;
-                        document2.DocumentPreferences.PageHeight = height + margin * 2;
-                        document2.DocumentPreferences.PageWidth = width + margin * 2;
+                        newDocument.DocumentPreferences.PageHeight = height + margin * 2;
+                        newDocument.DocumentPreferences.PageWidth = width + margin * 2;
                     }
-                    document2.GridPreferences.BaselineDivision = baselineDivision;
-                    document2.GridPreferences.BaselineStart = newY;
+                    newDocument.GridPreferences.BaselineDivision = baselineDivision;
+                    newDocument.GridPreferences.BaselineStart = newY;
 
                     //Clone 
-                    var newItem = item.Duplicate(document2.Pages[1]);
+                    var newItem = item.Duplicate(newDocument.Pages[1]);
                     // Places the duplicate's top-left corner at the margin on both axes, matching
                     // the page size computed above.
                     newItem.Move(new double[] { margin, margin });
@@ -298,40 +298,40 @@ namespace ObleRel.Server
 
                     if (watermark != null)
                     {
-                        watermark.SetWatermark(document2, watermark);
+                        watermark.SetWatermark(newDocument, watermark);
                     }
 
-                    var exportRange = (idExportRangeOrAllPages)exportParameter.ExportRange;
-                    var pngExportRange = (idPNGExportRangeEnum)exportParameter.PngExportRange;
+                    var exportRange = exportParameter.ExportRange;
+                    var pngExportRange = exportParameter.PngExportRange;
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
 
                     //Export
                     if ((export & idExport.idPDF) == idExport.idPDF)
                     {
-                        InddManager.ExportItemToPdf(document2, document2, fileName, preset);
+                        InddManager.ExportItemToPdf(newDocument, newDocument, fileName, preset);
                     }
                     if ((export & idExport.idJPG) == idExport.idJPG)
                     {
-                        InddManager.ExportItemToJpg(document2, document2, fileName, exportParameter: exportParameter);
+                        InddManager.ExportItemToJpg(newDocument, newDocument, fileName, exportParameter: exportParameter);
                     }
                     if ((export & idExport.idPNG) == idExport.idPNG)
                     {
-                        InddManager.ExportItemToPng(document2, document2, fileName, exportParameter: exportParameter);
+                        InddManager.ExportItemToPng(newDocument, newDocument, fileName, exportParameter: exportParameter);
                     }
                     if ((export & idExport.idIDMS) == idExport.idIDMS)
                     {
-                        InddManager.ExportItemToIdms(document2, document2, fileName);
+                        InddManager.ExportItemToIdms(newDocument, newDocument, fileName);
                     }
-                    exportParameter.ExportRange = (Export.ExportRanges)exportRange;
-                    exportParameter.PngExportRange = (Export.PngExportRanges)pngExportRange;
+                    exportParameter.ExportRange = exportRange;
+                    exportParameter.PngExportRange = pngExportRange;
 
                     //Close and remove used document and preset
-                    document2.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
-                    Marshal.FinalReleaseComObject(document2);
+                    newDocument.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
+                    Marshal.FinalReleaseComObject(newDocument);
 
-                    preset2.Delete();
-                    Marshal.FinalReleaseComObject(preset2);
+                    documentPreset.Delete();
+                    Marshal.FinalReleaseComObject(documentPreset);
                 }
                 else
                 {
@@ -371,8 +371,8 @@ namespace ObleRel.Server
                         watermark.SetWatermark(document, watermark);
                     }
 
-                    var exportRange = (idExportRangeOrAllPages)exportParameter.ExportRange;
-                    var pngExportRange = (idPNGExportRangeEnum)exportParameter.PngExportRange;
+                    var exportRange = exportParameter.ExportRange;
+                    var pngExportRange = exportParameter.PngExportRange;
                     exportParameter.ExportRange = Export.ExportRanges.All;
                     exportParameter.PngExportRange = Export.PngExportRanges.All;
                     if ((export & idExport.idPDF) == idExport.idPDF)
@@ -401,8 +401,8 @@ namespace ObleRel.Server
                     {
                         Marshal.FinalReleaseComObject(itemToCopy);
                     }
-                    exportParameter.ExportRange = (Export.ExportRanges)exportRange;
-                    exportParameter.PngExportRange = (Export.PngExportRanges)pngExportRange;
+                    exportParameter.ExportRange = exportRange;
+                    exportParameter.PngExportRange = pngExportRange;
                     if (watermark != null)
                     {
                         watermark.UnsetWatermark(document);
