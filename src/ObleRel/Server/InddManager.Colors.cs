@@ -14,86 +14,86 @@ namespace ObleRel.Server
             if (!string.IsNullOrEmpty(name))
             {
                 _log.Trace("Update textvariable '{0}' with value '{1}'", name, value);
-                var tvs = document.TextVariables;
-                var tv = GetTextVariable(tvs, name);
+                var textVariables = document.TextVariables;
+                var textVariable = GetTextVariable(textVariables, name);
                 // A missing variable is created under the given name, so calling this with a new
                 // name adds it.
-                if (tv == null)
+                if (textVariable == null)
                 {
-                    tv = tvs.Add();
-                    tv.Name = name;
+                    textVariable = textVariables.Add();
+                    textVariable.Name = name;
                 }
-                tv.VariableOptions.Contents = value;
+                textVariable.VariableOptions.Contents = value;
                 // Releases the COM wrappers so the server does not keep references to the document
                 // objects after each call.
-                Marshal.FinalReleaseComObject(tv);
-                Marshal.FinalReleaseComObject(tvs);
+                Marshal.FinalReleaseComObject(textVariable);
+                Marshal.FinalReleaseComObject(textVariables);
             }
         }
 
         public static double[] GetColorFromString(string[] values)
         {
-            var ret = new double[values.Length];
+            var result = new double[values.Length];
             // The array length picks the colour model: 3 entries are read as RGB, 4 as CMYK, and
             // any other length comes back as all zeros.
-            if (ret.Length == 3)
+            if (result.Length == 3)
             {
                 foreach (var value in values)
                 {
                     // Each entry is "key=number", e.g. "R=255" sets ret[0] to 255. Entries without
                     // '=' or with an unknown key are skipped, and a value that fails to parse
                     // leaves 0 in its slot.
-                    var valArr = value.Split('=');
-                    if (valArr.Length > 1)
+                    var colorValue = value.Split('=');
+                    if (colorValue.Length > 1)
                     {
-                        switch (valArr[0].Trim())
+                        switch (colorValue[0].Trim())
                         {
                             case "R":
-                                double.TryParse(valArr[1], out ret[0]);
+                                double.TryParse(colorValue[1], out result[0]);
                                 break;
                             // "V" is accepted as an alias for the green channel.
                             case "G":
                             case "V":
-                                double.TryParse(valArr[1], out ret[1]);
+                                double.TryParse(colorValue[1], out result[1]);
                                 break;
                             case "B":
-                                double.TryParse(valArr[1], out ret[2]);
+                                double.TryParse(colorValue[1], out result[2]);
                                 break;
                         }
                     }
                 }
             }
-            else if (ret.Length == 4)
+            else if (result.Length == 4)
             {
                 foreach (var value in values)
                 {
-                    var valArr = value.Split('=');
-                    if (valArr.Length > 1)
+                    var colorValue = value.Split('=');
+                    if (colorValue.Length > 1)
                     {
-                        switch (valArr[0].Trim())
+                        switch (colorValue[0].Trim())
                         {
                             case "C":
-                                double.TryParse(valArr[1], out ret[0]);
+                                double.TryParse(colorValue[1], out result[0]);
                                 break;
                             case "M":
-                                double.TryParse(valArr[1], out ret[1]);
+                                double.TryParse(colorValue[1], out result[1]);
                                 break;
                             // "J" is accepted as an alias for yellow and, below, "N" as an alias
                             // for black.
                             case "J":
                             case "Y":
-                                double.TryParse(valArr[1], out ret[2]);
+                                double.TryParse(colorValue[1], out result[2]);
                                 break;
                             case "N":
                             case "K":
-                                double.TryParse(valArr[1], out ret[3]);
+                                double.TryParse(colorValue[1], out result[3]);
                                 break;
                         }
                     }
                 }
             }
 
-            return ret;
+            return result;
         }
 
         public static Color GetColor(Colors colors, string name)

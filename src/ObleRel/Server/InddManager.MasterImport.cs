@@ -72,8 +72,8 @@ namespace ObleRel.Server
                                        int pageNumber = 0,
                                        bool keepAppliedMaster = false)
         {
-            MasterSpread masterEntranceSpreadTarget = null;
-            if ((masterEntranceSpreadTarget = GetMasterFromName(document, masterName)) != null)
+            MasterSpread master = null;
+            if ((master = GetMasterFromName(document, masterName)) != null)
             {
                 // A page number of 0 means every page, because InDesign page indexes start at 1.
                 if (pageNumber.Equals(0))
@@ -82,58 +82,58 @@ namespace ObleRel.Server
                     int countAllPages = document.Pages.Count;
                     for (int i = 1; i <= countAllPages; i++)
                     {
-                        MasterSpread page = null;
+                        MasterSpread appliedMaster = null;
                         //If we want to keep the master applied
                         if (keepAppliedMaster)
                         {
-                            if ((page = document.Pages[i].AppliedMaster) != null)
+                            if ((appliedMaster = document.Pages[i].AppliedMaster) != null)
                             {
                                 // Walk to the deepest master in the based-on chain, so the chosen
                                 // master goes beneath every master already applied instead of
                                 // replacing the page's own master.
-                                while (page.AppliedMaster != null)
-                                    page = page.AppliedMaster;
+                                while (appliedMaster.AppliedMaster != null)
+                                    appliedMaster = appliedMaster.AppliedMaster;
                                 // A chain shared with an earlier page already ends with the
                                 // chosen master, which must not become its own parent.
-                                if ((object)page != (object)masterEntranceSpreadTarget)
+                                if ((object)appliedMaster != (object)master)
                                 {
-                                    page.AppliedMaster = masterEntranceSpreadTarget;
+                                    appliedMaster.AppliedMaster = master;
                                     // Releasing here also releases the shared wrapper for whatever
                                     // master ended the chain, which the next page may reach again.
-                                    Marshal.FinalReleaseComObject(page);
+                                    Marshal.FinalReleaseComObject(appliedMaster);
                                 }
                                 continue;
                             }
 
                         }
-                        document.Pages[i].AppliedMaster = masterEntranceSpreadTarget;
+                        document.Pages[i].AppliedMaster = master;
                     }
                 }
                 else
                 {
-                    MasterSpread page = null;
+                    MasterSpread appliedMaster = null;
                     //If we want to keep the master
                     if (keepAppliedMaster)
                     {
-                        if ((page = document.Pages[pageNumber].AppliedMaster) != null)
+                        if ((appliedMaster = document.Pages[pageNumber].AppliedMaster) != null)
                         {
-                            while (page.AppliedMaster != null)
-                                page = page.AppliedMaster;
-                            if ((object)page != (object)masterEntranceSpreadTarget)
+                            while (appliedMaster.AppliedMaster != null)
+                                appliedMaster = appliedMaster.AppliedMaster;
+                            if ((object)appliedMaster != (object)master)
                             {
-                                page.AppliedMaster = masterEntranceSpreadTarget;
-                                Marshal.FinalReleaseComObject(page);
+                                appliedMaster.AppliedMaster = master;
+                                Marshal.FinalReleaseComObject(appliedMaster);
                             }
                         }
                         else
-                            document.Pages[pageNumber].AppliedMaster = masterEntranceSpreadTarget;
+                            document.Pages[pageNumber].AppliedMaster = master;
                     }
                     else
-                        document.Pages[pageNumber].AppliedMaster = masterEntranceSpreadTarget;
+                        document.Pages[pageNumber].AppliedMaster = master;
                 }
                 // When the name is not found in the document, nothing is applied and no error is
                 // raised.
-                Marshal.FinalReleaseComObject(masterEntranceSpreadTarget);
+                Marshal.FinalReleaseComObject(master);
             }
         }
 

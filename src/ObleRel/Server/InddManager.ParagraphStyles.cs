@@ -185,9 +185,9 @@ namespace ObleRel.Server
         return paragraphStyleResult;
       }
 
-      var countP = document.ParagraphStyles.Count;
+      var count = document.ParagraphStyles.Count;
       // COM collections here are indexed from 1, so the loop runs from 1 to Count inclusive.
-      for (var i = 1; i <= countP; i++)
+      for (var i = 1; i <= count; i++)
       {
         InDesign.ParagraphStyle paragraphStyle = document.ParagraphStyles[i];
         bool isMatch = false;
@@ -217,14 +217,14 @@ namespace ObleRel.Server
 
     public static InDesign.ParagraphStyle GetParagraphStyle(InDesign.Document document, string styleName)
     {
-      var paragraphStyleExacts = InddManager.GetParagraphStyles(document, styleName, true);
+      var exactParagraphStyles = InddManager.GetParagraphStyles(document, styleName, true);
       InDesign.ParagraphStyle paragraphStyleResult = null;
 
-      if(paragraphStyleExacts.Count > 0)
+      if(exactParagraphStyles.Count > 0)
       {
         // Only this first style is returned; any further exact matches stay unreleased in the
         // discarded list.
-        paragraphStyleResult = paragraphStyleExacts.First();
+        paragraphStyleResult = exactParagraphStyles.First();
       }
 
       return paragraphStyleResult;
@@ -282,9 +282,9 @@ namespace ObleRel.Server
       }
 
       var strokeStyles = document.StrokeStyles;
-      var countSS = strokeStyles.Count;
+      var count = strokeStyles.Count;
 
-      for (var i = 1; i <= countSS; i++)
+      for (var i = 1; i <= count; i++)
       {
         var strokeStyle = strokeStyles[i];
         var currentStrokeStyleName = default(string);

@@ -26,48 +26,48 @@ namespace ObleRel.Server
                     throw new Exception(message);
                 }
 
-                ParagraphStyleGroups paras = document.ParagraphStyleGroups;
-                int parasCount = paras.Count;
+                ParagraphStyleGroups paragraphStyleGroups = document.ParagraphStyleGroups;
+                int paragraphStyleGroupCount = paragraphStyleGroups.Count;
                 // Deletes from the highest index down, because deleting at a low index would shift
                 // the later items and skip some of them. COM collections here are 1-based.
-                for (int i = parasCount; i > 0; i--)
+                for (int i = paragraphStyleGroupCount; i > 0; i--)
                 {
-                    paras[i].Delete();
+                    paragraphStyleGroups[i].Delete();
                 }
 
                 // Releases the collection wrapper right away so the server-side reference is
                 // dropped before the next collection is taken.
-                Marshal.FinalReleaseComObject(paras);
+                Marshal.FinalReleaseComObject(paragraphStyleGroups);
 
 
-                CharacterStyleGroups chars = document.CharacterStyleGroups;
-                int charsCount = chars.Count;
-                for (int i = charsCount; i > 0; i--)
+                CharacterStyleGroups characterStyleGroups = document.CharacterStyleGroups;
+                int characterStyleGroupCount = characterStyleGroups.Count;
+                for (int i = characterStyleGroupCount; i > 0; i--)
                 {
-                    chars[i].Delete();
+                    characterStyleGroups[i].Delete();
                 }
 
-                Marshal.FinalReleaseComObject(chars);
+                Marshal.FinalReleaseComObject(characterStyleGroups);
 
 
-                TableStyleGroups tables = document.TableStyleGroups;
-                int tablesCount = tables.Count;
-                for (int i = tablesCount; i > 0; i--)
+                TableStyleGroups tableStyleGroups = document.TableStyleGroups;
+                int tableStyleGroupCount = tableStyleGroups.Count;
+                for (int i = tableStyleGroupCount; i > 0; i--)
                 {
-                    tables[i].Delete();
+                    tableStyleGroups[i].Delete();
                 }
 
-                Marshal.FinalReleaseComObject(tables);
+                Marshal.FinalReleaseComObject(tableStyleGroups);
 
 
-                CellStyleGroups cells = document.CellStyleGroups;
-                int cellsCount = cells.Count;
-                for (int i = cellsCount; i > 0; i--)
+                CellStyleGroups cellStyleGroups = document.CellStyleGroups;
+                int cellStyleGroupCount = cellStyleGroups.Count;
+                for (int i = cellStyleGroupCount; i > 0; i--)
                 {
-                    cells[i].Delete();
+                    cellStyleGroups[i].Delete();
                 }
 
-                Marshal.FinalReleaseComObject(cells);
+                Marshal.FinalReleaseComObject(cellStyleGroups);
 
 
                 var paragraphsStyles = new List<string>();
@@ -125,45 +125,45 @@ namespace ObleRel.Server
                 {
                     // Opens a copy, so the referent file on disk is changed only through the
                     // explicit save in Close below.
-                    Document doc = application.Open(referentFileName, true, idOpenOptions.idOpenCopy);
+                    Document referent = application.Open(referentFileName, true, idOpenOptions.idOpenCopy);
                     
                     // A count mismatch is taken to mean the document holds styles the referent
                     // lacks. Equal counts with different names are not detected.
-                    if (document.ParagraphStyles.Count != doc.ParagraphStyles.Count
-                                        || document.CharacterStyles.Count != doc.CharacterStyles.Count
-                                        || document.TableStyles.Count != doc.TableStyles.Count
-                                        || document.CellStyles.Count != doc.CellStyles.Count)
+                    if (document.ParagraphStyles.Count != referent.ParagraphStyles.Count
+                                        || document.CharacterStyles.Count != referent.CharacterStyles.Count
+                                        || document.TableStyles.Count != referent.TableStyles.Count
+                                        || document.CellStyles.Count != referent.CellStyles.Count)
                     {
-                        if (document.ParagraphStyles.Count != doc.ParagraphStyles.Count)
+                        if (document.ParagraphStyles.Count != referent.ParagraphStyles.Count)
                         {
                             // Styles that already exist in the referent keep the referent's
                             // definition. Only missing names are loaded from fileName.
-                            doc.ImportStyles(idImportFormat.idParagraphStylesFormat, fileName,
+                            referent.ImportStyles(idImportFormat.idParagraphStylesFormat, fileName,
                                 idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
                         }
 
-                        if (document.CharacterStyles.Count != doc.CharacterStyles.Count)
+                        if (document.CharacterStyles.Count != referent.CharacterStyles.Count)
                         {
-                            doc.ImportStyles(idImportFormat.idCharacterStylesFormat, fileName,
+                            referent.ImportStyles(idImportFormat.idCharacterStylesFormat, fileName,
                                 idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
                         }
 
-                        if (document.TableStyles.Count != doc.TableStyles.Count)
+                        if (document.TableStyles.Count != referent.TableStyles.Count)
                         {
-                            doc.ImportStyles(idImportFormat.idTableStylesFormat, fileName,
+                            referent.ImportStyles(idImportFormat.idTableStylesFormat, fileName,
                                 idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
                         }
 
-                        if (document.CellStyles.Count != doc.CellStyles.Count)
+                        if (document.CellStyles.Count != referent.CellStyles.Count)
                         {
-                            doc.ImportStyles(idImportFormat.idCellStylesFormat, fileName,
+                            referent.ImportStyles(idImportFormat.idCellStylesFormat, fileName,
                                 idGlobalClashResolutionStrategy.idDoNotLoadTheStyle);
                         }
 
                         // The exported description is regenerated before saving, so the .xml file
                         // matches the updated referent.
-                        ExtractStyle(doc, Path.ChangeExtension(referentFileName, ".xml"));
-                        doc.Close(idSaveOptions.idYes, referentFileName, Type.Missing, true);
+                        ExtractStyle(referent, Path.ChangeExtension(referentFileName, ".xml"));
+                        referent.Close(idSaveOptions.idYes, referentFileName, Type.Missing, true);
                     }
                     else
                     {
@@ -171,12 +171,12 @@ namespace ObleRel.Server
                         // the copy is closed without saving.
                         if (!File.Exists(Path.ChangeExtension(referentFileName, ".xml")))
                         {
-                            ExtractStyle(doc, Path.ChangeExtension(referentFileName, ".xml"));
+                            ExtractStyle(referent, Path.ChangeExtension(referentFileName, ".xml"));
                         }
 
-                        doc.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
+                        referent.Close(idSaveOptions.idNo, Type.Missing, Type.Missing, false);
                     }
-                    Marshal.FinalReleaseComObject(doc);
+                    Marshal.FinalReleaseComObject(referent);
 
                 }
 

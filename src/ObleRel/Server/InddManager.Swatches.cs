@@ -115,13 +115,13 @@ namespace ObleRel.Server
                 // When no swatch has the name, a name of three or four comma-separated parts is
                 // read as RGB or CMYK values, and a color with those values is created in the
                 // document.
-                var color = swatchName.Split(',');
-                if (color.Length == 3 || color.Length == 4)
+                var parts = swatchName.Split(',');
+                if (parts.Length == 3 || parts.Length == 4)
                 {
-                    var colorValue = GetColorFromString(color);
-                    var colorFromDoc = SetColor(document, swatchName, colorValue);
+                    var colorValue = GetColorFromString(parts);
+                    var newSwatch = SetColor(document, swatchName, colorValue);
 
-                    swatches.Add(colorFromDoc);
+                    swatches.Add(newSwatch);
                 }
 
             }
@@ -151,19 +151,19 @@ namespace ObleRel.Server
         /// </summary>
         /// <param name="color">color value</param>
         /// <returns>color description</returns>
-        public static string GetHexaColorFromCMYKorRGB(object[] color)
+        public static string GetHexaColorFromCMYKorRGB(object[] parts)
         {
             string result;
 
             // Three values are read as RGB and four as CMYK; any other count gives a fixed
             // placeholder text.
-            if (color.Length == 3)
+            if (parts.Length == 3)
             {
-                result = "R=" + color[0] + " G=" + color[1] + " B=" + color[2];
+                result = "R=" + parts[0] + " G=" + parts[1] + " B=" + parts[2];
             }
-            else if (color.Length == 4)
+            else if (parts.Length == 4)
             {
-                result = "C=" + color[0] + " M=" + color[1] + " Y=" + color[2] + " K=" + color[3];
+                result = "C=" + parts[0] + " M=" + parts[1] + " Y=" + parts[2] + " K=" + parts[3];
             }
             else
                 result = "Unknow color";

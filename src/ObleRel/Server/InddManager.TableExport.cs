@@ -21,8 +21,8 @@ namespace ObleRel.Server
 
 
             //Calculate Size
-            double DesiredWidth = table.Width + (table.LeftBorderStrokeWeight + table.RightBorderStrokeWeight) / 2;
-            double DesiredHeight = table.Height + (table.TopBorderStrokeWeight + table.BottomBorderStrokeWeight) / 2;
+            double desiredWidth = table.Width + (table.LeftBorderStrokeWeight + table.RightBorderStrokeWeight) / 2;
+            double desiredHeight = table.Height + (table.TopBorderStrokeWeight + table.BottomBorderStrokeWeight) / 2;
 
 
             //Create Document Preset
@@ -62,7 +62,7 @@ namespace ObleRel.Server
 
             // The orientation is chosen from the computed size so it does not contradict the width
             // and height assigned below; a square table gets landscape.
-            if (DesiredHeight > DesiredWidth)
+            if (desiredHeight > desiredWidth)
             {
                 documentPreset.PageOrientation = idPageOrientation.idPortrait;
             }
@@ -79,23 +79,23 @@ namespace ObleRel.Server
             documentPreset.Top = 0;
             documentPreset.Bottom = 0;
 
-            documentPreset.PageHeight = DesiredHeight;
-            documentPreset.PageWidth = DesiredWidth;
+            documentPreset.PageHeight = desiredHeight;
+            documentPreset.PageWidth = desiredWidth;
 
 
             // The new document is created from the preset just built, whatever its name.
-            Document document_Export = application.Documents.Add(true, documentPreset);
+            Document exportDocument = application.Documents.Add(true, documentPreset);
             // Units, ruler origin and zero point are copied from the source so bounds and page
             // sizes are read in the same units as the table measurements.
-            document_Export.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;
-            document_Export.ViewPreferences.VerticalMeasurementUnits = document.ViewPreferences.VerticalMeasurementUnits;
-            document_Export.ViewPreferences.RulerOrigin = document.ViewPreferences.RulerOrigin;
+            exportDocument.ViewPreferences.HorizontalMeasurementUnits = document.ViewPreferences.HorizontalMeasurementUnits;
+            exportDocument.ViewPreferences.VerticalMeasurementUnits = document.ViewPreferences.VerticalMeasurementUnits;
+            exportDocument.ViewPreferences.RulerOrigin = document.ViewPreferences.RulerOrigin;
 
 
-            document_Export.ZeroPoint = document.ZeroPoint;
-            document_Export.GuidePreferences.GuidesLocked = document.GuidePreferences.GuidesLocked;
+            exportDocument.ZeroPoint = document.ZeroPoint;
+            exportDocument.GuidePreferences.GuidesLocked = document.GuidePreferences.GuidesLocked;
 
-            MarginPreference documentMargin = document_Export.MarginPreferences;
+            MarginPreference documentMargin = exportDocument.MarginPreferences;
             documentMargin.Left = 0;
             documentMargin.Right = 0;
             documentMargin.Top = 0;
@@ -106,16 +106,16 @@ namespace ObleRel.Server
             
             // es wird jetzt auf der ersten Seite ein Textrahmen erstellt, in diesen wird der Char kopiert und in der Größe angepasst
 
-            TextFrame textFrame = document_Export.TextFrames.Add(System.Type.Missing, idLocationOptions.idAtBeginning, document_Export);
+            TextFrame textFrame = exportDocument.TextFrames.Add(System.Type.Missing, idLocationOptions.idAtBeginning, exportDocument);
 
             // Bounds are in the order top, left, bottom, right, so the frame covers the whole page
             // from the origin.
-            var VisibleBounds = textFrame.VisibleBounds;
-            VisibleBounds[0] = 0;
-            VisibleBounds[1] = 0;
-            VisibleBounds[2] = DesiredHeight;
-            VisibleBounds[3] = DesiredWidth;
-            textFrame.VisibleBounds = VisibleBounds;
+            var bounds = textFrame.VisibleBounds;
+            bounds[0] = 0;
+            bounds[1] = 0;
+            bounds[2] = desiredHeight;
+            bounds[3] = desiredWidth;
+            textFrame.VisibleBounds = bounds;
 
 
 
@@ -128,13 +128,13 @@ namespace ObleRel.Server
             // Adjust frame and page if the text overflows
             if (textFrame.Overflows)
             {
-                FitTextFrameVerticlallyForTable(textFrame);
+                FitTextFrameVerticallyForTable(textFrame);
 
 
-                VisibleBounds = textFrame.GeometricBounds;
-                DocumentPreference documentPreference = document_Export.DocumentPreferences;
+                bounds = textFrame.GeometricBounds;
+                DocumentPreference documentPreference = exportDocument.DocumentPreferences;
                 // The page height is set to the grown frame's height.
-                documentPreference.PageHeight = VisibleBounds[2] - VisibleBounds[0];
+                documentPreference.PageHeight = bounds[2] - bounds[0];
                 // The frame is moved back to the origin after the page height changes.
                 textFrame.Move(new double[2]);
             }
@@ -146,7 +146,7 @@ namespace ObleRel.Server
             {
                 // Only the PDF export uses the temporary document; the other formats export the
                 // text frame.
-                ExportItemToPdf(document_Export, document_Export, fileName, preset);
+                ExportItemToPdf(exportDocument, exportDocument, fileName, preset);
             }
             if ((idExport.idJPG & export) == idExport.idJPG)
             {
@@ -165,8 +165,8 @@ namespace ObleRel.Server
             Marshal.FinalReleaseComObject(textFrame);
 
             //schliesst das Dokument ohne zu speichern
-            document_Export.Close(idSaveOptions.idNo);
-            Marshal.FinalReleaseComObject(document_Export);
+            exportDocument.Close(idSaveOptions.idNo);
+            Marshal.FinalReleaseComObject(exportDocument);
 
             // The preset is removed only after the document built from it has been closed.
             documentPreset.Delete();

@@ -11,10 +11,10 @@ namespace ObleRel.Server
     public static partial class InddManager
     {
         /// <summary>
-        /// This method is used to logfit a text frame to fit the text
+        /// This method is used to fit a text frame to the text
         /// </summary>
         /// <param name="textFrame"></param>
-        private static void FitTextFrameVerticlallyForTable(TextFrame textFrame)  //This method is used to logfit a text frame to fit the text
+        private static void FitTextFrameVerticallyForTable(TextFrame textFrame)  //This method is used to fit a text frame to the text
         {
             // Bounds are [top, left, bottom, right], and only the bottom edge (index 2) is moved.
             dynamic originalBounds = textFrame.GeometricBounds;
@@ -28,21 +28,21 @@ namespace ObleRel.Server
             // Delta is how far the frame grew, and halving it narrows the bottom edge to within 1
             // unit of the fit. A growth of 20 is searched with steps of 10, 5, 2.5, 1.25 and
             // 0.625. If the frame never grew, Delta is 0 and no shrinking happens.
-            double Delta = Math.Abs(bounds[2] - originalBounds[2]);
-            while (Delta > 1.0) // if there is enough room for shrinking - start binary srinking
+            double step = Math.Abs(bounds[2] - originalBounds[2]);
+            while (step > 1.0) // if there is enough room for shrinking - start binary shrinking
             {
-                Delta /= 2.0;
+                step /= 2.0;
                 if (textFrame.Overflows)
-                    bounds[2] += Delta;
+                    bounds[2] += step;
                 else
-                    bounds[2] -= Delta;
+                    bounds[2] -= step;
                 textFrame.GeometricBounds = bounds;
             }
             if (textFrame.Overflows)
             {
                 // The search can stop on a bottom edge just short of the fit, so the last step is
                 // added back.
-                bounds[2] += Delta; // to make sure there will be no overflow detected
+                bounds[2] += step; // to make sure there will be no overflow detected
                 textFrame.GeometricBounds = bounds;
             }
         }
@@ -59,29 +59,29 @@ namespace ObleRel.Server
                 {
                     // Two pages go in each row, so there are ceil(count/2) rows. For example, 5
                     // files give 3 rows, and the last row has a gray right half.
-                    int total = files.Count();
-                    if (total % 2 != 0)
-                        total += 1;
-                    total /= 2;
+                    int rowCount = files.Count();
+                    if (rowCount % 2 != 0)
+                        rowCount += 1;
+                    rowCount /= 2;
                     for (int index = 0; index < files.Length; index++)
                     {
-                        var image = files[index];
-                        Bitmap bitmap = new Bitmap(image);
+                        var file = files[index];
+                        Bitmap bitmap = new Bitmap(file);
                         if (index == 0)
                         {
                             // The canvas size comes from the first page only, so every page is
                             // expected to have that size.
                             width = bitmap.Width * 2;
-                            height = bitmap.Height * total;
+                            height = bitmap.Height * rowCount;
                         }
                         images.Add(bitmap);
                     }
                 }
                 else
                 {
-                    foreach (string image in files)
+                    foreach (string file in files)
                     {
-                        Bitmap bitmap = new Bitmap(image);
+                        Bitmap bitmap = new Bitmap(file);
                         if (horizontally)
                         {
                             width += bitmap.Width;
@@ -105,18 +105,18 @@ namespace ObleRel.Server
                     if (doublePage)
                     {
                         int i = 0;
-                        int tw = 0;
-                        int th = 0;
+                        int offsetX = 0;
+                        int offsetY = 0;
                         foreach (Bitmap image in images)
                         {
                             // Even indexes start a spread at the left edge, and odd indexes finish
                             // it and move down a row.
                             if (i % 2 == 0)
-                                tw = 0;
-                            g.DrawImage(image, new Rectangle(tw, th, image.Width, image.Height));
-                            tw += image.Width;
+                                offsetX = 0;
+                            g.DrawImage(image, new Rectangle(offsetX, offsetY, image.Width, image.Height));
+                            offsetX += image.Width;
                             if (i % 2 != 0)
-                                th += image.Height;
+                                offsetY += image.Height;
                             i++;
                         }
                     }
