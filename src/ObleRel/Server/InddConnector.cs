@@ -110,10 +110,10 @@ namespace ObleRel.Server
                 	// For example, NO_INSTANCE_CC_2015 gives "InDesignServer.Application.CC.2015".
                 	var nameProg = "InDesignServer" + ".Application." + version;
                 	_log.Trace(string.Format("Loading InDesign application '{0}'", nameProg));
-                	Type t = Type.GetTypeFromProgID(nameProg);
-					if (t != null)
+                	Type type = Type.GetTypeFromProgID(nameProg);
+					if (type != null)
 					{
-						CurrentApplication = (InDesign.Application)Activator.CreateInstance(t);
+						CurrentApplication = (InDesign.Application)Activator.CreateInstance(type);
 					}
 					else
 					{
@@ -130,10 +130,10 @@ namespace ObleRel.Server
                     CurrentApplication = (InDesign.Application)_comObject;
                 }
             }
-            catch (COMException comExc)
+            catch (COMException comException)
             {
                 _log.Error("Could not connect to InDesign Server configuration: " + _inddConfiguration);
-                _log.Error("Exception: " + comExc.ErrorCode + " : " + comExc.ToString());
+                _log.Error("Exception: " + comException.ErrorCode + " : " + comException.ToString());
                 // Clears the connection before rethrowing, so the next CurrentApplication read
                 // tries again.
                 CurrentApplication = null;
@@ -164,12 +164,12 @@ namespace ObleRel.Server
         {
             if (closeAllDocument && CurrentApplication != null)
             {
-                var docCollection = CurrentApplication.Documents;
+                var documents = CurrentApplication.Documents;
                 // The collection is 1-based. Walking backwards keeps the indices valid while each
                 // Close removes an entry. Documents are closed unsaved.
-                for (var i = docCollection.Count; i > 0; i--) ((Document)docCollection[i]).Close(idSaveOptions.idNo);
+                for (var i = documents.Count; i > 0; i--) ((Document)documents[i]).Close(idSaveOptions.idNo);
 
-                docCollection = null;
+                documents = null;
             }
 
         	CurrentApplication = null;
@@ -188,12 +188,12 @@ namespace ObleRel.Server
             if (saveOnQuit)
             {
                 _log.Trace("Close Application by saving");
-                ((_Application)CurrentApplication).Quit(idSaveOptions.idYes);
+                CurrentApplication.Quit(idSaveOptions.idYes);
             }
             else
             {
                 _log.Trace("Close Application without saving");
-                ((_Application)CurrentApplication).Quit(idSaveOptions.idNo);
+                CurrentApplication.Quit(idSaveOptions.idNo);
             }
         }
 
@@ -205,11 +205,9 @@ namespace ObleRel.Server
         {
             Document currentDocument;
             if (openCopy)
-                currentDocument = (Document) (((_Application) CurrentApplication).
-                    Open(fileName, true, idOpenOptions.idOpenCopy));
+                currentDocument = (Document)CurrentApplication.Open(fileName, true, idOpenOptions.idOpenCopy);
             else
-                currentDocument = (Document)(((_Application)CurrentApplication).
-                    Open(fileName, true, idOpenOptions.idOpenOriginal));
+                currentDocument = (Document)CurrentApplication.Open(fileName, true, idOpenOptions.idOpenOriginal);
             return currentDocument;
         }
 

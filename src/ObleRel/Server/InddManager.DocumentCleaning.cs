@@ -46,36 +46,36 @@ namespace ObleRel.Server
             var count = spreads.Count;
             for (var spreadIndex = 1; spreadIndex <= count; spreadIndex++)
             {
-                Spread s = spreads[spreadIndex];
-                var items = s.PageItems;
+                Spread spread = spreads[spreadIndex];
+                var items = spread.PageItems;
                 // Walk backwards because Delete shrinks the collection: a forward loop would skip
                 // the item after each deleted one and run past the new Count.
                 for (var j = items.Count; j > 0; j--)
                 {
-                    var itm = items[j];
+                    var pageItem = items[j];
                     // An item with no parent page lies on the pasteboard, off every page.
-                    if (itm.ParentPage == null)
+                    if (pageItem.ParentPage == null)
                     {
-                        if (itm.Locked)
-                            itm.Locked = false;
+                        if (pageItem.Locked)
+                            pageItem.Locked = false;
 
-                        if (itm.ItemLayer.Locked)
+                        if (pageItem.ItemLayer.Locked)
                         {
                             // The layer is unlocked only for the delete and then locked again, so
                             // its state is as before.
-                            Layer layer = itm.ItemLayer;
+                            Layer layer = pageItem.ItemLayer;
                             layer.Locked = false;
-                            itm.Delete();
+                            pageItem.Delete();
                             layer.Locked = true;
                         }
                         else
-                            itm.Delete();
+                            pageItem.Delete();
                     }
 
-                    Marshal.FinalReleaseComObject(itm);
+                    Marshal.FinalReleaseComObject(pageItem);
                 }
                 Marshal.FinalReleaseComObject(items);
-                Marshal.FinalReleaseComObject(s);
+                Marshal.FinalReleaseComObject(spread);
             }
 
             Marshal.FinalReleaseComObject(spreads);

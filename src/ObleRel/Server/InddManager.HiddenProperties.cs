@@ -34,18 +34,18 @@ namespace ObleRel.Server
                 }
                 else if (item is Group)
                 {
-                    var sdGroup = item.PageItems;
+                    var subItems = item.PageItems;
 
-                    for (int count = (int)sdGroup.Count, i = 1; i <= count; i++)
+                    for (int count = (int)subItems.Count, i = 1; i <= count; i++)
                     {
-                        dynamic temp = sdGroup[i];
-                        SetHiddenProperties(temp, objectId, objectName, isFixed);
+                        dynamic subItem = subItems[i];
+                        SetHiddenProperties(subItem, objectId, objectName, isFixed);
                         // Each child proxy is released once its subtree is tagged; the group
                         // itself is left for the caller to release.
-                        Marshal.FinalReleaseComObject(temp);
+                        Marshal.FinalReleaseComObject(subItem);
                     }
 
-                    Marshal.FinalReleaseComObject(sdGroup);
+                    Marshal.FinalReleaseComObject(subItems);
                 }
                 else
                 {

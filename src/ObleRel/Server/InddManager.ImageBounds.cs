@@ -21,15 +21,15 @@ namespace ObleRel.Server
         /// </summary>
         public static dynamic GetGeometricBoundsImage(dynamic item, dynamic imageItem, bool visibleBounds = false)
         {
-            dynamic a = null, b;
+            dynamic bounds = null, imageBounds;
 
             if (visibleBounds)
             {
-                a = imageItem.VisibleBounds;
+                bounds = imageItem.VisibleBounds;
             }
             else
             {
-                a = imageItem.GeometricBounds;
+                bounds = imageItem.GeometricBounds;
             }
 
             if (item is PageItems)
@@ -41,52 +41,52 @@ namespace ObleRel.Server
                     if (item[itemIndex] is Group)
                     {
                         // The group's box is joined to what the earlier items gathered.
-                        b = GetGeometricBoundsImage(item[itemIndex].PageItems, imageItem, visibleBounds);
-                        a[0] = System.Math.Min(a[0], b[0]);
-                        a[1] = System.Math.Min(a[1], b[1]);
-                        a[2] = System.Math.Max(a[2], b[2]);
-                        a[3] = System.Math.Max(a[3], b[3]);
+                        imageBounds = GetGeometricBoundsImage(item[itemIndex].PageItems, imageItem, visibleBounds);
+                        bounds[0] = System.Math.Min(bounds[0], imageBounds[0]);
+                        bounds[1] = System.Math.Min(bounds[1], imageBounds[1]);
+                        bounds[2] = System.Math.Max(bounds[2], imageBounds[2]);
+                        bounds[3] = System.Math.Max(bounds[3], imageBounds[3]);
                     }
                     else if (!((item[itemIndex] is TextFrame) && (item[itemIndex].RotationAngle == 90 || item[itemIndex].RotationAngle == -90)))
                     {
                         // Reached only for items that are not text frames turned exactly 90 or -90
                         // degrees, so a frame at 180 still counts.
-                        b = GetGeometricBoundsImage(item[itemIndex], imageItem, visibleBounds);
+                        imageBounds = GetGeometricBoundsImage(item[itemIndex], imageItem, visibleBounds);
 
                         if (item[itemIndex] is TextFrame)
                         {
                             // Text frames move only the top and bottom edges, so they widen the
                             // box vertically.
-                            if (b[0] < a[0])
+                            if (imageBounds[0] < bounds[0])
                             {
-                                a[0] = b[0];
+                                bounds[0] = imageBounds[0];
                             }
 
-                            if (b[2] > a[2])
+                            if (imageBounds[2] > bounds[2])
                             {
-                                a[2] = b[2];
+                                bounds[2] = imageBounds[2];
                             }
                         }
                         else
                         {
-                            if (b[0] < a[0])
+                            if (imageBounds[0] < bounds[0])
                             {
-                                a[0] = b[0];
+                                bounds[0] = imageBounds[0];
                             }
 
-                            if (b[1] < a[1])
+                            if (imageBounds[1] < bounds[1])
                             {
-                                a[1] = b[1];
+                                bounds[1] = imageBounds[1];
                             }
 
-                            if (b[2] > a[2])
+                            if (imageBounds[2] > bounds[2])
                             {
-                                a[2] = b[2];
+                                bounds[2] = imageBounds[2];
                             }
 
-                            if (b[3] > a[3])
+                            if (imageBounds[3] > bounds[3])
                             {
-                                a[3] = b[3];
+                                bounds[3] = imageBounds[3];
                             }
                         }
                     }
@@ -96,17 +96,17 @@ namespace ObleRel.Server
             {
                 // A lone group is measured through its children, starting again from the image
                 // bounds.
-                a = GetGeometricBoundsImage(item.PageItems, imageItem, visibleBounds);
+                bounds = GetGeometricBoundsImage(item.PageItems, imageItem, visibleBounds);
             }
             else if (visibleBounds)
             {
-                a = item.VisibleBounds;
+                bounds = item.VisibleBounds;
             }
             else
             {
-                a = item.GeometricBounds;
+                bounds = item.GeometricBounds;
             }
-            return a;
+            return bounds;
         }
     }
 }

@@ -33,12 +33,12 @@ namespace ObleRel.Server
                 imageInformation.VerticalScale = graphic.VerticalScale;
 
                 // Image Space Bounds
-                var bounds = graphic.GeometricBounds;
-                var imageSpaceBounds = container.GeometricBounds;
+                var graphicBounds = graphic.GeometricBounds;
+                var containerBounds = container.GeometricBounds;
                 // GeometricBounds are ordered top, left, bottom, right, so width is right minus
                 // left and height is bottom minus top.
-                var width = bounds[3] - bounds[1];
-                var height = bounds[2] - bounds[0];
+                var width = graphicBounds[3] - graphicBounds[1];
+                var height = graphicBounds[2] - graphicBounds[0];
 
                 // width and height of graphic bounds
                 imageInformation.WidthImageMm = width;
@@ -53,8 +53,8 @@ namespace ObleRel.Server
                 imageInformation.HeightImage = ConvertUnit(imageInformation.HeightImageMm.ToString(), "px", imageInformation.VerticalPpi);
 
                 // XCrop
-                imageInformation.XCrop = imageSpaceBounds[1] - bounds[1];
-                imageInformation.YCrop = imageSpaceBounds[0] - bounds[0];
+                imageInformation.XCrop = containerBounds[1] - graphicBounds[1];
+                imageInformation.YCrop = containerBounds[0] - graphicBounds[0];
 
                 //XCrop calculations
                 imageInformation.XCrop = imageInformation.XCrop * 100 / imageInformation.HorizontalScale;
@@ -65,8 +65,8 @@ namespace ObleRel.Server
                 imageInformation.YCrop = ConvertUnit(imageInformation.YCrop.ToString(), "px", imageInformation.VerticalPpi);
 
                 //Width and Height Crop
-                imageInformation.WidthCrop = imageSpaceBounds[3] - imageSpaceBounds[1];
-                imageInformation.HeightCrop = imageSpaceBounds[2] - imageSpaceBounds[0];
+                imageInformation.WidthCrop = containerBounds[3] - containerBounds[1];
+                imageInformation.HeightCrop = containerBounds[2] - containerBounds[0];
 
                 imageInformation.WidthCrop = imageInformation.WidthCrop * 100 / imageInformation.HorizontalScale;
                 imageInformation.HeightCrop = imageInformation.HeightCrop * 100 / imageInformation.VerticalScale;

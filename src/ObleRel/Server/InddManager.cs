@@ -41,33 +41,33 @@ namespace ObleRel.Server {
 
         public static Tuple<Int32, String> GetFolio(dynamic item) {
             _log.Trace("Get folio of an item");
-            dynamic page = null;
+            dynamic pageHolder = null;
             Boolean releaseItem;
             if (item is InDesign.HyperlinkTextDestination) {
                 _log.Trace("GetFolio - item is HyperlinkTextDestination");
                 dynamic textSource = item.DestinationText;
-                page = textSource.Paragraphs[1].ParentTextFrames[1];
+                pageHolder = textSource.Paragraphs[1].ParentTextFrames[1];
                 Marshal.FinalReleaseComObject(textSource);
                 releaseItem = true;
             } else if (item is InDesign.Paragraph) {
                 _log.Trace("GetFolio - item is Paragraph");
-                page = item.ParentTextFrames[1];
+                pageHolder = item.ParentTextFrames[1];
                 releaseItem = true;
             } else {
                 _log.Trace("GetFolio - item is unknown type");
                 // Any other item is expected to expose ParentPage itself. It is never released
                 // here because it belongs to the caller.
-                page = item;
+                pageHolder = item;
                 releaseItem = false;
             }
-            InDesign.Page page2 = page.ParentPage;
+            InDesign.Page parentPage = pageHolder.ParentPage;
             if (releaseItem) {
-                Marshal.FinalReleaseComObject(page);
+                Marshal.FinalReleaseComObject(pageHolder);
             }
             // A frame on the pasteboard has no page, and then no folio.
-            Tuple<Int32, String> folio = GetFolio(page2);
-            if (page2 != null)
-                Marshal.FinalReleaseComObject(page2);
+            Tuple<Int32, String> folio = GetFolio(parentPage);
+            if (parentPage != null)
+                Marshal.FinalReleaseComObject(parentPage);
             return folio;
         }
 
@@ -94,13 +94,13 @@ namespace ObleRel.Server {
                 for (Int32 pageIndex = 1; pageIndex <= pagesCount; pageIndex++) {
                     // Pages is indexed from 1. Pages that do not match are released here, and the
                     // matching one is returned for the caller to release.
-                    InDesign.Page pageItem = document.Pages[pageIndex];
-                    Tuple<Int32, String> pageFolio = GetFolio(pageItem);
+                    InDesign.Page currentPage = document.Pages[pageIndex];
+                    Tuple<Int32, String> pageFolio = GetFolio(currentPage);
                     if (pageFolio.Equals(folio)) {
-                        page = pageItem;
+                        page = currentPage;
                         break;
                     }
-                    Marshal.FinalReleaseComObject(pageItem);
+                    Marshal.FinalReleaseComObject(currentPage);
                 }
             } catch (Exception e) {
                 Log.ErrorException("Could not get page from folio", e);
@@ -120,12 +120,12 @@ namespace ObleRel.Server {
                 if (String.IsNullOrEmpty(position)) {
                     return 0.0;
                 }
-                var offset = 0.0;
+                var value = 0.0;
                 var unit = "";
                 try {
                     // Commas become dots, so "12,5mm" reads as 12.5 whatever the culture. If parsing
                     // throws, unit stays empty and the value is taken as 0 mm.
-                    offset = Convert.ToDouble(Regex.Replace(position, @"[^0-9.,E+-]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
+                    value = Convert.ToDouble(Regex.Replace(position, @"[^0-9.,E+-]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                     unit = Regex.Replace(position, @"[0-9.,E+-]", "").Trim();
                 } catch { }
 
@@ -133,41 +133,41 @@ namespace ObleRel.Server {
                 // "p", and "cm" before "c". Text without a known unit is treated as millimetres.
                 if (!String.IsNullOrEmpty(unit) && !unit.Contains("mm")) {
                     if (unit.Contains("cm")) {
-                        offset *= 10;
+                        value *= 10;
                     } else if (unit.Contains("%")) {
-                        offset = offset * (pageWidthOrHeight - marginTopOrLeft - marginBottomOrRight) / 100.0;
+                        value = value * (pageWidthOrHeight - marginTopOrLeft - marginBottomOrRight) / 100.0;
                     } else if (unit.Contains("pt")) {
                         // 2.83464566929 is points per millimetre (72 / 25.4).
-                        offset /= 2.83464566929;
+                        value /= 2.83464566929;
                     } else if (unit.Contains("px")) {
                         // Pixels become points at the given ppi, then millimetres. At 96 ppi, 96px
                         // gives 72pt, which is 25.4 mm.
-                        offset = offset * 72.0 / ppi / 2.83464566929;
+                        value = value * 72.0 / ppi / 2.83464566929;
                     } else if (unit.Contains("in")) {
-                        offset = offset * 72.0 / 2.83464566929;
+                        value = value * 72.0 / 2.83464566929;
                     } else if (unit.Contains("ag")) {
-                        offset = offset * 5.142857154612245 / 2.83464566929;
+                        value = value * 5.142857154612245 / 2.83464566929;
                     } else if (unit.Contains("p")) {
                         // The first pass dropped the letter and joined both numbers, so they are
                         // parsed again from each side of the 'p'. Example: "1p6" is 1 * 12 + 6 =
                         // 18 pt, about 6.35 mm.
                         String[] parts = position.Split('p');
-                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12;
+                        value = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12;
                         if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
-                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
+                            value += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         }
-                        offset /= 2.83464566929;
+                        value /= 2.83464566929;
                     } else if (unit.Contains("c")) {
                         String[] parts = position.Split('c');
-                        offset = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12.789921259842519;
+                        value = Convert.ToDouble(Regex.Replace(parts[0], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture) * 12.789921259842519;
                         if (parts.Length > 1 && Regex.IsMatch(parts[1], @"[0-9]")) {
-                            offset += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
+                            value += Convert.ToDouble(Regex.Replace(parts[1], @"[^0-9.,]", "").Replace(',', '.'), CultureInfo.InvariantCulture);
                         }
-                        offset /= 2.83464566929;
+                        value /= 2.83464566929;
                     }
                 }
 
-                convertedValue = offset + marginTopOrLeft;
+                convertedValue = value + marginTopOrLeft;
             } catch (Exception e) {
                 Log.ErrorException("Could not convert the unit", e);
                 convertedValue = 0.0;
@@ -182,23 +182,23 @@ namespace ObleRel.Server {
         public static Double ConvertUnit(String value, String unit, Double ppi = 96) {
             Double result;
             try {
-                var offset = ConvertUnit(value, 0, 0, 0, ppi);
+                var convertValue = ConvertUnit(value, 0, 0, 0, ppi);
                 switch (unit) {
                     case ("mm"):
                         break;
                     case ("pt"): {
-                            offset *= 2.83464566929;
+                            convertValue *= 2.83464566929;
                             break;
                         }
                     case ("px"): {
-                            offset = offset * 2.83464566929 * ppi / 72.0;
+                            convertValue = convertValue * 2.83464566929 * ppi / 72.0;
                             break;
                         }
                     default:
                         break;
                 }
 
-                result = offset;
+                result = convertValue;
             } catch (Exception e) {
                 Log.ErrorException("Could not convert the unit", e);
                 result = 0.0;
@@ -212,16 +212,16 @@ namespace ObleRel.Server {
         public static String ConvertUnitWithUnit(String value, String unit) {
             String result;
             try {
-                var offset = ConvertUnit(value);
+                var convertValue = ConvertUnit(value);
                 result = String.Empty;
                 switch (unit) {
                     case ("mm"): {
-                            result = String.Format("{0} {1}", offset, unit);
+                            result = String.Format("{0} {1}", convertValue, unit);
                             break;
                         }
                     case ("pt"): {
-                            offset *= 2.83464566929;
-                            result = String.Format("{0} {1}", offset, unit);
+                            convertValue *= 2.83464566929;
+                            result = String.Format("{0} {1}", convertValue, unit);
                             break;
                         }
                     default:

@@ -16,15 +16,15 @@ namespace ObleRel.Server
         public static void GetAssembliesVersion(Logger log)
         {
             StringBuilder sb = new StringBuilder();
-            Assembly[] asss = AppDomain.CurrentDomain.GetAssemblies();
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
             int count = 0;
 
             sb.AppendLine("Nb assemblies: {0}");
-            foreach (Assembly ass in asss.OrderBy(l => l.ManifestModule.Name))
+            foreach (Assembly assembly in assemblies.OrderBy(l => l.ManifestModule.Name))
             {
-                if (!ass.IsDynamic)
+                if (!assembly.IsDynamic)
                 {
-                    sb.AppendLine($"{ass.ManifestModule.Name} ==> {FileVersionInfo.GetVersionInfo(ass.Location).FileVersion} ==> {ass.GetName().Version}");
+                    sb.AppendLine($"{assembly.ManifestModule.Name} ==> {FileVersionInfo.GetVersionInfo(assembly.Location).FileVersion} ==> {assembly.GetName().Version}");
                     count++;
                 }
             }
