@@ -37,7 +37,7 @@ namespace ObleRel.Server
                         // read.
                         if (style.FontStyle is string)
                         {
-                            font.Style = ((string)style.FontStyle).ToString();
+                            font.Style = (string)style.FontStyle;
                         }
                         else
                         {
@@ -45,9 +45,9 @@ namespace ObleRel.Server
 
                         }
                     }
-                    catch (Exception Error_Desc)
+                    catch (Exception ex)
                     {
-                        _log.WarnException("Unable to get the fontStyleName", Error_Desc);
+                        _log.WarnException("Unable to get the fontStyleName", ex);
                     }
                 }
             }

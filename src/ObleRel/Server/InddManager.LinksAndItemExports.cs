@@ -174,43 +174,43 @@ namespace ObleRel.Server
             }
 
             // save current settings
-            var originalJpegSettings = app.JPEGExportPreferences;
-            var originalTransparencySettings = document.TransparencyPreferences;
-            var tmpExportingSpread = originalJpegSettings.ExportingSpread;
-            var tmpJpegExportRange = originalJpegSettings.JPEGExportRange;
-            var tmpExportResolution = originalJpegSettings.ExportResolution;
-            var tmpJpegQuality = originalJpegSettings.JPEGQuality;
-            var tmpJpegColorSpace = originalJpegSettings.JpegColorSpace;
-            var tmpJpegRenderingStyle = originalJpegSettings.JPEGRenderingStyle;
-            var tmpSimulateOverprint = originalJpegSettings.SimulateOverprint;
-            var tmpAntialias = originalJpegSettings.AntiAlias;
-            var tmpBlendingSpace = originalTransparencySettings.BlendingSpace;
+            var jpegPreferences = app.JPEGExportPreferences;
+            var transparencyPreferences = document.TransparencyPreferences;
+            var tmpExportingSpread = jpegPreferences.ExportingSpread;
+            var tmpJpegExportRange = jpegPreferences.JPEGExportRange;
+            var tmpExportResolution = jpegPreferences.ExportResolution;
+            var tmpJpegQuality = jpegPreferences.JPEGQuality;
+            var tmpJpegColorSpace = jpegPreferences.JpegColorSpace;
+            var tmpJpegRenderingStyle = jpegPreferences.JPEGRenderingStyle;
+            var tmpSimulateOverprint = jpegPreferences.SimulateOverprint;
+            var tmpAntialias = jpegPreferences.AntiAlias;
+            var tmpBlendingSpace = transparencyPreferences.BlendingSpace;
 
             // Update app with passed settings
-            originalJpegSettings.ExportingSpread = exportParameter.ExportSpread;
-            originalJpegSettings.JPEGExportRange = (idExportRangeOrAllPages)exportParameter.ExportRange;
-            originalJpegSettings.ExportResolution = exportParameter.ExportResolution;
-            originalJpegSettings.JPEGQuality = (idJPEGOptionsQuality)exportParameter.ExportQuality;
-            originalJpegSettings.JpegColorSpace = (idJpegColorSpaceEnum)exportParameter.ExportColor;
+            jpegPreferences.ExportingSpread = exportParameter.ExportSpread;
+            jpegPreferences.JPEGExportRange = (idExportRangeOrAllPages)exportParameter.ExportRange;
+            jpegPreferences.ExportResolution = exportParameter.ExportResolution;
+            jpegPreferences.JPEGQuality = (idJPEGOptionsQuality)exportParameter.ExportQuality;
+            jpegPreferences.JpegColorSpace = (idJpegColorSpaceEnum)exportParameter.ExportColor;
             // The colour space is read back from the preferences rather than from exportParameter,
             // so the gray adjustments follow the value the application actually accepted.
-            if (originalJpegSettings.JpegColorSpace.Equals(idJpegColorSpaceEnum.idGray))
+            if (jpegPreferences.JpegColorSpace.Equals(idJpegColorSpaceEnum.idGray))
             {
-                originalJpegSettings.SimulateOverprint = false;
-                originalJpegSettings.AntiAlias = true;
+                jpegPreferences.SimulateOverprint = false;
+                jpegPreferences.AntiAlias = true;
                 // For gray output the blending space is switched to RGB on the document, not the
                 // application, and it is restored together with the JPEG settings below.
-                originalTransparencySettings.BlendingSpace = idBlendingSpace.idRGB;
+                transparencyPreferences.BlendingSpace = idBlendingSpace.idRGB;
             }
 
-            originalJpegSettings.JPEGRenderingStyle = (idJPEGOptionsFormat)exportParameter.ExportFormat;
+            jpegPreferences.JPEGRenderingStyle = (idJPEGOptionsFormat)exportParameter.ExportFormat;
 
             // Set the pages to export
             if (!string.IsNullOrEmpty(pageName))
             {
                 // PageString is set only when pageName is given and is not saved beforehand, so a
                 // value set here stays on the application after the export.
-                originalJpegSettings.PageString = pageName;
+                jpegPreferences.PageString = pageName;
             }
 
             // Append the file extension if required
@@ -242,20 +242,20 @@ namespace ObleRel.Server
             }
 
             // Put the settings back
-            originalJpegSettings.ExportingSpread = tmpExportingSpread;
-            originalJpegSettings.JPEGExportRange = tmpJpegExportRange;
-            originalJpegSettings.ExportResolution = tmpExportResolution;
-            originalJpegSettings.JPEGQuality = tmpJpegQuality;
-            originalJpegSettings.JpegColorSpace = tmpJpegColorSpace;
-            originalJpegSettings.JPEGRenderingStyle = tmpJpegRenderingStyle;
-            originalJpegSettings.SimulateOverprint = tmpSimulateOverprint;
-            originalJpegSettings.AntiAlias = tmpAntialias;
-            originalTransparencySettings.BlendingSpace = tmpBlendingSpace;
+            jpegPreferences.ExportingSpread = tmpExportingSpread;
+            jpegPreferences.JPEGExportRange = tmpJpegExportRange;
+            jpegPreferences.ExportResolution = tmpExportResolution;
+            jpegPreferences.JPEGQuality = tmpJpegQuality;
+            jpegPreferences.JpegColorSpace = tmpJpegColorSpace;
+            jpegPreferences.JPEGRenderingStyle = tmpJpegRenderingStyle;
+            jpegPreferences.SimulateOverprint = tmpSimulateOverprint;
+            jpegPreferences.AntiAlias = tmpAntialias;
+            transparencyPreferences.BlendingSpace = tmpBlendingSpace;
 
             // The preference objects are released only after every property has been written back;
             // releasing them earlier would break the restore writes.
-            Marshal.FinalReleaseComObject(originalJpegSettings);
-            Marshal.FinalReleaseComObject(originalTransparencySettings);
+            Marshal.FinalReleaseComObject(jpegPreferences);
+            Marshal.FinalReleaseComObject(transparencyPreferences);
             Log.Trace("ExportItemToJpg - Export done");
         }
 
@@ -288,29 +288,29 @@ namespace ObleRel.Server
             }
 
             // save current settings
-            var originalPngSettings = app.PNGExportPreferences;
-            var tmpExportingSpread = originalPngSettings.ExportingSpread;
-            var tmpExportResolution = originalPngSettings.ExportResolution;
-            var tmpTransparentBackground = originalPngSettings.TransparentBackground;
-            var tmpPngExportRange = originalPngSettings.PNGExportRange;
-            var tmpPngQuality = originalPngSettings.PNGQuality;
-            var tmpPngColorSpace = originalPngSettings.PNGColorSpace;
+            var pngPreferences = app.PNGExportPreferences;
+            var tmpExportingSpread = pngPreferences.ExportingSpread;
+            var tmpExportResolution = pngPreferences.ExportResolution;
+            var tmpTransparentBackground = pngPreferences.TransparentBackground;
+            var tmpPngExportRange = pngPreferences.PNGExportRange;
+            var tmpPngQuality = pngPreferences.PNGQuality;
+            var tmpPngColorSpace = pngPreferences.PNGColorSpace;
 
             // Update app with passed settings
-            originalPngSettings.ExportingSpread = exportParameter.ExportSpread;
-            originalPngSettings.ExportResolution = exportParameter.ExportResolution;
-            originalPngSettings.TransparentBackground = exportParameter.TransparentBackground;
+            pngPreferences.ExportingSpread = exportParameter.ExportSpread;
+            pngPreferences.ExportResolution = exportParameter.ExportResolution;
+            pngPreferences.TransparentBackground = exportParameter.TransparentBackground;
             // The integer values in exportParameter are cast straight to the InDesign enums, so
             // they must match those enum values or the assignment fails with a COM error before
             // the export runs.
-            originalPngSettings.PNGExportRange = (idPNGExportRangeEnum)exportParameter.PngExportRange;
-            originalPngSettings.PNGQuality = (idPNGQualityEnum)exportParameter.PngExportQuality;
-            originalPngSettings.PNGColorSpace = (idPNGColorSpaceEnum)exportParameter.PngExportColor;
+            pngPreferences.PNGExportRange = (idPNGExportRangeEnum)exportParameter.PngExportRange;
+            pngPreferences.PNGQuality = (idPNGQualityEnum)exportParameter.PngExportQuality;
+            pngPreferences.PNGColorSpace = (idPNGColorSpaceEnum)exportParameter.PngExportColor;
 
             // Set the pages to export
             if (!string.IsNullOrEmpty(pageName))
             {
-                originalPngSettings.PageString = pageName;
+                pngPreferences.PageString = pageName;
             }
 
             // Append the file extension if required
@@ -337,13 +337,13 @@ namespace ObleRel.Server
             }
 
             // Put the settings back
-            originalPngSettings.ExportingSpread = tmpExportingSpread;
-            originalPngSettings.ExportResolution = tmpExportResolution;
-            originalPngSettings.TransparentBackground = tmpTransparentBackground;
-            originalPngSettings.PNGExportRange = tmpPngExportRange;
-            originalPngSettings.PNGQuality = tmpPngQuality;
-            originalPngSettings.PNGColorSpace = tmpPngColorSpace;
-            Marshal.FinalReleaseComObject(originalPngSettings);
+            pngPreferences.ExportingSpread = tmpExportingSpread;
+            pngPreferences.ExportResolution = tmpExportResolution;
+            pngPreferences.TransparentBackground = tmpTransparentBackground;
+            pngPreferences.PNGExportRange = tmpPngExportRange;
+            pngPreferences.PNGQuality = tmpPngQuality;
+            pngPreferences.PNGColorSpace = tmpPngColorSpace;
+            Marshal.FinalReleaseComObject(pngPreferences);
             Log.Trace("ExportItemToPng - Export done");
         }
 
@@ -376,16 +376,16 @@ namespace ObleRel.Server
             pdfExportPrefs.PageRange = idPageRange.idAllPages;
 
             // Select preset.
-            var pdfExportPreset = app.PDFExportPresets;
+            var pdfExportPresets = app.PDFExportPresets;
             PDFExportPreset activePreset = null;
             // The preset is looked up by name only when presets exist; an unknown or null name
             // throws from the indexer, and this is logged at Info level because the code falls
             // back to the first preset below.
-            if (pdfExportPreset.Count > 0)
+            if (pdfExportPresets.Count > 0)
             {
                 try
                 {
-                    activePreset = pdfExportPreset[preset];
+                    activePreset = pdfExportPresets[preset];
                 }
                 catch
                 {
@@ -399,12 +399,12 @@ namespace ObleRel.Server
                 try
                 {
                     // Get the first preset if not set
-                    activePreset = pdfExportPreset.FirstItem();
+                    activePreset = pdfExportPresets.FirstItem();
                 }
                 catch (Exception ex)
                 {
                     Log.ErrorException("No preset found", ex);
-                    Marshal.FinalReleaseComObject(pdfExportPreset);
+                    Marshal.FinalReleaseComObject(pdfExportPresets);
                     Marshal.FinalReleaseComObject(pdfExportPrefs);
                     return;
                 }
@@ -444,7 +444,7 @@ namespace ObleRel.Server
 
             Log.Trace("ExportItemToPdf - Export done");
             Marshal.FinalReleaseComObject(activePreset);
-            Marshal.FinalReleaseComObject(pdfExportPreset);
+            Marshal.FinalReleaseComObject(pdfExportPresets);
             Marshal.FinalReleaseComObject(pdfExportPrefs);
         }
 

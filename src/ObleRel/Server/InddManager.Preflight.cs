@@ -43,19 +43,19 @@ namespace ObleRel.Server {
 					Marshal.FinalReleaseComObject(currentProcess);
 				}
 
-				string processeResult;
+				string processResult;
 
 				if (preflightProcess == null) {
 					// If no process exists for this document, one is created with the looked-up
 					// profile and must finish before its results are read.
 					preflightProcess = preflightProcesses.Add(document, GetPreflightProfile(application, preflightName), Type.Missing);
 					preflightProcess.WaitForProcess(Type.Missing);
-					processeResult = preflightProcess.ProcessResults;
+					processResult = preflightProcess.ProcessResults;
 				} else {
 					// The existing process checks against the working profile set above; its
 					// results are read once it has finished.
 					preflightProcess.WaitForProcess(Type.Missing);
-					processeResult = preflightProcess.ProcessResults;
+					processResult = preflightProcess.ProcessResults;
 				}
 
 
@@ -63,11 +63,11 @@ namespace ObleRel.Server {
 				Marshal.FinalReleaseComObject(preflightProcesses);
 				// Surrounding CR/LF is trimmed before the comparison, so "None\r\n" also counts as
 				// no problems.
-				if (processeResult.Trim(new char[] { '\r', '\n' }).Equals("None")) {
-					processeResult = string.Empty;
+				if (processResult.Trim(new char[] { '\r', '\n' }).Equals("None")) {
+					processResult = string.Empty;
 
 				}
-				return processeResult;
+				return processResult;
 			} catch (Exception ex) {
 
 				_log.ErrorException("Impossible de processer le document en preflight", ex);

@@ -37,83 +37,83 @@ namespace ObleRel.Server
         public static XmlDocument ExtractStyle(Document document)
         {
             var doc = new XmlDocument();
-            using (var ms = new MemoryStream())
+            using (var stream = new MemoryStream())
             {
                 // The XML is written to memory as UTF-16 and then parsed back, so the caller gets
                 // a loaded document rather than text.
-                using (var xw = XmlWriter.Create(ms, new XmlWriterSettings { Encoding = Encoding.Unicode, Indent = true }))
+                using (var writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = Encoding.Unicode, Indent = true }))
                 {
-                    xw.WriteStartDocument();
-                    xw.WriteStartElement("document");
+                    writer.WriteStartDocument();
+                    writer.WriteStartElement("document");
 
                     // Process all paragraph stles
-                    xw.WriteStartElement("paragraphs");
-                    var tmpParagraphs = document.ParagraphStyles;
-                    int tmpCount = tmpParagraphs.Count;
+                    writer.WriteStartElement("paragraphs");
+                    var paragraphStyles = document.ParagraphStyles;
+                    int count = paragraphStyles.Count;
                     // The style collections are indexed from 1 to Count inclusive, so starting at
                     // 0 or stopping before Count would break the loop or skip a style.
-                    for (int i = 1; i <= tmpCount; i++)
+                    for (int i = 1; i <= count; i++)
                     {
-                        ParagraphStyle tmpParagraph = tmpParagraphs[i];
+                        ParagraphStyle paragraphStyle = paragraphStyles[i];
 
-                        xw.WriteStartElement("paragraph");
-                        xw.WriteAttributeString("style", tmpParagraph.Name);
-                        var tmpFontAttribut = GetFontAttributes(tmpParagraph);
-                        xw.WriteAttributeString("fontColor", tmpFontAttribut.ColorValue);
-                        xw.WriteAttributeString("fontColorTint", tmpFontAttribut.ColorTint.ToString());
+                        writer.WriteStartElement("paragraph");
+                        writer.WriteAttributeString("style", paragraphStyle.Name);
+                        var fontAttributes = GetFontAttributes(paragraphStyle);
+                        writer.WriteAttributeString("fontColor", fontAttributes.ColorValue);
+                        writer.WriteAttributeString("fontColorTint", fontAttributes.ColorTint.ToString());
                         // When the size equals this exact value the attribute is written as an
                         // empty string instead of the number. Both loops must keep the same check
                         // so the two element types stay consistent.
-                        xw.WriteAttributeString("fontSize", tmpFontAttribut.Size == 1.851876449e+009 ? string.Empty : tmpFontAttribut.Size.ToString());
-                        xw.WriteAttributeString("fontFamily", tmpFontAttribut.Name);
-                        xw.WriteAttributeString("fontStyle", tmpFontAttribut.Style);
-                        xw.WriteAttributeString("fontJustification", tmpFontAttribut.Justification);
-                        xw.WriteAttributeString("fontCapitalization", tmpFontAttribut.Capitalization);
-                        xw.WriteEndElement();
+                        writer.WriteAttributeString("fontSize", fontAttributes.Size == 1.851876449e+009 ? string.Empty : fontAttributes.Size.ToString());
+                        writer.WriteAttributeString("fontFamily", fontAttributes.Name);
+                        writer.WriteAttributeString("fontStyle", fontAttributes.Style);
+                        writer.WriteAttributeString("fontJustification", fontAttributes.Justification);
+                        writer.WriteAttributeString("fontCapitalization", fontAttributes.Capitalization);
+                        writer.WriteEndElement();
 
                         // Every property read from the style comes before this release, because
                         // the wrapper cannot be used once it has been freed.
-                        Marshal.FinalReleaseComObject(tmpParagraph);
+                        Marshal.FinalReleaseComObject(paragraphStyle);
                     }
                     // The collection is released only after the loop, since every indexed access
                     // goes through it.
-                    Marshal.FinalReleaseComObject(tmpParagraphs);
-                    xw.WriteEndElement();
+                    Marshal.FinalReleaseComObject(paragraphStyles);
+                    writer.WriteEndElement();
 
                     // Process all character stles
-                    xw.WriteStartElement("characters");
-                    var tmpCharacters = document.CharacterStyles;
-                    tmpCount = tmpCharacters.Count;
-                    for (int i = 1; i <= tmpCount; i++)
+                    writer.WriteStartElement("characters");
+                    var characterStyles = document.CharacterStyles;
+                    count = characterStyles.Count;
+                    for (int i = 1; i <= count; i++)
                     {
-                        CharacterStyle tmpCharacter = tmpCharacters[i];
+                        CharacterStyle characterStyle = characterStyles[i];
 
-                        xw.WriteStartElement("character");
-                        xw.WriteAttributeString("style", tmpCharacter.Name);
-                        var tmpFontAttribut = GetFontAttributes(tmpCharacter);
-                        xw.WriteAttributeString("fontColor", tmpFontAttribut.ColorValue);
-                        xw.WriteAttributeString("fontColorTint", tmpFontAttribut.ColorTint.ToString());
-                        xw.WriteAttributeString("fontSize", tmpFontAttribut.Size == 1.851876449e+009 ? string.Empty : tmpFontAttribut.Size.ToString());
-                        xw.WriteAttributeString("fontFamily", tmpFontAttribut.Name);
-                        xw.WriteAttributeString("fontStyle", tmpFontAttribut.Style);
-                        xw.WriteAttributeString("fontJustification", tmpFontAttribut.Justification);
-                        xw.WriteAttributeString("fontCapitalization", tmpFontAttribut.Capitalization);
-                        xw.WriteEndElement();
+                        writer.WriteStartElement("character");
+                        writer.WriteAttributeString("style", characterStyle.Name);
+                        var fontAttributes = GetFontAttributes(characterStyle);
+                        writer.WriteAttributeString("fontColor", fontAttributes.ColorValue);
+                        writer.WriteAttributeString("fontColorTint", fontAttributes.ColorTint.ToString());
+                        writer.WriteAttributeString("fontSize", fontAttributes.Size == 1.851876449e+009 ? string.Empty : fontAttributes.Size.ToString());
+                        writer.WriteAttributeString("fontFamily", fontAttributes.Name);
+                        writer.WriteAttributeString("fontStyle", fontAttributes.Style);
+                        writer.WriteAttributeString("fontJustification", fontAttributes.Justification);
+                        writer.WriteAttributeString("fontCapitalization", fontAttributes.Capitalization);
+                        writer.WriteEndElement();
 
-                        Marshal.FinalReleaseComObject(tmpCharacter);
+                        Marshal.FinalReleaseComObject(characterStyle);
                     }
-                    Marshal.FinalReleaseComObject(tmpCharacters);
-                    xw.WriteEndElement();
+                    Marshal.FinalReleaseComObject(characterStyles);
+                    writer.WriteEndElement();
 
-                    xw.WriteEndElement();
-                    xw.WriteEndDocument();
+                    writer.WriteEndElement();
+                    writer.WriteEndDocument();
                 }
 
                 // The writer is disposed by this point, so all output is flushed; rewinding is
                 // needed because writing left the stream position at the end and Load would
                 // otherwise read nothing.
-                ms.Seek(0, SeekOrigin.Begin);
-                doc.Load(ms);
+                stream.Seek(0, SeekOrigin.Begin);
+                doc.Load(stream);
             }
             return doc;
         }

@@ -11,7 +11,7 @@ namespace ObleRel.Server
         /// FormatException.
         /// </summary>
         public InternalException(string message, params string[] parameters)
-            : base(string.Format(message, (object[])parameters))
+            : base(string.Format(message, parameters))
         { }
 
         public InternalException(string message, Exception innerException) : base(message, innerException)
@@ -21,7 +21,7 @@ namespace ObleRel.Server
         /// Same formatting, keeping the causing error.
         /// </summary>
         public InternalException(string message, Exception innerException, params string[] parameters)
-            : base(string.Format(message, (object[])parameters), innerException)
+            : base(string.Format(message, parameters), innerException)
         { }
     }
 }

@@ -32,7 +32,7 @@ namespace ObleRel.Server
         }
         #endregion
 
-        #region s string to object
+        #region string to object
         /// <summary>
         /// A null or empty string gives null rather than an exception; malformed JSON still throws
         /// from ReadObject.
@@ -43,8 +43,7 @@ namespace ObleRel.Server
                 return null;
             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(T));
             MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
-            T obj = (T)ser.ReadObject(ms);
-            return obj;
+            return (T)ser.ReadObject(ms);
         }
         #endregion
     }

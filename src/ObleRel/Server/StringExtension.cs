@@ -170,7 +170,7 @@ namespace ObleRel.Server
             // Only the first match is replaced. The original is searched, the options skipping
             // accents and symbols, so the index and the length of the match both fit it.
             var options = CompareOptions.None;
-            if ((ignoreCase && (ignoreDiacritics != false)))
+            if (ignoreCase && ignoreDiacritics)
             {
                 options = (CompareOptions.IgnoreCase | (CompareOptions.IgnoreNonSpace | CompareOptions.IgnoreSymbols));
             }
@@ -217,11 +217,11 @@ namespace ObleRel.Server
                 source = source.Normalize(NormalizationForm.FormD);
                 StringBuilder sb = new StringBuilder();
 
-                foreach (char item in source)
+                foreach (char character in source)
                 {
-                    UnicodeCategory c = CharUnicodeInfo.GetUnicodeCategory(item);
-                    if (c != UnicodeCategory.NonSpacingMark)
-                        sb.Append(item);
+                    UnicodeCategory category = CharUnicodeInfo.GetUnicodeCategory(character);
+                    if (category != UnicodeCategory.NonSpacingMark)
+                        sb.Append(character);
                 }
                 // Recomposing to FormC rejoins any sequences left decomposed.
                 source = sb.ToString().Normalize(NormalizationForm.FormC);

@@ -32,21 +32,21 @@ namespace ObleRel.Server
             {
                 if (watermark != null)
                 {
-                    WatermarkPreference wm = document.WatermarkPreferences;
-                    wm.WatermarkVisibility = watermark.WatermarkVisibility;
-                    wm.WatermarkHorizontalOffset = watermark.WatermarkHorizontalOffset;
-                    wm.WatermarkVerticalOffset = watermark.WatermarkVerticalOffset;
-                    wm.WatermarkVerticalPosition = watermark.WatermarkVerticalPosition;
-                    wm.WatermarkHorizontalPosition = watermark.WatermarkHorizontalPosition;
-                    wm.WatermarkOpacity = watermark.WatermarkOpacity;
-                    wm.WatermarkRotation = watermark.WatermarkRotation;
-                    wm.WatermarkText = watermark.WatermarkText;
+                    WatermarkPreference watermarkPreferences = document.WatermarkPreferences;
+                    watermarkPreferences.WatermarkVisibility = watermark.WatermarkVisibility;
+                    watermarkPreferences.WatermarkHorizontalOffset = watermark.WatermarkHorizontalOffset;
+                    watermarkPreferences.WatermarkVerticalOffset = watermark.WatermarkVerticalOffset;
+                    watermarkPreferences.WatermarkVerticalPosition = watermark.WatermarkVerticalPosition;
+                    watermarkPreferences.WatermarkHorizontalPosition = watermark.WatermarkHorizontalPosition;
+                    watermarkPreferences.WatermarkOpacity = watermark.WatermarkOpacity;
+                    watermarkPreferences.WatermarkRotation = watermark.WatermarkRotation;
+                    watermarkPreferences.WatermarkText = watermark.WatermarkText;
                     // Printing and drawing behind the page content are always switched on,
                     // whatever the caller passes.
-                    wm.WatermarkDoPrint = true;
-                    wm.WatermarkDrawInBack = true;
+                    watermarkPreferences.WatermarkDoPrint = true;
+                    watermarkPreferences.WatermarkDrawInBack = true;
 
-                    _log.Info(String.Format("Watermark {0} printed", wm.WatermarkText));
+                    _log.Info(String.Format("Watermark {0} printed", watermarkPreferences.WatermarkText));
                 }
             }
             catch (Exception ex)
@@ -61,12 +61,12 @@ namespace ObleRel.Server
         /// </summary>
         public void UnsetWatermark(Document document)
         {
-            WatermarkPreference wm = document.WatermarkPreferences;
-            wm.WatermarkVisibility = false;
-            wm.WatermarkDoPrint = false;
-            wm.WatermarkDrawInBack = false;
+            WatermarkPreference watermarkPreferences = document.WatermarkPreferences;
+            watermarkPreferences.WatermarkVisibility = false;
+            watermarkPreferences.WatermarkDoPrint = false;
+            watermarkPreferences.WatermarkDrawInBack = false;
             
-            _log.Info(String.Format("Watermark {0} unsetted", wm.WatermarkText));
+            _log.Info(String.Format("Watermark {0} unsetted", watermarkPreferences.WatermarkText));
         }
 
 
