@@ -76,7 +76,7 @@ namespace ObleRel.Client
                     return anyChildMarked;
                 }
 
-                // An empty group keeps allIsSmart true and so gets locked.
+                // An empty group keeps allChildrenMarked true and so gets locked.
                 if (allChildrenMarked) // Les enfants sont tous verouillés
                 {
                     item.Locked = true;

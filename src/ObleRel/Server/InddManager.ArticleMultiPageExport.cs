@@ -92,7 +92,7 @@ namespace ObleRel.Server
                         }
 
                         // Only the collection is released here; the group or single item is still
-                        // held through tmpGroup.
+                        // held through group.
                         Marshal.FinalReleaseComObject(pageItems);
                         dynamic visibleBounds = group.VisibleBounds;
                         // yTop, xLeft, yBottom, xRight -> top, left, bottom, right

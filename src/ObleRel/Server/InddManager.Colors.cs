@@ -40,7 +40,7 @@ namespace ObleRel.Server
             {
                 foreach (var value in values)
                 {
-                    // Each entry is "key=number", e.g. "R=255" sets ret[0] to 255. Entries without
+                    // Each entry is "key=number", e.g. "R=255" sets result[0] to 255. Entries without
                     // '=' or with an unknown key are skipped, and a value that fails to parse
                     // leaves 0 in its slot.
                     var colorValue = value.Split('=');

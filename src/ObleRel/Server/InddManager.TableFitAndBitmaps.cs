@@ -25,9 +25,9 @@ namespace ObleRel.Server
                 bounds[2] += originalBounds[2] - originalBounds[0]; // grow by the original height of the frame
                 textFrame.GeometricBounds = bounds;
             }
-            // Delta is how far the frame grew, and halving it narrows the bottom edge to within 1
+            // step is how far the frame grew, and halving it narrows the bottom edge to within 1
             // unit of the fit. A growth of 20 is searched with steps of 10, 5, 2.5, 1.25 and
-            // 0.625. If the frame never grew, Delta is 0 and no shrinking happens.
+            // 0.625. If the frame never grew, step is 0 and no shrinking happens.
             double step = Math.Abs(bounds[2] - originalBounds[2]);
             while (step > 1.0) // if there is enough room for shrinking - start binary shrinking
             {
